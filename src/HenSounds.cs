@@ -1,0 +1,7 @@
+/// <summary>
+/// The only member, so the default value is IntroCluck.
+/// </summary>
+public enum HenSounds
+{
+    IntroCluck
+}

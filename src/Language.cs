@@ -1,0 +1,7 @@
+/// <summary>
+/// The only member, so default(Language) is English.
+/// </summary>
+public enum Language
+{
+    English
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Mission is first, so it is the default value.
+/// </summary>
+public enum NotificationType
+{
+    Mission,
+    DailyChallenge,
+    DailyChallengeReward
+}

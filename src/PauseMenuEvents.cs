@@ -1,0 +1,8 @@
+/// <summary>
+/// Resume is first, so it is the default value.
+/// </summary>
+public enum PauseMenuEvents
+{
+    Resume,
+    MainMenu
+}

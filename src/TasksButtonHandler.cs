@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class TasksButtonHandler : MonoBehaviour {
+
+	public TasksMenus menuType;
+
+	private TasksScript hTasksMenus;
+
+	// Use this for initialization
+	void Start() {
+
+		hTasksMenus = GameObject.Find("GUIGroup/MenuGroup/Tasks").GetComponent<TasksScript>();
+	}
+
+	void OnClick() {
+		// Taps on the TasksHome button are ignored. Other tabs pass the hit collider and their
+		// menu.
+		if (menuType != TasksMenus.TasksHome) {
+			hTasksMenus.handlerTasksMenu(UICamera.lastHit.collider.transform, menuType);
+		}
+	}
+}

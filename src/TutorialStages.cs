@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum TutorialStages
+	{
+	/// <summary>
+	/// Inactive is zero, so a default-initialised stage is Inactive.
+	/// </summary>
+	Inactive,
+	Jump,
+	Duck,
+	Strafe,
+	Turn
+	}
