@@ -127,7 +127,15 @@ public class LoadGame : MonoBehaviour
 		tLoadingBar.position = new Vector3(tLoadingBar.position.x, tLoadingBar.position.y - 1500, tLoadingBar.position.z);
 		tLoadingBarForeground.position = new Vector3(tLoadingBarForeground.position.x, tLoadingBarForeground.position.y - 1500, tLoadingBarForeground.position.z);
 
-		StartCoroutine("launchGame");
+		// The comic shows until its Play button has cleared DisplayComic.
+		if (!PlayerPrefs2.hasKey("DisplayComic") || PlayerPrefs2.getBool("DisplayComic"))
+		{
+			displayComic();
+		}
+		else
+		{
+			StartCoroutine("launchGame");
+		}
 	}
 	void FixedUpdate() 
 	{

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Distro is the quietest mode and EditorMode is the most specific; Log below compares modes for
 /// equality only, never by numeric order.
 /// </summary>
-public enum LogMode { Distro = -1, Prod , EditorMode }
+public enum LogMode { Distro = -1, Prod , EditorMode, DistroBetaTest, None }
 
 public class ProdDebug : MonoBehaviour 
 {

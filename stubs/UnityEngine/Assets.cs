@@ -1,0 +1,156 @@
+// Stand-in for Unity's PlayerPrefs (a file in persistentDataPath), Resources (the files of src/Resources,
+// copied beside the program) and the asset and component types the scripts use.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> values;
+
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+		static Dictionary<string, string> Values
+		{
+			get
+			{
+				if (values == null)
+				{
+					values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+				}
+				return values;
+			}
+		}
+
+		internal static void Reload()
+		{
+			values = null;
+		}
+
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+
+		public static int GetInt(string key) { return GetInt(key, 0); }
+
+		public static int GetInt(string key, int defaultValue)
+		{
+			string v;
+			return Values.TryGetValue(key, out v) && v.StartsWith("i:") ? int.Parse(v.Substring(2)) : defaultValue;
+		}
+
+		public static void SetInt(string key, int value) { Values[key] = "i:" + value; }
+
+		public static string GetString(string key) { return GetString(key, ""); }
+
+		public static string GetString(string key, string defaultValue)
+		{
+			string v;
+			return Values.TryGetValue(key, out v) && v.StartsWith("s:") ? v.Substring(2) : defaultValue;
+		}
+
+		public static void SetString(string key, string value) { Values[key] = "s:" + value; }
+
+		public static void Save()
+		{
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+		}
+	}
+
+	public static class Resources
+	{
+		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+
+		static string FindFile(string path)
+		{
+			string folder = Path.GetDirectoryName(Path.Combine(Root, path));
+			if (!Directory.Exists(folder))
+			{
+				return null;
+			}
+			foreach (string file in Directory.GetFiles(folder))
+			{
+				if (Path.GetFileNameWithoutExtension(file) == Path.GetFileName(path))
+				{
+					return file;
+				}
+			}
+			return null;
+		}
+
+		// A file comes back as a TextAsset; no file, null.
+		public static Object Load(string path)
+		{
+			string file = FindFile(path);
+			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+		}
+
+		public static T Load<T>(string path) where T : Object
+		{
+			return (T)Load(path, typeof(T));
+		}
+
+		// Missing art of another type comes back as a blank placeholder.
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object found = Load(path);
+			if (found != null || systemTypeInstance == typeof(TextAsset))
+			{
+				return found;
+			}
+			return systemTypeInstance == typeof(GameObject) ? Engine.Asset(Path.GetFileName(path)) : (Object)Activator.CreateInstance(systemTypeInstance, true);
+		}
+
+		public static void UnloadAsset(Object assetToUnload) { }
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] content;
+
+		internal TextAsset(byte[] content)
+		{
+			this.content = content;
+		}
+
+		public string text { get { return Encoding.UTF8.GetString(content); } }
+		public byte[] bytes { get { return content; } }
+	}
+
+	public class Texture : Object { }
+
+	public class Texture2D : Texture { }
+
+	public class Animation : Behaviour
+	{
+		public bool Play(string animation)
+		{
+			return true;
+		}
+	}
+
+	public class GUIText : Behaviour
+	{
+		public string text { get; set; }
+	}
+
+	public class Collider : Component { }
+
+	public class BoxCollider : Collider { }
+
+	public struct RaycastHit
+	{
+		Collider hitCollider;
+
+		internal RaycastHit(Collider collider)
+		{
+			hitCollider = collider;
+		}
+
+		public Collider collider { get { return hitCollider; } }
+		public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
+	}
+}
