@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.StandIn;
 
 /// <summary>
 /// Loads the first scene, then reads commands from standard input until it ends.
@@ -9,7 +10,7 @@ public static class Program
 	{
 		Commands.Start();
 		string line;
-		while ((line = System.Console.ReadLine()) != null)
+		while (!Engine.quitting && (line = System.Console.ReadLine()) != null)
 		{
 			Commands.Run(line);
 		}

@@ -16,5 +16,12 @@ public enum Menus
     ExitGame_Popup,
     MiniMap,
     CheatMenu,
-    GenericPopup
+    GenericPopup,
+
+    // Other names the scripts read for the same menus.
+    OpeningSet = MainMenu,
+    MenuPause = PauseMenu,
+    Pause = GameOverMenu_1,
+    Challenges = ChallengesMenu,
+    MenuMiniMap = MiniMap
 }

@@ -9,5 +9,7 @@ public enum SpecialOccasions
 	QuaidDay,
 	EidFitr2014,
 	Ramazan2016,
-	EidFitr2016
+	EidFitr2016,
+	// Read for None: no occasion, which is always active.
+	Normal = None
 	}

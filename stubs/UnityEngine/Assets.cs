@@ -101,7 +101,13 @@ namespace UnityEngine
 			{
 				return found;
 			}
-			return systemTypeInstance == typeof(GameObject) ? Engine.Asset(Path.GetFileName(path)) : (Object)Activator.CreateInstance(systemTypeInstance, true);
+			if (systemTypeInstance == typeof(GameObject))
+			{
+				return Engine.Asset(Path.GetFileName(path));
+			}
+			Object blank = (Object)Activator.CreateInstance(systemTypeInstance, true);
+			blank.name = Path.GetFileName(path);
+			return blank;
 		}
 
 		public static void UnloadAsset(Object assetToUnload) { }
@@ -124,12 +130,79 @@ namespace UnityEngine
 
 	public class Texture2D : Texture { }
 
+	// Nothing moves: a clip is recorded as played and ends at once.
 	public class Animation : Behaviour
 	{
+		internal readonly List<string> played = new List<string>();
+
+		public bool Play()
+		{
+			return Play("default");
+		}
+
 		public bool Play(string animation)
 		{
+			played.Add(animation);
 			return true;
 		}
+
+		public void PlayQueued(string animation)
+		{
+			played.Add(animation);
+		}
+	}
+
+	// A blank clip: it has no length, and its name is the file it would come from.
+	public class AudioClip : Object
+	{
+		public float length { get { return 0; } }
+	}
+
+	// Records and prints what it plays; a looping source plays until it is paused or stopped.
+	public class AudioSource : Behaviour
+	{
+		bool playing;
+
+		public AudioClip clip;
+		public bool loop;
+
+		public bool isPlaying { get { return playing && loop; } }
+
+		public void Play()
+		{
+			playing = true;
+			Engine.Out.WriteLine("Sound: " + (clip == null ? name : clip.name));
+		}
+
+		public void Pause()
+		{
+			playing = false;
+		}
+
+		public void Stop()
+		{
+			playing = false;
+		}
+	}
+
+	public class Material : Object
+	{
+		public Texture mainTexture;
+	}
+
+	public class Renderer : Component
+	{
+		Material shared;
+
+		public Material material
+		{
+			get { return shared ?? (shared = new Material()); }
+		}
+	}
+
+	public static class SystemInfo
+	{
+		public static int processorCount { get { return Environment.ProcessorCount; } }
 	}
 
 	public class GUIText : Behaviour

@@ -1,5 +1,6 @@
 // Stand-in for Unity's camera, animator, physics queries and the types the scripts only name. Nothing
 // is drawn: a camera maps world x and y to the screen around its centre.
+using System.Collections.Generic;
 using UnityEngine.StandIn;
 
 namespace UnityEngine
@@ -74,10 +75,23 @@ namespace UnityEngine
 
 	public class Rigidbody : Component { }
 
+	// Nothing moves: states and triggers are recorded.
 	public class Animator : Behaviour
 	{
-		public void Play(string stateName) { }
+		internal readonly List<string> played = new List<string>();
 
-		public void SetTrigger(string name) { }
+		public float speed = 1;
+
+		public void Play(string stateName)
+		{
+			played.Add(stateName);
+		}
+
+		public void SetTrigger(string name)
+		{
+			played.Add(name);
+		}
+
+		public void StartPlayback() { }
 	}
 }

@@ -18,6 +18,7 @@ namespace UnityEngine.StandIn
 		public static readonly List<Exception> Errors = new List<Exception>();
 
 		internal static double time;
+		public static bool quitting;
 		internal static int frame;
 		static int fixedSteps;
 
@@ -31,6 +32,16 @@ namespace UnityEngine.StandIn
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static List<MonoBehaviour> pending;
+		static readonly List<AnimationEvent> animationEvents = new List<AnimationEvent>();
+
+		// A function that a looping animation calls on its object's scripts every interval while it plays.
+		class AnimationEvent
+		{
+			public Behaviour animation;
+			public string functionName;
+			public float interval;
+			public double elapsed;
+		}
 
 		class Routine
 		{
@@ -74,6 +85,8 @@ namespace UnityEngine.StandIn
 			Input.Clear();
 			PlayerPrefs.Reload();
 			Application.openedURLs.Clear();
+			animationEvents.Clear();
+			quitting = false;
 		}
 
 		// A blank scene object at PATH, made with the missing parts of the path.
@@ -144,6 +157,7 @@ namespace UnityEngine.StandIn
 			SendAll("Update");
 			ResumeRoutines(null);
 			RunInvokes();
+			RunAnimationEvents();
 			SendAll("LateUpdate");
 			ResumeRoutines(typeof(WaitForEndOfFrame));
 			Input.EndFrame();
@@ -183,12 +197,14 @@ namespace UnityEngine.StandIn
 			RunInput();
 		}
 
+		// The queued frames, and one more for the scripts that act on the frame after.
 		static void RunInput()
 		{
 			while (inputFrames.Count > 0)
 			{
 				Step();
 			}
+			Step();
 		}
 
 		static void SendAll(string message)
@@ -735,6 +751,35 @@ namespace UnityEngine.StandIn
 				if (ready)
 				{
 					Advance(r);
+				}
+			}
+		}
+
+		// The scenes' animation clips call functionName every interval seconds while they play.
+		public static void AddAnimationEvent(Behaviour animation, string functionName, float interval)
+		{
+			animationEvents.Add(new AnimationEvent { animation = animation, functionName = functionName, interval = interval });
+		}
+
+		static void RunAnimationEvents()
+		{
+			foreach (AnimationEvent e in animationEvents.ToArray())
+			{
+				if (e.animation.destroyed || !e.animation.enabled || !e.animation.go.activeInHierarchy || Root(e.animation.go).asset)
+				{
+					continue;
+				}
+				e.elapsed += FrameTime;
+				if (e.elapsed + 1e-9 >= e.interval)
+				{
+					e.elapsed -= e.interval;
+					foreach (Component c in e.animation.go.components.ToArray())
+					{
+						if (c is MonoBehaviour && !c.destroyed)
+						{
+							Send((MonoBehaviour)c, e.functionName);
+						}
+					}
 				}
 			}
 		}

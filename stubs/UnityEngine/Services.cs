@@ -127,6 +127,12 @@ namespace UnityEngine
 			}
 		}
 
+		public static void Quit()
+		{
+			Engine.Out.WriteLine("Application: quit");
+			Engine.quitting = true;
+		}
+
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			return Engine.LoadSceneAsync(name, false);

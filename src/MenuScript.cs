@@ -1,0 +1,350 @@
+using UnityEngine;
+using System.Globalization;
+
+/// <summary>
+/// Shows and closes the menus and popups and keeps which one is current, which was open before,
+/// and which menu lies beneath each popup. Also serves the UI texts, currency labels and the 3D
+/// characters of the menus.
+/// </summary>
+public class MenuScript : MonoBehaviour
+{
+	/// <summary>
+	/// Indexes of the UIText data file.
+	/// </summary>
+	public enum UITexts
+	{
+		BuyButton = 0,
+		EquipButton = 1,
+		Owned = 3,
+		Locked = 4,
+		Equipped = 5
+	}
+
+	// Set in the scene: one screen per Menus value, and the popups' labels.
+	public GameObject[] goMenus;
+	public UILabel uilMessagePopupText;
+	public UILabel uilExitGamePopupText;
+	public UILabel uilIAPPopupText;
+	public OpeningSetController hOpeningSetController;
+
+	/// <summary>
+	/// Set to ask the run to resume after the pause menu closes.
+	/// </summary>
+	public int iResumeGameState;
+
+	private const float designWidth = 1280;
+	private const float designHeight = 720;
+
+	private Menus currentMenu = MenuEnum.HIDDEN_NONE;
+	private int previousMenu = -1;
+	private Menus[] menuBeneathPopup;
+	private bool isGameOverScene = false;
+	private System.Action onIAPPopupClosed;
+
+	private string[] uiTexts;
+	private float resolutionFactor;
+	private GameObject[] goGUICharacters;
+	private int iAndroidBackTapState = 0;
+
+	private GameController hGameController;
+
+	void Awake()
+	{
+		hGameController = GameObject.Find("Player").GetComponent<GameController>();
+		uiTexts = hGameController.getFileData(DataFiles.UIText);
+		menuBeneathPopup = new Menus[goMenus.Length];
+
+		// The extra width, in UI units, of a screen wider than the design's, shared by both sides.
+		resolutionFactor = (designHeight * Screen.width / Screen.height - designWidth) / 2;
+
+		// Every GUI model is made up front, since shop items ask for them in their Init.
+		goGUICharacters = new GameObject[System.Enum.GetNames(typeof(CharacterMeshes)).Length];
+		for (int i = 0; i < goGUICharacters.Length; i++)
+		{
+			goGUICharacters[i] = (GameObject)Instantiate(Resources.Load("Characters/GUI/" + (CharacterMeshes)i, typeof(GameObject)));
+			goGUICharacters[i].transform.parent = transform;
+			goGUICharacters[i].SetActive(false);
+		}
+	}
+
+	void Start()
+	{
+		StartCoroutine(showMainMenu());
+	}
+
+	// The screens are hidden only once every script has found them in its Start.
+	private System.Collections.IEnumerator showMainMenu()
+	{
+		yield return new WaitForEndOfFrame();
+		for (int i = 0; i < goMenus.Length; i++)
+		{
+			NGUITools.SetActive(goMenus[i], false);
+		}
+		ShowMenu((int)Menus.MainMenu);
+	}
+
+	void FixedUpdate()
+	{
+		if (Input.GetKeyUp(KeyCode.Escape) && iAndroidBackTapState == 0)
+		{
+			iAndroidBackTapState = 2;
+		}
+		else if (iAndroidBackTapState == 2)
+		{
+			switch (currentMenu)
+			{
+				case Menus.MainMenu:
+					showExitGamePopup("Quit the game?");
+					break;
+				case Menus.IAP_Popup:
+					handlerIAPPopupMenu(false);
+					break;
+				case Menus.Message_Popup:
+					handlerMessagePopup();
+					break;
+				case Menus.ExitGame_Popup:
+					handlerExitGamePopup(ExitGameOptions.No);
+					break;
+			}
+			iAndroidBackTapState = 0;
+		}
+	}
+
+	#region state
+	public Menus getCurrentMenu()
+	{
+		return currentMenu;
+	}
+
+	public int getPreviousMenu()
+	{
+		return previousMenu;
+	}
+
+	public bool getIsItGameOverScene()
+	{
+		return isGameOverScene;
+	}
+
+	private static bool isPopup(int index)
+	{
+		return index == (int)Menus.IAP_Popup || index == (int)Menus.Message_Popup || index == (int)Menus.ExitGame_Popup || index == (int)Menus.GenericPopup || index == (int)Menus.CheatMenu;
+	}
+
+	public bool isPopupMenuActive()
+	{
+		return currentMenu == Menus.IAP_Popup || currentMenu == Menus.Message_Popup || currentMenu == Menus.ExitGame_Popup || currentMenu == Menus.GenericPopup;
+	}
+
+	/// <summary>
+	/// Shows a menu and makes it current. A popup remembers the menu beneath it; a menu remembers
+	/// the one it replaced as the previous menu.
+	/// </summary>
+	public void ShowMenu(int index)
+	{
+		if (index < 0)
+		{
+			return;
+		}
+		if (isPopup(index))
+		{
+			if (currentMenu != (Menus)index)
+			{
+				menuBeneathPopup[index] = currentMenu;
+			}
+		}
+		else
+		{
+			if ((int)currentMenu >= 0 && (int)currentMenu != index)
+			{
+				previousMenu = (int)currentMenu;
+			}
+			// The opening set animates only behind the main menu.
+			hOpeningSetController.toggleAnimationSet(index == (int)Menus.MainMenu);
+			if (index == (int)Menus.MainMenu)
+			{
+				isGameOverScene = false;
+			}
+			else if (index == (int)Menus.Revive || index == (int)Menus.GameOverMenu_0 || index == (int)Menus.GameOverMenu_1)
+			{
+				isGameOverScene = true;
+			}
+		}
+		currentMenu = (Menus)index;
+		NGUITools.SetActive(goMenus[index], true);
+	}
+
+	/// <summary>
+	/// Hides a menu. A popup gives the current menu back to the menu beneath it, so closing it twice
+	/// does nothing more; a menu becomes the previous one, and none is current.
+	/// </summary>
+	public void CloseMenu(int index)
+	{
+		if (index < 0)
+		{
+			return;
+		}
+		NGUITools.SetActive(goMenus[index], false);
+		if (isPopup(index))
+		{
+			if (currentMenu == (Menus)index)
+			{
+				currentMenu = menuBeneathPopup[index];
+			}
+		}
+		else
+		{
+			previousMenu = index;
+			currentMenu = MenuEnum.HIDDEN_NONE;
+		}
+	}
+
+	public void toggleMenuScriptStatus(bool state)
+	{
+		if (this.enabled != state)
+		{
+			this.enabled = state;
+		}
+	}
+	#endregion
+
+	#region handlers
+	/// <summary>
+	/// The main menu's buttons, told apart by name.
+	/// </summary>
+	public void handlerMainMenu(Transform button)
+	{
+		ProdDebug.Log("Main menu button: " + button.name, LogMode.Prod);
+	}
+
+	public void showMessagePopup(string message)
+	{
+		uilMessagePopupText.text = message;
+		ShowMenu((int)Menus.Message_Popup);
+	}
+
+	public void handlerMessagePopup()
+	{
+		CloseMenu((int)Menus.Message_Popup);
+	}
+
+	public void showExitGamePopup(string message)
+	{
+		uilExitGamePopupText.text = message;
+		ShowMenu((int)Menus.ExitGame_Popup);
+	}
+
+	/// <summary>
+	/// No closes the question; Yes over the main menu quits the game.
+	/// </summary>
+	public void handlerExitGamePopup(ExitGameOptions option)
+	{
+		CloseMenu((int)Menus.ExitGame_Popup);
+		if (option == ExitGameOptions.Yes && currentMenu == Menus.MainMenu)
+		{
+			Application.Quit();
+		}
+	}
+
+	/// <summary>
+	/// The popup shown when the balance is too low for a purchase; onClosed runs when it closes.
+	/// </summary>
+	public void ShowIAPMenu(int cost, bool isPremium, System.Action onClosed = null)
+	{
+		onIAPPopupClosed = onClosed;
+		uilIAPPopupText.text = "You need " + parseCurrencyToString(cost) + (isPremium ? " marbles" : " coins");
+		ShowMenu((int)Menus.IAP_Popup);
+		AnalyticsController.LogEvent(AnalyticsEvents.IAPPopupDisplayed.ToString());
+	}
+
+	public void handlerIAPPopupMenu(bool buy)
+	{
+		CloseMenu((int)Menus.IAP_Popup);
+		AnalyticsController.LogEvent((buy ? AnalyticsEvents.IAPPopupBuyButton : AnalyticsEvents.IAPPopupCancelButton).ToString());
+		if (onIAPPopupClosed != null)
+		{
+			System.Action onClosed = onIAPPopupClosed;
+			onIAPPopupClosed = null;
+			onClosed();
+		}
+	}
+
+	public void showGenericPopup()
+	{
+		ShowMenu((int)Menus.GenericPopup);
+	}
+
+	public void closeGenericPopup()
+	{
+		CloseMenu((int)Menus.GenericPopup);
+	}
+	#endregion
+
+	#region texts
+	public string parseCurrencyToString(int amount)
+	{
+		return amount.ToString("N0", CultureInfo.InvariantCulture);
+	}
+
+	public string getLocalizedUIText(int index)
+	{
+		return uiTexts[index];
+	}
+
+	public string getLocalizedUIText(UITexts text)
+	{
+		return getLocalizedUIText((int)text);
+	}
+
+	public float getResolutionFactor()
+	{
+		return resolutionFactor;
+	}
+	#endregion
+
+	#region GUI characters
+	/// <summary>
+	/// Shows the skin's GUI model under the parent, playing its idle animation.
+	/// </summary>
+	public void displayGUICharacter(int skinID, Transform parent, Vector3 localPosition, Vector3 localEulerAngles, Vector3 localScale)
+	{
+		CharacterSkin skin = hGameController.getCharacterSkin(skinID);
+		GameObject goCharacter = goGUICharacters[(int)skin.eMesh];
+		goCharacter.transform.parent = parent;
+		goCharacter.transform.localPosition = localPosition;
+		goCharacter.transform.localEulerAngles = localEulerAngles;
+		goCharacter.transform.localScale = localScale;
+		goCharacter.SetActive(true);
+		playGUICharacterAnimation(skin.eMesh, skin.idleAnimName, true);
+	}
+
+	public void disableGUICharacters()
+	{
+		foreach (GameObject goCharacter in goGUICharacters)
+		{
+			goCharacter.SetActive(false);
+		}
+	}
+
+	public GameObject getCharacterGUIMesh(CharacterMeshes mesh)
+	{
+		return goGUICharacters[(int)mesh];
+	}
+
+	/// <summary>
+	/// Plays the animation now, or after the one playing.
+	/// </summary>
+	public void playGUICharacterAnimation(CharacterMeshes mesh, string animationName, bool playNow)
+	{
+		Animation animation = goGUICharacters[(int)mesh].GetComponent<Animation>();
+		if (playNow)
+		{
+			animation.Play(animationName);
+		}
+		else
+		{
+			animation.PlayQueued(animationName);
+		}
+	}
+	#endregion
+}
