@@ -13,7 +13,7 @@ public class LoadingTests
 
 	static string Tip(Session game)
 	{
-		string line = game.Run("show LoadGameController/LoadingSplashScreen/Text_Tip").Trim();
+		string line = game.Run("show LoadGameController/LoadingSplashScreen/Text_Tip").Split('\n').Last(l => l.Contains("Text_Tip")).Trim();
 		return line.Substring(line.IndexOf('"')).Trim('"');
 	}
 

@@ -20,21 +20,38 @@ public sealed class Session
 		Commands.Start();
 	}
 
+	// A returning player's start, which skips the comic: up to the main menu once the game has loaded.
+	public static Session AtMainMenu()
+	{
+		Session game = new Session();
+		PlayerPrefs2.setBool("DisplayComic", false);
+		PlayerPrefs2.save();
+		game.Restart();
+		game.Run("wait 10.5");
+		return game;
+	}
+
 	// A new start of the program on the same saved data.
 	public void Restart()
 	{
 		Commands.Start();
 	}
 
-	// What the commands printed.
+	public static T Find<T>(string path) where T : UnityEngine.Component
+	{
+		return UnityEngine.GameObject.Find(path).GetComponent<T>();
+	}
+
+	// What was printed since the last Run, the commands' output last.
 	public string Run(params string[] lines)
 	{
-		output.GetStringBuilder().Clear();
 		foreach (string line in lines)
 		{
 			Commands.Run(line);
 		}
 		Assert.Empty(Engine.Errors);
-		return output.ToString();
+		string printed = output.ToString();
+		output.GetStringBuilder().Clear();
+		return printed;
 	}
 }
