@@ -7,7 +7,7 @@ public class AdElement : MonoBehaviour
 {
 	public GameObject[] billboardAds; //these two are set here in the editor, so if more ads should be supported, we need to update the array
 	
-	private AdData adData= null; //ad colums for sql: id~type~priority~destination_url~image_url~used~serving-type~impressions"~activeimpressions
+	private AdData adData; //ad colums for sql: id~type~priority~destination_url~image_url~used~serving-type~impressions"~activeimpressions
 	private GameObject adPlane;
 	private AdsController hAdsController;
 	

@@ -4,5 +4,6 @@
 public enum ChickenAwayStates
 {
     SpawnCoins,
+    SpawnCurrency = SpawnCoins,
     StopChickenAway
 }

@@ -213,6 +213,20 @@ public class GameController : MonoBehaviour
 		return highScore;
 	}
 
+	/// <summary>
+	/// Keeps the score if it beats the high score, and says whether it did.
+	/// </summary>
+	public bool updateUserHighScore(int score)
+	{
+		if (score <= highScore)
+		{
+			return false;
+		}
+		highScore = score;
+		store("HighScore", highScore);
+		return true;
+	}
+
 	public int getDefaultScoreMultiplier()
 	{
 		return scoreMultiplier;
@@ -233,6 +247,11 @@ public class GameController : MonoBehaviour
 	public bool getHasStartedARunSinceLaunch()
 	{
 		return hasStartedARunSinceLaunch;
+	}
+
+	public void setHasStartedARunSinceLaunch()
+	{
+		hasStartedARunSinceLaunch = true;
 	}
 
 	public bool isTutorialEnabled()

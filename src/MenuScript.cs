@@ -26,12 +26,16 @@ public class MenuScript : MonoBehaviour
 	public UILabel uilExitGamePopupText;
 	public UILabel uilIAPPopupText;
 	public OpeningSetController hOpeningSetController;
+	public Transform[] tReviveButtons;
+	public UILabel uilReviveCost;
 
 	/// <summary>
 	/// Set to ask the run to resume after the pause menu closes.
 	/// </summary>
 	public int iResumeGameState;
 
+	// Premium currency a revive costs.
+	private const int reviveCost = 1;
 	private const float designWidth = 1280;
 	private const float designHeight = 720;
 
@@ -47,10 +51,13 @@ public class MenuScript : MonoBehaviour
 	private int iAndroidBackTapState = 0;
 
 	private GameController hGameController;
+	private InGameController hInGameController;
 
 	void Awake()
 	{
 		hGameController = GameObject.Find("Player").GetComponent<GameController>();
+		hInGameController = GameObject.Find("Player").GetComponent<InGameController>();
+		uilReviveCost.text = parseCurrencyToString(reviveCost);
 		uiTexts = hGameController.getFileData(DataFiles.UIText);
 		menuBeneathPopup = new Menus[goMenus.Length];
 
@@ -214,7 +221,44 @@ public class MenuScript : MonoBehaviour
 	/// </summary>
 	public void handlerMainMenu(Transform button)
 	{
-		ProdDebug.Log("Main menu button: " + button.name, LogMode.Prod);
+		switch (button.name)
+		{
+			case "Button_Play":
+				StartCoroutine(hInGameController.launchGame());
+				break;
+		}
+	}
+
+	/// <summary>
+	/// Revive spends premium currency and runs on, or offers more when there is too little; Skip
+	/// ends the run.
+	/// </summary>
+	public void handlerReviveMenu(Transform button)
+	{
+		if (button == tReviveButtons[(int)ReviveMenuEvents.Revive])
+		{
+			if (hGameController.getUserPremiumCurrency() < reviveCost)
+			{
+				ShowIAPMenu(reviveCost, true);
+				return;
+			}
+			hGameController.updateUserPremiumCurrency(-reviveCost);
+			CloseMenu((int)Menus.Revive);
+			hInGameController.revive();
+		}
+		else if (button == tReviveButtons[(int)ReviveMenuEvents.Skip])
+		{
+			CloseMenu((int)Menus.Revive);
+			hInGameController.endRun();
+		}
+	}
+
+	public void handlerGameOverMenu(GameOverMenuEvents gameOverEvent)
+	{
+		if (currentMenu == Menus.GameOverMenu_0 || currentMenu == Menus.GameOverMenu_1)
+		{
+			hInGameController.procesClicksDeathMenu(gameOverEvent);
+		}
 	}
 
 	public void showMessagePopup(string message)

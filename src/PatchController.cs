@@ -408,11 +408,10 @@ public class PatchController : MonoBehaviour {
 		{
 			if(playerTurned == false)
 			{
-				// Leaves Left, Right and T on the turn-only path; one orientation check for every
-				// tile is meant to keep a fork from pulling in tiles past the next one.
+				// On a Left, Right or T tile no tile past the turn is pulled in.
 				if(patchTiles[x,y].orientationType != PatchTypes.Left 
-					|| patchTiles[x,y].orientationType != PatchTypes.Right
-					|| patchTiles[x,y].orientationType != PatchTypes.T)
+					&& patchTiles[x,y].orientationType != PatchTypes.Right
+					&& patchTiles[x,y].orientationType != PatchTypes.T)
 				{
 					// after the check instantiate the necessary patch tiles
 					instantiatePatchTile(patchTilesNecessary[i].row,patchTilesNecessary[i].column, playerTurned);

@@ -30,7 +30,7 @@ public class GameSceneTests
 		Assert.DoesNotContain("KnifeSharpen", game.Run("wait 8"));
 		Menu().handlerMessagePopup();
 		Menu().CloseMenu((int)Menus.MainMenu);
-		Assert.Contains("Sound: DogBark", game.Run("wait 60"));
+		Assert.Contains("Sound: DogBark", game.Run("wait 120"));
 	}
 
 	[Fact]

@@ -21,12 +21,18 @@ public sealed class Session
 	}
 
 	// A returning player's start, which skips the comic: up to the main menu once the game has loaded.
-	public static Session AtMainMenu()
+	// A pattern index makes every tile lay out that pattern (0 Easy, 1 Medium, 2 Hard).
+	public static Session AtMainMenu(int obstaclePatternIndex = -1)
 	{
 		Session game = new Session();
 		PlayerPrefs2.setBool("DisplayComic", false);
 		PlayerPrefs2.save();
 		game.Restart();
+		Engine.RegisterScene("Game", () =>
+		{
+			GameScene.Load();
+			Find<ElementsGenerator>("Controllers").obstaclePatternIndex = obstaclePatternIndex;
+		});
 		game.Run("wait 10.5");
 		return game;
 	}

@@ -128,7 +128,16 @@ namespace UnityEngine
 
 	public class Texture : Object { }
 
-	public class Texture2D : Texture { }
+	// Pixels are not decoded: a texture keeps the bytes it was made from.
+	public class Texture2D : Texture
+	{
+		internal byte[] data = new byte[0];
+
+		public byte[] EncodeToPNG()
+		{
+			return data;
+		}
+	}
 
 	// Nothing moves: a clip is recorded as played and ends at once.
 	public class Animation : Behaviour
@@ -150,6 +159,10 @@ namespace UnityEngine
 		{
 			played.Add(animation);
 		}
+
+		public bool isPlaying { get { return false; } }
+
+		public void Stop() { }
 	}
 
 	// A blank clip: it has no length, and its name is the file it would come from.
@@ -188,6 +201,14 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
+
+		public void SetTexture(string propertyName, Texture value)
+		{
+			if (propertyName == "_MainTex")
+			{
+				mainTexture = value;
+			}
+		}
 	}
 
 	public class Renderer : Component
@@ -210,9 +231,42 @@ namespace UnityEngine
 		public string text { get; set; }
 	}
 
-	public class Collider : Component { }
+	public class Collider : Component
+	{
+		public bool isTrigger;
+	}
 
-	public class BoxCollider : Collider { }
+	// An axis-aligned box about the object, turned with it, which the engine tests for contacts each fixed step.
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+	}
+
+	public class Rigidbody : Component { }
+
+	public class Collision
+	{
+		internal Collision(GameObject other)
+		{
+			gameObject = other;
+		}
+
+		public GameObject gameObject { get; private set; }
+	}
+
+	public class MeshFilter : Component { }
+
+	public static class StaticBatchingUtility
+	{
+		public static void Combine(GameObject[] gos, GameObject staticBatchRoot) { }
+	}
+
+	public static class RenderSettings
+	{
+		public static float fogStartDistance { get; set; }
+		public static float fogEndDistance { get; set; }
+	}
 
 	public struct RaycastHit
 	{

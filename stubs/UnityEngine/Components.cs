@@ -8,6 +8,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
+		public float farClipPlane = 1000;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
 		// The first camera on an active object.
@@ -73,7 +74,6 @@ namespace UnityEngine
 
 	public struct Bounds { }
 
-	public class Rigidbody : Component { }
 
 	// Nothing moves: states and triggers are recorded.
 	public class Animator : Behaviour

@@ -86,6 +86,7 @@ namespace UnityEngine.StandIn
 			PlayerPrefs.Reload();
 			Application.openedURLs.Clear();
 			animationEvents.Clear();
+			contacts.Clear();
 			quitting = false;
 		}
 
@@ -152,6 +153,7 @@ namespace UnityEngine.StandIn
 			{
 				fixedSteps++;
 				SendAll("FixedUpdate");
+				RunPhysics();
 				ResumeRoutines(typeof(WaitForFixedUpdate));
 			}
 			SendAll("Update");
@@ -463,6 +465,100 @@ namespace UnityEngine.StandIn
 				invokes.RemoveAll(i => i.owner == (object)b);
 			}
 			c.destroyed = true;
+		}
+
+		// -- Physics --
+
+		static HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+
+		// The object with the Rigidbody that a collider moves with, or null.
+		static GameObject Body(Collider c)
+		{
+			for (Transform t = c.transform; t != null; t = t.parentTransform)
+			{
+				if (t.go.components.Exists(o => o is Rigidbody))
+				{
+					return t.go;
+				}
+			}
+			return null;
+		}
+
+		static void Box(BoxCollider box, out Vector3 centre, out Vector3 extents)
+		{
+			Transform t = box.transform;
+			Vector3 scale = t.lossyScale;
+			Quaternion r = t.rotation;
+			centre = t.position + r * Vector3.Scale(box.center, scale);
+			Vector3 half = Vector3.Scale(box.size, scale) / 2;
+			Vector3 ax = r * new Vector3(half.x, 0, 0), ay = r * new Vector3(0, half.y, 0), az = r * new Vector3(0, 0, half.z);
+			extents = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
+		}
+
+		static bool Overlap(Vector3[] a, Vector3[] b)
+		{
+			return Math.Abs(a[0].x - b[0].x) <= a[1].x + b[1].x && Math.Abs(a[0].y - b[0].y) <= a[1].y + b[1].y && Math.Abs(a[0].z - b[0].z) <= a[1].z + b[1].z;
+		}
+
+		// Boxes that begin to overlap, one of them moving with a Rigidbody, get OnTriggerEnter (a trigger
+		// among them) or OnCollisionEnter, on their own objects and on their Rigidbody's.
+		static void RunPhysics()
+		{
+			List<BoxCollider> boxes = new List<BoxCollider>();
+			foreach (GameObject root in Roots)
+			{
+				Walk(root, false, g => g.components.ForEach(c => { if (c is BoxCollider) boxes.Add((BoxCollider)c); }));
+			}
+			Dictionary<BoxCollider, GameObject> bodies = new Dictionary<BoxCollider, GameObject>();
+			Dictionary<BoxCollider, Vector3[]> bounds = new Dictionary<BoxCollider, Vector3[]>();
+			foreach (BoxCollider box in boxes)
+			{
+				Vector3 centre, extents;
+				Box(box, out centre, out extents);
+				bodies[box] = Body(box);
+				bounds[box] = new[] { centre, extents };
+			}
+			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
+			foreach (BoxCollider a in boxes)
+			{
+				if (bodies[a] == null)
+				{
+					continue;
+				}
+				foreach (BoxCollider b in boxes)
+				{
+					if (bodies[b] == bodies[a] || bodies[b] != null && a.GetInstanceID() > b.GetInstanceID() || !Overlap(bounds[a], bounds[b]))
+					{
+						continue;
+					}
+					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
+					now.Add(pair);
+					if (!contacts.Contains(pair))
+					{
+						Contact(a, b, bodies[a]);
+						Contact(b, a, bodies[b]);
+					}
+				}
+			}
+			contacts = now;
+		}
+
+		static void Contact(Collider self, Collider other, GameObject body)
+		{
+			bool trigger = self.isTrigger || other.isTrigger;
+			object message = trigger ? (object)other : new Collision(other.go);
+			List<Component> receivers = new List<Component>(self.go.components);
+			if (body != null && body != self.go)
+			{
+				receivers.AddRange(body.components);
+			}
+			foreach (Component c in receivers)
+			{
+				if (c is MonoBehaviour && ((MonoBehaviour)c).live && !c.destroyed)
+				{
+					Send((MonoBehaviour)c, trigger ? "OnTriggerEnter" : "OnCollisionEnter", message);
+				}
+			}
 		}
 
 		// -- Instantiate --

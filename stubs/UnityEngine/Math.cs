@@ -40,6 +40,11 @@ namespace UnityEngine
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
+		public static float Dot(Vector3 a, Vector3 b)
+		{
+			return a.x * b.x + a.y * b.y + a.z * b.z;
+		}
+
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
@@ -104,6 +109,12 @@ namespace UnityEngine
 		}
 
 		public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+
+		// Turned about y to face along the horizontal direction.
+		public static Quaternion LookRotation(Vector3 forward)
+		{
+			return Euler(0, (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI), 0);
+		}
 
 		static Quaternion Axis(float ax, float ay, float az, float degrees)
 		{
@@ -197,5 +208,7 @@ namespace UnityEngine
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static float Sign(float f) { return f >= 0 ? 1 : -1; }
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Transform: the hierarchy, local and world poses, and Find, which makes a
 // missing child path as blank placeholder objects (the widgets and art of a scene that has no file).
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.StandIn;
@@ -94,6 +95,27 @@ namespace UnityEngine
 				t = next;
 			}
 			return t;
+		}
+
+		public bool IsChildOf(Transform parent)
+		{
+			for (Transform t = this; t != null; t = t.parentTransform)
+			{
+				if (t == parent)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		// Turns the object about y and x to face the point; worldUp is taken as up.
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			Vector3 d = worldPosition - position;
+			float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
+			float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);
+			rotation = Quaternion.Euler(pitch, yaw, 0);
 		}
 
 		public Vector3 localPosition
