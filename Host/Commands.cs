@@ -30,6 +30,8 @@ public static class Commands
 				break;
 			case "click":
 				Say(Engine.Click(argument));
+				// The frame that follows the tap shows what it did.
+				Engine.Step();
 				break;
 			case "key":
 				KeyCode key;

@@ -5,5 +5,6 @@ public enum AchievementState
 {
     Active,
     Completed,
-    RewardCollected
+    RewardCollected,
+    Incomplete = Active
 }

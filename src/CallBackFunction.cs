@@ -21,5 +21,6 @@ public enum CallBackFunction
     ShowShopAccessories,
 
     ShowMap,
-    TestNotification
+    TestNotification,
+    NoCallback = close
 }

@@ -238,7 +238,7 @@ public class CharactersTabScript : MonoBehaviour {
 		else if (go.transform == ButtonList[1]) {
 			// costumes item selct === the shop script instantiate the costumes bevore the swipe can acctualy be usesd
 			// so check for the state of the active char and traffic or dont allow the menu to swtih to costumes
-			if (hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Unlocked ||
+			if (hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Owned ||
 			    hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Equipped) {
 				StartCoroutine (initLists ());
 				changeView (CharactersMenuViews.Costumes);

@@ -11,5 +11,6 @@ public enum CheatMenuButtonTypes
     NotificationRegisterOneButton,
     NotificationPull,
     NotificationAction,
-    EmptyButton
+    EmptyButton,
+    Back = BackButton
 }

@@ -232,6 +232,20 @@ public class GameController : MonoBehaviour
 		return scoreMultiplier;
 	}
 
+	/// <summary>
+	/// One more on the score multiplier, up to its maximum; says whether it rose.
+	/// </summary>
+	public bool incrementDefaultScoreMultiplier()
+	{
+		if (scoreMultiplier >= defaultMaxScoreMultiplier)
+		{
+			return false;
+		}
+		scoreMultiplier++;
+		store("ScoreMultiplier", scoreMultiplier);
+		return true;
+	}
+
 	public int getDefaultMaxScoreMultiplier()
 	{
 		return defaultMaxScoreMultiplier;

@@ -72,6 +72,14 @@ public class InGameController : MonoBehaviour
 		return gamePaused;
 	}
 
+	/// <summary>
+	/// The run goes on from where the pause menu stopped it.
+	/// </summary>
+	public void resumeGame()
+	{
+		gamePaused = false;
+	}
+
 	public void pauseGame()
 	{
 		gamePaused = true;

@@ -5,7 +5,8 @@ public class LeaderboardButtonHandler : MonoBehaviour {
 	public enum LeaderboardButtons {
 		GooglePlay=0,
 		FacebookLogin,
-		FacebookPost
+		FacebookPost,
+		Leaderboard = GooglePlay
 	};
 	
 	private LeaderboardScript hLeaderboardScript;

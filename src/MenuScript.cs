@@ -28,6 +28,7 @@ public class MenuScript : MonoBehaviour
 	public OpeningSetController hOpeningSetController;
 	public Transform[] tReviveButtons;
 	public UILabel uilReviveCost;
+	public LeaderboardScript hGameOverLeaderboard;
 
 	/// <summary>
 	/// Set to ask the run to resume after the pause menu closes.
@@ -44,6 +45,8 @@ public class MenuScript : MonoBehaviour
 	private Menus[] menuBeneathPopup;
 	private bool isGameOverScene = false;
 	private System.Action onIAPPopupClosed;
+	private Menus menuBeneathMiniMap;
+	private bool isGameOverLeaderboardInitialized = false;
 
 	private string[] uiTexts;
 	private float resolutionFactor;
@@ -52,6 +55,11 @@ public class MenuScript : MonoBehaviour
 
 	private GameController hGameController;
 	private InGameController hInGameController;
+	private ShopScript hShopScript;
+	private TasksScript hTasksScript;
+	private ChallengesScript hChallengesScript;
+	private PauseMenuScript hPauseMenuScript;
+	private PopupMenu hPopupMenu;
 
 	void Awake()
 	{
@@ -76,7 +84,21 @@ public class MenuScript : MonoBehaviour
 
 	void Start()
 	{
+		hShopScript = goMenus[(int)Menus.Shop].GetComponent<ShopScript>();
+		hTasksScript = goMenus[(int)Menus.Tasks].GetComponent<TasksScript>();
+		hChallengesScript = goMenus[(int)Menus.ChallengesMenu].GetComponent<ChallengesScript>();
+		hPauseMenuScript = goMenus[(int)Menus.PauseMenu].GetComponent<PauseMenuScript>();
+		hPopupMenu = goMenus[(int)Menus.GenericPopup].GetComponent<PopupMenu>();
 		StartCoroutine(showMainMenu());
+	}
+
+	void Update()
+	{
+		if (iResumeGameState == (int)GameStates.GameStateResume)
+		{
+			iResumeGameState = (int)GameStates.GameStateNone;
+			hInGameController.resumeGame();
+		}
 	}
 
 	// The screens are hidden only once every script has found them in its Start.
@@ -102,6 +124,12 @@ public class MenuScript : MonoBehaviour
 			{
 				case Menus.MainMenu:
 					showExitGamePopup("Quit the game?");
+					break;
+				case Menus.PauseMenu:
+					hPauseMenuScript.hanleResumeButton();
+					break;
+				case Menus.GenericPopup:
+					hitGenericPopupBackButton();
 					break;
 				case Menus.IAP_Popup:
 					handlerIAPPopupMenu(false);
@@ -177,8 +205,45 @@ public class MenuScript : MonoBehaviour
 				isGameOverScene = true;
 			}
 		}
+		if (index == (int)Menus.MiniMap && currentMenu != Menus.MiniMap)
+		{
+			menuBeneathMiniMap = (int)currentMenu >= 0 ? currentMenu : (Menus)previousMenu;
+		}
 		currentMenu = (Menus)index;
 		NGUITools.SetActive(goMenus[index], true);
+
+		// The Shop, Tasks and Challenges screens run their own buttons and Back while open.
+		if (index == (int)Menus.Shop)
+		{
+			hShopScript.setShopScriptEnabled(true);
+			toggleMenuScriptStatus(false);
+			AnalyticsController.LogEvent(AnalyticsEvents.ShopOpened.ToString());
+		}
+		else if (index == (int)Menus.Tasks)
+		{
+			hTasksScript.setTasksScriptEnabled(true);
+			toggleMenuScriptStatus(false);
+			AnalyticsController.LogEvent(AnalyticsEvents.TasksOpened.ToString());
+		}
+		else if (index == (int)Menus.ChallengesMenu)
+		{
+			hChallengesScript.setScriptEnabled(true);
+			toggleMenuScriptStatus(false);
+			AnalyticsController.LogEvent(AnalyticsEvents.ChallengesOpened.ToString());
+		}
+		else if (index == (int)Menus.PauseMenu)
+		{
+			hPauseMenuScript.SendMessage("init");
+		}
+		else if (index == (int)Menus.GameOverMenu_1)
+		{
+			if (!isGameOverLeaderboardInitialized)
+			{
+				hGameOverLeaderboard.Init();
+				isGameOverLeaderboardInitialized = true;
+			}
+			hGameOverLeaderboard.ShowLeaderboard();
+		}
 	}
 
 	/// <summary>
@@ -204,6 +269,23 @@ public class MenuScript : MonoBehaviour
 			previousMenu = index;
 			currentMenu = MenuEnum.HIDDEN_NONE;
 		}
+		if (index == (int)Menus.Tasks)
+		{
+			hTasksScript.setTasksScriptEnabled(false);
+		}
+		else if (index == (int)Menus.GameOverMenu_1 && isGameOverLeaderboardInitialized)
+		{
+			hGameOverLeaderboard.ClearLeaderboard();
+		}
+	}
+
+	/// <summary>
+	/// Closes the map and goes back to the menu it was opened from.
+	/// </summary>
+	public void closeTheMiniMap()
+	{
+		CloseMenu((int)Menus.MiniMap);
+		ShowMenu((int)menuBeneathMiniMap);
 	}
 
 	public void toggleMenuScriptStatus(bool state)
@@ -225,6 +307,23 @@ public class MenuScript : MonoBehaviour
 		{
 			case "Button_Play":
 				StartCoroutine(hInGameController.launchGame());
+				break;
+			case "Button_Shop":
+				ShowMenu((int)Menus.Shop);
+				hShopScript.ShowMenu((int)ShopMenus.Home);
+				hShopScript.ShowMenu((int)ShopMenus.Powerups);
+				break;
+			case "Button_Challenges":
+				CloseMenu((int)Menus.MainMenu);
+				ShowMenu((int)Menus.ChallengesMenu);
+				hChallengesScript.ShowMenu((int)ChallengesSubMenus.MissionsMenu);
+				hChallengesScript.ShowMenu((int)ChallengesSubMenus.MissionsTabs);
+				break;
+			case "Button_Tasks":
+				CloseMenu((int)Menus.MainMenu);
+				ShowMenu((int)Menus.Tasks);
+				hTasksScript.ShowMenu((int)TasksSubMenus.AchievementsMenu);
+				hTasksScript.ShowMenu((int)AchievementsMenuTabs.AchievementsTab);
 				break;
 		}
 	}
@@ -321,6 +420,29 @@ public class MenuScript : MonoBehaviour
 	public void closeGenericPopup()
 	{
 		CloseMenu((int)Menus.GenericPopup);
+	}
+
+	/// <summary>
+	/// Back on the generic popup acts as its first button.
+	/// </summary>
+	public void hitGenericPopupBackButton()
+	{
+		hPopupMenu.buttonHandler(0);
+	}
+
+	public void postScoreToFacebookFromGameOverMenu()
+	{
+		hGameOverLeaderboard.handlerLeaderboardButtons(LeaderboardButtonHandler.LeaderboardButtons.FacebookPost);
+	}
+
+	public void postDailyChallengeCompletionToFacebookFromGameOverMenu()
+	{
+		hGameOverLeaderboard.PostToFacebookDailyChallengeCompleted();
+	}
+
+	public void loginToFacebookFromGameOverMenu()
+	{
+		hGameOverLeaderboard.LogInToFacebook();
 	}
 	#endregion
 

@@ -71,6 +71,11 @@ public class PowerupController : MonoBehaviour
 		}
 	}
 
+	public Powerup getPowerup(Powerups type)
+	{
+		return powerups[(int)type];
+	}
+
 	public bool isPowerupActive(Powerups type)
 	{
 		return powerups[(int)type].isActive;
@@ -100,5 +105,26 @@ public class PowerupController : MonoBehaviour
 	public bool isDailyChallengeActive()
 	{
 		return false;
+	}
+
+	/// <summary>
+	/// The day of the week's challenges, 1 to 7, today's.
+	/// </summary>
+	public int getCurrentDailyChallengeDay()
+	{
+		return (int)DateTime.Today.DayOfWeek + 1;
+	}
+
+	public int getDailyChallengeCollectedCount()
+	{
+		return PlayerPrefs2.getInt("DailyChallengeCollected_" + DateTime.Today.ToString("yyyyMMdd"));
+	}
+
+	/// <summary>
+	/// The time left in today's challenge, as hours, minutes and seconds.
+	/// </summary>
+	public string computeDailyChallengeTimer()
+	{
+		return (DateTime.Today.AddDays(1) - DateTime.Now).ToString(@"hh\:mm\:ss");
 	}
 }

@@ -35,24 +35,24 @@ public class ShopHomeButtonHandler : MonoBehaviour {
 				hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());
 				hMenuScript.ShowMenu((int)Menus.Shop);
 				// The shop frame opens first, then the requested page on top of it.
-				hShopScript.ShowMenu((int)ShopMenus.ShopHome);
+				hShopScript.ShowMenu((int)ShopMenus.Home);
 				hShopScript.ShowMenu((int)menuType);
 			} else {
 				hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());
 				hMenuScript.ShowMenu((int)Menus.Shop);
-				hShopScript.ShowMenu((int)ShopMenus.ShopHome);
+				hShopScript.ShowMenu((int)ShopMenus.Home);
 				hShopScript.ShowMenu((int)ShopMenus.Home);
 			}
 		} else if( hMenuScript.getCurrentMenu() == Menus.ChallengesMenu ) {
 			// From challenges or tasks, the shop always opens on Powerups, whatever menuType says.
 			hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());
 			hMenuScript.ShowMenu((int)Menus.Shop);
-			hShopScript.ShowMenu((int)ShopMenus.ShopHome);
+			hShopScript.ShowMenu((int)ShopMenus.Home);
 			hShopScript.ShowMenu((int)ShopMenus.Powerups);
 		} else if( hMenuScript.getCurrentMenu() == Menus.Tasks) {
 			hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());
 			hMenuScript.ShowMenu((int)Menus.Shop);
-			hShopScript.ShowMenu((int)ShopMenus.ShopHome);
+			hShopScript.ShowMenu((int)ShopMenus.Home);
 			hShopScript.ShowMenu((int)ShopMenus.Powerups);
 		} else if( hMenuScript.getCurrentMenu() == Menus.Shop) {
 			// When the shop is already open, the shop script gets the collider hit by this tap

@@ -15,7 +15,7 @@ public class TasksButtonHandler : MonoBehaviour {
 	void OnClick() {
 		// Taps on the TasksHome button are ignored. Other tabs pass the hit collider and their
 		// menu.
-		if (menuType != TasksMenus.TasksHome) {
+		if (menuType != TasksMenus.Home) {
 			hTasksMenus.handlerTasksMenu(UICamera.lastHit.collider.transform, menuType);
 		}
 	}

@@ -3,9 +3,9 @@ using UnityEngine;
 public enum TasksMenus
 	{
 	/// <summary>
-	/// Achievements is zero and TasksHome two; values follow declaration order.
+	/// AchievementsTab is zero and Home two; values follow declaration order.
 	/// </summary>
-	Achievements,
+	AchievementsTab,
 	Settings,
-	TasksHome
+	Home
 	}

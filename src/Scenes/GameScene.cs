@@ -23,6 +23,8 @@ public static class GameScene
 		goPlayer.transform.position = new Vector3(0, 0, -45);
 		goPlayer.AddComponent<Rigidbody>();
 		GameController hGameController = goPlayer.AddComponent<GameController>();
+		goPlayer.AddComponent<MissionsController>();
+		goPlayer.AddComponent<AchievementController>();
 		SpecialOccasionsController hSpecialOccasionsController = goPlayer.AddComponent<SpecialOccasionsController>();
 		goPlayer.AddComponent<PowerupController>();
 		goPlayer.AddComponent<SwipeControls>();
@@ -55,6 +57,7 @@ public static class GameScene
 		hElementsGenerator.standardCurrencyPrefab.AddComponent<CurrencyElement>().spoolSize = 150;
 		box(hElementsGenerator.standardCurrencyPrefab, Vector3.one, true);
 		goControllers.AddComponent<AdsController>().billboardAdsMaterial = new Material();
+		goControllers.AddComponent<NotificationSystemActionHandler>();
 
 		PatchController hPatchController = goPlayer.AddComponent<PatchController>();
 		hPatchController.patchTileRow = new PatchGridRow[10];
@@ -84,13 +87,27 @@ public static class GameScene
 		Transform tMainMenu = goMenus[(int)Menus.MainMenu].transform;
 		hSpecialOccasionsController.uisNormalTitleImage = sprite(tMainMenu, "Title/Normal", "title_normal");
 		hSpecialOccasionsController.uisQuaidDayTitleImage = sprite(tMainMenu, "Title/QuaidDay", "title_quaidday");
-		foreach (string button in new[] { "Button_Play", "Button_Challenges", "Button_Tasks" })
+		foreach (string button in new[] { "Button_Play", "Button_Shop", "Button_Challenges", "Button_Tasks" })
 		{
 			sprite(tMainMenu, "Buttons/" + button, button).gameObject.AddComponent<MainMenuButtonHandler>();
 		}
 
+		// An always-shown backdrop on each screen, so that NGUI's activation of a screen shows only
+		// the panels its script opens.
+		foreach (GameObject goMenu in goMenus)
+		{
+			goMenu.transform.Find("Backdrop");
+		}
+		loadShop(goMenus[(int)Menus.Shop].transform);
+		loadTasks(goMenus[(int)Menus.Tasks].transform);
+		loadChallenges(goMenus[(int)Menus.ChallengesMenu].transform);
+		loadPause(goMenus[(int)Menus.PauseMenu].transform);
+		loadGenericPopup(goMenus[(int)Menus.GenericPopup].transform);
+
 		MenuScript hMenuScript = goMenuGroup.AddComponent<MenuScript>();
 		hMenuScript.goMenus = goMenus;
+		goMenuGroup.AddComponent<SocialRewardsController>().playerGameObject = goPlayer;
+		hMenuScript.hGameOverLeaderboard = leaderboard(goMenus[(int)Menus.GameOverMenu_1].transform.Find("Leaderboard").gameObject);
 
 		Transform tRevive = goMenus[(int)Menus.Revive].transform;
 		hMenuScript.uilReviveCost = label(tRevive, "Cost");
@@ -144,6 +161,160 @@ public static class GameScene
 		GameObject goDog = Engine.Create("Street/Dog");
 		Engine.AddAnimationEvent(goDog.AddComponent<Animator>(), "playDogBarkEffect", 3);
 		goDog.AddComponent<DogBarkController>();
+	}
+
+	// The shop: its home panel's tab buttons and Back, the powerup and utility rows, and the item
+	// prefabs its tabs fill their lists with. A screen's script comes before its rows', so that it
+	// has hidden their tabs before they start.
+	private static void loadShop(Transform tShop)
+	{
+		GameObject goIAPItem = Engine.Asset("IAPItem");
+		goIAPItem.AddComponent<ShopIAPScript>();
+		GameObject goCostumeItem = Engine.Asset("CostumeItem");
+		goCostumeItem.AddComponent<ShopCostumeScript>();
+		GameObject goAccessoryItem = Engine.Asset("AccessoryItem");
+		goAccessoryItem.AddComponent<ShopAccessoryRevScript>();
+		ShopScript hShopScript = tShop.gameObject.AddComponent<ShopScript>();
+		hShopScript.iapGUIItem = goIAPItem;
+		hShopScript.skinItem = goCostumeItem;
+		hShopScript.characterItem = Engine.Asset("CharacterItem");
+		hShopScript.characterItem.AddComponent<ShopCharacterScript>();
+		hShopScript.accessoryItem = Engine.Asset("AccessoryItemOld");
+		hShopScript.accessoryItem.AddComponent<ShopAccessoryScript>();
+
+		foreach (ShopMenus tab in new[] { ShopMenus.Powerups, ShopMenus.Utilities, ShopMenus.IAPs, ShopMenus.Characters })
+		{
+			string name = tab == ShopMenus.IAPs ? "IAP" : tab.ToString();
+			sprite(tShop, "ShopHome/Buttons/Tab_" + name, "Tab_" + name).gameObject.AddComponent<ShopHomeButtonHandler>().menuType = tab;
+		}
+		sprite(tShop, "ShopHome/Buttons/Button_Back", "Button_Back").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.Home;
+		label(tShop, "ShopHome/Text_Title");
+		label(tShop, "ShopHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency");
+		label(tShop, "ShopHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency");
+		for (int i = 0; i < (int)Powerups.StandardCurrency; i++)
+		{
+			Transform tItem = sprite(tShop, "PowerupsTab/ItemGroup/PowerupItem_" + i, "PowerupItem").transform;
+			tItem.localPosition = new Vector3(0, 40 - 15 * i, 0);
+			label(tItem, "Text_Title");
+			label(tItem, "Text_Level");
+			label(tItem, "Details/Text_Description");
+			label(tItem, "Details/Button_Upgrade/Text_Cost");
+			tItem.gameObject.AddComponent<ShopPowerupScript>();
+		}
+		foreach (Utilities utility in new[] { Utilities.Headstart, Utilities.ScoreBooster })
+		{
+			Transform tItem = sprite(tShop, "UtilitiesTab/ItemGroup/Utility_" + utility, "Utility_" + utility).transform;
+			label(tItem, "Text_Owned");
+			tItem.gameObject.AddComponent<ShopUtilityScript>().utility = utility;
+		}
+
+		Transform tCharacters = tShop.Find("CharactersTab");
+		tCharacters.gameObject.AddComponent<SwipeControls>();
+		CharactersTabScript hCharactersTabScript = tCharacters.gameObject.AddComponent<CharactersTabScript>();
+		hCharactersTabScript.center = tCharacters.Find("Center");
+		hCharactersTabScript.charGroup = tCharacters.Find("CharGroup");
+		for (int i = 0; i < 3; i++)
+		{
+			hCharactersTabScript.charGroup.Find("char" + i);
+			hCharactersTabScript.center.Find("slot" + i);
+		}
+		hCharactersTabScript.CostumeitemPrefab = goCostumeItem.transform;
+		hCharactersTabScript.AccessoryItemPrefab = goAccessoryItem.transform;
+		hCharactersTabScript.tweenAnimCurve = AnimationCurve.Linear(0, 0, 1, 1);
+
+	}
+
+	// Tasks: its home panel's tabs and Back, the achievement row template and the settings tab.
+	private static void loadTasks(Transform tTasks)
+	{
+		foreach (TasksMenus tab in new[] { TasksMenus.AchievementsTab, TasksMenus.Settings })
+		{
+			string name = tab == TasksMenus.AchievementsTab ? "Achievements" : "Settings";
+			sprite(tTasks, "TasksHome/Buttons/Tab_" + name, "Tab_" + name).gameObject.AddComponent<TasksButtonHandler>().menuType = tab;
+		}
+		sprite(tTasks, "TasksHome/Buttons/Button_Back", "Button_Back").gameObject.AddComponent<TasksButtonHandler>().menuType = TasksMenus.AchievementsTab;
+		label(tTasks, "TasksHome/TitleGroup/Text_Title");
+		label(tTasks, "TasksHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency");
+		label(tTasks, "TasksHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency");
+		label(tTasks, "SettingsTab/Visual/Text_BuildVersion");
+		tTasks.Find("SettingsTab").gameObject.AddComponent<SettingsTabController>();
+
+		GameObject goAchievement = Engine.Asset("AchievementItem");
+		label(goAchievement.transform, "Group_01/Text_Title");
+		label(goAchievement.transform, "Group_02/Text_Description");
+		label(goAchievement.transform, "Group_01/Button_Reward/Text_Reward");
+		goAchievement.AddComponent<AchievementButtonHandler>();
+		TasksScript hTasksScript = tTasks.gameObject.AddComponent<TasksScript>();
+		hTasksScript.achievementTemplate = goAchievement;
+		hTasksScript.leaderboardPrefab = Engine.Asset("Leaderboard");
+	}
+
+	// Challenges: its home panel's tabs and Back, the mission rows and the leaderboard.
+	private static void loadChallenges(Transform tChallenges)
+	{
+		tChallenges.gameObject.AddComponent<ChallengesScript>();
+		tChallenges.Find("Missions/ProgressMeter/MeterBar");
+		foreach (ChallengesMenus tab in new[] { ChallengesMenus.Missions, ChallengesMenus.DailyChallenge, ChallengesMenus.Leaderboard })
+		{
+			sprite(tChallenges, "ChallengesHome/Buttons/Tab_" + tab, "Tab_" + tab).gameObject.AddComponent<ChallengesButtonHandler>().menuType = tab;
+		}
+		sprite(tChallenges, "ChallengesHome/Buttons/Button_Back", "Button_Back").gameObject.AddComponent<ChallengesButtonHandler>().menuType = ChallengesMenus.Home;
+		label(tChallenges, "ChallengesHome/Text_Title");
+		label(tChallenges, "Missions/ProgressMeter/Multiplier_Current/Label");
+		label(tChallenges, "Missions/ProgressMeter/Multiplier_Next/Label");
+		for (int i = 0; i < 3; i++)
+		{
+			Transform tItem = tChallenges.Find("Missions/MissionItems/Item_" + i);
+			label(tItem, "Description");
+			sprite(tItem, "Icon", "");
+			label(tItem, "Button_Skip/SkipCost");
+			tItem.gameObject.AddComponent<MissionsButtonHandler>().missionIndex = i;
+		}
+		leaderboard(tChallenges.Find("Leaderboard").gameObject);
+	}
+
+	// Pause: its buttons, the missions and leaderboard tabs, the score, level and daily challenge.
+	private static void loadPause(Transform tPause)
+	{
+		foreach (string button in new[] { "Button_Back", "Button_Resume", "Button_MiniMap", "Tab_Achievements", "Tab_Leaderboard" })
+		{
+			sprite(tPause, "Home/Buttons/" + button, button).gameObject.AddComponent<PauseMenuButtonHandler>();
+		}
+		label(tPause, "Home/Visual/Score/text");
+		label(tPause, "Home/Visual/Level/text");
+		label(tPause, "Home/DailyChallenge/Text_Time");
+		for (int i = 0; i < 3; i++)
+		{
+			label(tPause, "MissionsTab/Container/MissionItems/Item_" + i + "/Description");
+			sprite(tPause, "MissionsTab/Container/MissionItems/Item_" + i + "/Icon", "");
+		}
+		tPause.Find("MissionsTab").gameObject.AddComponent<MissionsAddonScript>();
+		leaderboard(tPause.Find("LeaderboardTab/LeaderboardParent").gameObject);
+		tPause.gameObject.AddComponent<PauseMenuScript>();
+	}
+
+	// The generic popup: its title, text, three buttons and the characters that front it.
+	private static void loadGenericPopup(Transform tPopup)
+	{
+		label(tPopup, "Text/title");
+		label(tPopup, "Text/body");
+		for (int i = 1; i <= 3; i++)
+		{
+			sprite(tPopup, "Buttons/button" + i, "button" + i).gameObject.AddComponent<PopupButtonHandler>().buttonEvent = (PopupButtonHandler.ButtonEvent)(i - 1);
+			label(tPopup, "Buttons/button" + i + "/Label");
+		}
+		tPopup.gameObject.AddComponent<PopupMenu>();
+	}
+
+	// A leaderboard with its rows' prefab: a name and a score.
+	private static LeaderboardScript leaderboard(GameObject go)
+	{
+		GameObject goRow = Engine.Asset("LeaderboardRow");
+		label(goRow.transform, "Label_Name");
+		label(goRow.transform, "Label_Score");
+		LeaderboardScript hLeaderboardScript = go.AddComponent<LeaderboardScript>();
+		hLeaderboardScript.leaderboardItemPrefab = goRow;
+		return hLeaderboardScript;
 	}
 
 	private static Vector3 forwardOf(Directions direction)

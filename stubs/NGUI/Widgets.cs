@@ -8,6 +8,7 @@ public class UIWidget : UIRect
 {
 	public int width = 100;
 	public int height = 100;
+	public Color color = Color.white;
 
 	public virtual Vector2 localSize { get { return new Vector2(width, height); } }
 }
@@ -15,6 +16,9 @@ public class UIWidget : UIRect
 public class UILabel : UIWidget
 {
 	public string text = "";
+	public Color effectColor = new Color(0, 0, 0);
+	public Color gradientTop = Color.white;
+	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
 }
 
 public class UISprite : UIWidget
@@ -36,6 +40,19 @@ public class UIScrollView : MonoBehaviour
 {
 	// How far one unit of Scroll moves the content.
 	const float unitsPerScroll = 200;
+
+	Vector3 startPosition;
+
+	void Awake()
+	{
+		startPosition = transform.localPosition;
+	}
+
+	// Back to where the content started.
+	public void ResetPosition()
+	{
+		transform.localPosition = startPosition;
+	}
 
 	public void Scroll(float delta)
 	{
@@ -101,5 +118,45 @@ public static class NGUITools
 			}
 		}
 		t.gameObject.SetActive(true);
+	}
+}
+
+public class UIToggle : MonoBehaviour { }
+
+public class UICenterOnChild : MonoBehaviour { }
+
+public class UIDragScrollView : MonoBehaviour
+{
+	public UIScrollView scrollView;
+}
+
+// Lays its children out; nothing is drawn here, so only the child list and re-parenting matter.
+public class UIGrid : MonoBehaviour
+{
+	public void Reposition() { }
+
+	public System.Collections.Generic.List<Transform> GetChildList()
+	{
+		System.Collections.Generic.List<Transform> children = new System.Collections.Generic.List<Transform>();
+		foreach (Transform child in transform)
+		{
+			children.Add(child);
+		}
+		return children;
+	}
+
+	public void AddChild(Transform trans)
+	{
+		trans.parent = transform;
+	}
+}
+
+// Springs a panel to a position; the stand-in has no panel motion, so it is only the component.
+public class SpringPanel : MonoBehaviour
+{
+	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+	{
+		SpringPanel spring = go.GetComponent<SpringPanel>();
+		return spring != null ? spring : go.AddComponent<SpringPanel>();
 	}
 }

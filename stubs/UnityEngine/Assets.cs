@@ -81,11 +81,24 @@ namespace UnityEngine
 			return null;
 		}
 
-		// A file comes back as a TextAsset; no file, null.
+		// A file comes back as its kind says: a prefab (a blank one), a texture or a TextAsset; no file, null.
 		public static Object Load(string path)
 		{
 			string file = FindFile(path);
-			return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+			if (file == null)
+			{
+				return null;
+			}
+			switch (Path.GetExtension(file))
+			{
+				case ".prefab":
+					return Engine.Asset(Path.GetFileName(path));
+				case ".png":
+				case ".jpg":
+					return new Texture2D { name = Path.GetFileName(path), data = File.ReadAllBytes(file) };
+				default:
+					return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileName(path) };
+			}
 		}
 
 		public static T Load<T>(string path) where T : Object
@@ -97,7 +110,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Object found = Load(path);
-			if (found != null || systemTypeInstance == typeof(TextAsset))
+			if (found != null && systemTypeInstance.IsInstanceOfType(found) || systemTypeInstance == typeof(TextAsset))
 			{
 				return found;
 			}
@@ -162,6 +175,8 @@ namespace UnityEngine
 
 		public bool isPlaying { get { return false; } }
 
+		public bool IsPlaying(string name) { return false; }
+
 		public void Stop() { }
 	}
 
@@ -201,6 +216,12 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Texture mainTexture;
+		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+
+		public void SetFloat(string name, float value)
+		{
+			floats[name] = value;
+		}
 
 		public void SetTexture(string propertyName, Texture value)
 		{
@@ -220,6 +241,8 @@ namespace UnityEngine
 			get { return shared ?? (shared = new Material()); }
 		}
 	}
+
+	public class MeshRenderer : Renderer { }
 
 	public static class SystemInfo
 	{

@@ -39,6 +39,22 @@ namespace UnityEngine
 
 	public struct Ray { }
 
+	// A curve through its keys' values, straight between them.
+	public class AnimationCurve
+	{
+		float startTime, startValue, endTime = 1, endValue = 1;
+
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
+		{
+			return new AnimationCurve { startTime = timeStart, startValue = valueStart, endTime = timeEnd, endValue = valueEnd };
+		}
+
+		public float Evaluate(float time)
+		{
+			return Mathf.Lerp(startValue, endValue, (time - startTime) / (endTime - startTime));
+		}
+	}
+
 	public static class Physics
 	{
 		// Nothing is hit: the stand-in has no meshes to cast against.

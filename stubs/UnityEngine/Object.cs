@@ -207,6 +207,18 @@ namespace UnityEngine
 			return go.GetComponent(type);
 		}
 
+		// Calls the method on every script of the object that has it.
+		public void SendMessage(string methodName)
+		{
+			foreach (Component c in go.components.ToArray())
+			{
+				if (c is MonoBehaviour)
+				{
+					Engine.Send((MonoBehaviour)c, methodName);
+				}
+			}
+		}
+
 		public T[] GetComponents<T>() where T : Component
 		{
 			List<T> found = new List<T>();

@@ -127,6 +127,13 @@ namespace UnityEngine
 			}
 		}
 
+		// Records the address, as a browser would be asked to open it.
+		public static void OpenURL(string url)
+		{
+			openedURLs.Add(url);
+			Engine.Out.WriteLine("Application: open " + url);
+		}
+
 		public static void Quit()
 		{
 			Engine.Out.WriteLine("Application: quit");

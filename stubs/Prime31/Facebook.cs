@@ -1,0 +1,101 @@
+// Stand-in for Prime31's Facebook plug-in. There is no Facebook here: sign-in succeeds, the session
+// is kept until logout, shares succeed, and the friends' scores are those the stand-in keeps. The
+// events the code subscribes to are raised by these calls, as the plug-in would after the answer.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using UnityEngine.StandIn;
+
+namespace Prime31
+{
+	public class P31Error
+	{
+		readonly string message;
+
+		internal P31Error(string message)
+		{
+			this.message = message;
+		}
+
+		public override string ToString()
+		{
+			return message;
+		}
+	}
+
+	public class FacebookMeResult
+	{
+		public string username;
+	}
+
+	public static class FacebookManager
+	{
+		public static event Action sessionOpenedEvent;
+		public static event Action<P31Error> loginFailedEvent;
+		public static event Action<string> shareDialogSucceededEvent;
+		public static event Action<P31Error> shareDialogFailedEvent;
+
+		internal static void raiseSessionOpened() { if (sessionOpenedEvent != null) sessionOpenedEvent(); }
+		internal static void raiseLoginFailed(P31Error error) { if (loginFailedEvent != null) loginFailedEvent(error); }
+		internal static void raiseShareDialogSucceeded(string postId) { if (shareDialogSucceededEvent != null) shareDialogSucceededEvent(postId); }
+		internal static void raiseShareDialogFailed(P31Error error) { if (shareDialogFailedEvent != null) shareDialogFailedEvent(error); }
+	}
+
+	public static class FacebookCombo
+	{
+		internal static bool sessionValid;
+		internal static int shares;
+
+		public static bool isSessionValid()
+		{
+			return sessionValid;
+		}
+
+		public static void loginWithReadPermissions(string[] permissions)
+		{
+			sessionValid = true;
+			Engine.Out.WriteLine("Facebook: logged in (" + string.Join(", ", permissions) + ")");
+			FacebookManager.raiseSessionOpened();
+		}
+
+		public static void logout()
+		{
+			sessionValid = false;
+			Engine.Out.WriteLine("Facebook: logged out");
+		}
+
+		public static void showFacebookShareDialog(Dictionary<string, object> parameters)
+		{
+			shares++;
+			Engine.Out.WriteLine("Facebook: shared " + string.Join(", ", parameters.Select(p => p.Key + "=" + p.Value)));
+			FacebookManager.raiseShareDialogSucceeded("post_" + shares);
+		}
+	}
+
+	public class Facebook
+	{
+		public static readonly Facebook instance = new Facebook();
+
+		// The scores of the player's friends, by name, as Facebook would answer them.
+		internal readonly Dictionary<string, int> scores = new Dictionary<string, int>();
+		internal string username = "Player";
+
+		public void checkSessionValidityOnServer(Action<bool> completionHandler)
+		{
+			completionHandler(FacebookCombo.sessionValid);
+		}
+
+		// The Graph API's answer: {"data":[{"user":{"id","name"},"score":N}]}.
+		public void getScores(string userId, Action<string, object> onComplete)
+		{
+			var rows = scores.Select((s, i) => new Dictionary<string, object> { { "user", new Dictionary<string, string> { { "id", i.ToString() }, { "name", s.Key } } }, { "score", s.Value } });
+			onComplete(null, JsonSerializer.Serialize(new Dictionary<string, object> { { "data", rows.ToList() } }));
+		}
+
+		public void getMe(Action<string, FacebookMeResult> completionHandler)
+		{
+			completionHandler(null, new FacebookMeResult { username = username });
+		}
+	}
+}
