@@ -98,6 +98,12 @@ public static class GameScene
 		{
 			goMenu.transform.Find("Backdrop");
 		}
+		// The shop button of the screens that open the shop over themselves; they
+		// start before those screens' scripts hide their panels.
+		foreach (string path in new[] { "GameOverMenu_1/Button_Shop", "Challenges/ChallengesHome/Button_Shop", "Tasks/TasksHome/Button_Shop" })
+		{
+			sprite(goMenuGroup.transform, path, "Button_Shop").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.Home;
+		}
 		loadShop(goMenus[(int)Menus.Shop].transform);
 		loadTasks(goMenus[(int)Menus.Tasks].transform);
 		loadChallenges(goMenus[(int)Menus.ChallengesMenu].transform);

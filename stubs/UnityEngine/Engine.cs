@@ -209,11 +209,12 @@ namespace UnityEngine.StandIn
 			Step();
 		}
 
+		// A script enabled during the pass is first called in the next one.
 		static void SendAll(string message)
 		{
-			foreach (MonoBehaviour b in behaviours.ToArray())
+			foreach (MonoBehaviour b in behaviours.FindAll(o => o.live && o.started))
 			{
-				if (b.live && b.started)
+				if (b.live)
 				{
 					Send(b, message);
 				}
