@@ -51,7 +51,7 @@ public static class Commands
 				Engine.Show(argument).ForEach(Say);
 				break;
 			default:
-				Say("unknown command: " + line.Trim() + " (wait S, click PATH, key NAME, swipe left|right|up|down, show PATH)");
+				Say("unknown command: " + line.Trim() + " (wait S, click PATH, key NAME, swipe left|right|up|down, show PATH; PATH#N is the Nth object that matches PATH)");
 				break;
 		}
 	}

@@ -464,8 +464,8 @@ public class CharactersTabScript : MonoBehaviour {
 		// highlight color
 		Color iconColor = ButtonList[1].GetComponent <UISprite>().color;
 		// The check uses selectedIndex rather than id. All callers pass selectedIndex, so the two
-		// are the same. For an equipped character the price text is replaced by localized text 3.
-		if (hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Equipped) {
+		// are the same. For an owned character the price text is replaced by localized text 3.
+		if (hGameController.getCharacterCharacter (selectedIndex).ownershipState != OwnershipState.NotOwned) {
 			iconColor.a = 1f;
 			uilCost.text = hMenuScript.getLocalizedUIText (3);
 		}

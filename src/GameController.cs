@@ -27,6 +27,7 @@ public class GameController : MonoBehaviour
 	private List<CharacterCharacter> characters = new List<CharacterCharacter>();
 	private List<CharacterAccessory> accessories = new List<CharacterAccessory>();
 	private List<IAP> iapList = new List<IAP>();
+	private Utility[] utilities = new Utility[Enum.GetNames(typeof(Utilities)).Length];
 	private bool isIAPDataDownloaded = false;
 
 	// The in-game model of the equipped skin, made by instantiateCharacter.
@@ -54,6 +55,7 @@ public class GameController : MonoBehaviour
 		loadCharacterSkins();
 		loadCharacterAccessories();
 		loadIAPList();
+		loadUtilities();
 		PlayerPrefs2.save();
 	}
 
@@ -168,6 +170,22 @@ public class GameController : MonoBehaviour
 			iap.isPremium = f[5] == "1";
 			iap.storeID = f[6];
 			iapList.Add(iap);
+		}
+	}
+
+	// The utility lines of DataFiles.Powerups: name;cost;upgrade value.
+	private void loadUtilities()
+	{
+		foreach (string line in getFileData(DataFiles.Powerups))
+		{
+			string[] f = line.Split(';');
+			Utilities type;
+			if (Enum.TryParse(f[0], out type))
+			{
+				utilities[(int)type].cost = int.Parse(f[1]);
+				utilities[(int)type].upgradeValue = float.Parse(f[2], CultureInfo.InvariantCulture);
+				utilities[(int)type].ownedCount = PlayerPrefs2.getInt("UtilityOwned_" + type);
+			}
 		}
 	}
 
@@ -462,6 +480,22 @@ public class GameController : MonoBehaviour
 				goCharacterModel.transform.Find(path).gameObject.SetActive(accessory.ownershipState == OwnershipState.Equipped);
 			}
 		}
+	}
+	#endregion
+
+	#region utilities
+	public Utility getUtility(Utilities type)
+	{
+		return utilities[(int)type];
+	}
+
+	/// <summary>
+	/// Adds a change to how many of the utility the player owns.
+	/// </summary>
+	public void updateUtilityOwnedCount(Utilities type, int change)
+	{
+		utilities[(int)type].ownedCount += change;
+		store("UtilityOwned_" + type, utilities[(int)type].ownedCount);
 	}
 	#endregion
 

@@ -400,9 +400,21 @@ public class MenuScript : MonoBehaviour
 		AnalyticsController.LogEvent(AnalyticsEvents.IAPPopupDisplayed.ToString());
 	}
 
+	/// <summary>
+	/// Cancel closes the popup; Buy also leads to the shop's IAP tab, except over a run's revive offer.
+	/// </summary>
 	public void handlerIAPPopupMenu(bool buy)
 	{
 		CloseMenu((int)Menus.IAP_Popup);
+		if (buy && currentMenu == Menus.Shop)
+		{
+			hShopScript.CloseMenu((int)hShopScript.getCurrentMenu());
+			hShopScript.ShowMenu((int)ShopMenus.IAPs);
+		}
+		else if (buy && currentMenu != Menus.Revive)
+		{
+			GameObject.Find("Controllers").GetComponent<NotificationSystemActionHandler>().showShopIAPTab();
+		}
 		AnalyticsController.LogEvent((buy ? AnalyticsEvents.IAPPopupBuyButton : AnalyticsEvents.IAPPopupCancelButton).ToString());
 		if (onIAPPopupClosed != null)
 		{

@@ -16,11 +16,16 @@ public class PowerupController : MonoBehaviour
 	{
 		powerups = new Powerup[Enum.GetNames(typeof(Powerups)).Length];
 		// One powerup per line: name;level count;duration per level;upgrade cost per level after
-		// the first;shop description per level. Lists inside a field are separated by commas.
+		// the first;shop description per level. Lists inside a field are separated by commas. The
+		// file's utility lines are GameController's.
 		foreach (string line in GetComponent<GameController>().getFileData(DataFiles.Powerups))
 		{
 			string[] f = line.Split(';');
-			Powerups type = (Powerups)Enum.Parse(typeof(Powerups), f[0]);
+			Powerups type;
+			if (!Enum.TryParse(f[0], out type))
+			{
+				continue;
+			}
 			Powerup powerup = new Powerup();
 			powerup.levelCount = int.Parse(f[1]);
 			powerup.duration = Array.ConvertAll(f[2].Split(','), d => float.Parse(d, System.Globalization.CultureInfo.InvariantCulture));
@@ -74,6 +79,19 @@ public class PowerupController : MonoBehaviour
 	public Powerup getPowerup(Powerups type)
 	{
 		return powerups[(int)type];
+	}
+
+	/// <summary>
+	/// One level up, up to the last, kept through PlayerPrefs2.
+	/// </summary>
+	public void upgradePowerup(Powerups type)
+	{
+		if (powerups[(int)type].currentLevel + 1 < powerups[(int)type].levelCount)
+		{
+			powerups[(int)type].currentLevel++;
+			PlayerPrefs2.setInt("PowerupLevel_" + type, powerups[(int)type].currentLevel);
+			PlayerPrefs2.save();
+		}
 	}
 
 	public bool isPowerupActive(Powerups type)

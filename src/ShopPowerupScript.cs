@@ -22,12 +22,17 @@ public class ShopPowerupScript : MonoBehaviour
 	private ShopScript hShopScript;
 	private PowerupController hPowerupController;
 	private MenuScript hMenuScript;
+	private GameController hGameController;
+	private MissionsController hMissionsController;
 
 	void Start()
 	{
 		hShopScript = GameObject.Find("GUIGroup/MenuGroup/Shop").GetComponent<ShopScript>();
 		hPowerupController = GameObject.Find("Player").GetComponent<PowerupController>();
 		hMenuScript = GameObject.Find("GUIGroup/MenuGroup").GetComponent<MenuScript>();
+		hGameController = GameObject.Find("Player").GetComponent<GameController>();
+		hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
+		UIEventListener.Get(transform.Find("Details/Button_Upgrade").gameObject).onClick += handleUpgradeButton;
 		uisBackground = transform.Find("Background").GetComponent<UISprite>();
 		uilTitle = transform.Find("Text_Title").GetComponent<UILabel>();
 		uilLevel = transform.Find("Text_Level").GetComponent<UILabel>();
@@ -58,6 +63,32 @@ public class ShopPowerupScript : MonoBehaviour
 		itemMaximized = state;
 		NGUITools.SetActive(goDetails, state);
 		hShopScript.shiftPowerupItemsVertically(state, itemIndex);
+	}
+
+	/// <summary>
+	/// Spends coins on the next level, or offers more coins when there are too few; nothing past the
+	/// last level.
+	/// </summary>
+	private void handleUpgradeButton(GameObject button)
+	{
+		Powerups type = (Powerups)itemIndex;
+		Powerup powerup = hPowerupController.getPowerup(type);
+		if (powerup.currentLevel + 1 >= powerup.levelCount)
+		{
+			return;
+		}
+		int cost = powerup.upgradeCost[powerup.currentLevel];
+		if (hGameController.getUserStandardCurrency() < cost)
+		{
+			hMenuScript.ShowIAPMenu(cost, false);
+			return;
+		}
+		hGameController.updateUserStandardCurrency(-cost);
+		hPowerupController.upgradePowerup(type);
+		hMissionsController.incrementMissionCount(MissionTypes.UpgradePowerup);
+		AnalyticsController.LogEvent(type + "Upgrade");
+		hShopScript.updateCurrencyOnHeader();
+		updatePowerupItem();
 	}
 
 	// The level reached, and what the next one gives and costs.

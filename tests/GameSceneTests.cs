@@ -136,7 +136,8 @@ public class GameSceneTests
 		hGameController.purchaseInAppSKU("marbles_small");
 		Assert.Equal(12, hGameController.getUserPremiumCurrency());
 		hGameController.downloadIAPDataFromStore();
-		Assert.False(hGameController.didIAPDataDownloadAfterLaunch());
+		Assert.True(hGameController.didIAPDataDownloadAfterLaunch());
+		Assert.Equal(0.99f, hGameController.getIAPList()[0].cost);
 	}
 
 	[Fact]

@@ -175,10 +175,13 @@ public static class GameScene
 	private static void loadShop(Transform tShop)
 	{
 		GameObject goIAPItem = Engine.Asset("IAPItem");
+		sprite(goIAPItem.transform, "Buttons/Button_Buy", "Button_Buy");
 		goIAPItem.AddComponent<ShopIAPScript>();
 		GameObject goCostumeItem = Engine.Asset("CostumeItem");
+		sprite(goCostumeItem.transform, "Group_1/Button_Buy", "Button_Buy");
 		goCostumeItem.AddComponent<ShopCostumeScript>();
 		GameObject goAccessoryItem = Engine.Asset("AccessoryItem");
+		sprite(goAccessoryItem.transform, "Group_1/Button_Buy", "Button_Buy");
 		goAccessoryItem.AddComponent<ShopAccessoryRevScript>();
 		ShopScript hShopScript = tShop.gameObject.AddComponent<ShopScript>();
 		hShopScript.iapGUIItem = goIAPItem;
@@ -204,6 +207,7 @@ public static class GameScene
 			label(tItem, "Text_Title");
 			label(tItem, "Text_Level");
 			label(tItem, "Details/Text_Description");
+			sprite(tItem, "Details/Button_Upgrade", "Button_Upgrade");
 			label(tItem, "Details/Button_Upgrade/Text_Cost");
 			tItem.gameObject.AddComponent<ShopPowerupScript>();
 		}
@@ -211,10 +215,16 @@ public static class GameScene
 		{
 			Transform tItem = sprite(tShop, "UtilitiesTab/ItemGroup/Utility_" + utility, "Utility_" + utility).transform;
 			label(tItem, "Text_Owned");
+			sprite(tItem, "Button_Buy", "Button_Buy");
+			label(tItem, "Button_Buy/Text_Cost");
 			tItem.gameObject.AddComponent<ShopUtilityScript>().utility = utility;
 		}
 
 		Transform tCharacters = tShop.Find("CharactersTab");
+		foreach (string button in new[] { "DescriptionGroup/Buttons/NotOwned", "DescriptionGroup/Buttons/Owned", "DescriptionGroup/Buttons/Equipped", "Buttons/character", "Buttons/costume", "Buttons/Icon_LeftArrow", "Buttons/Icon_RightArrow" })
+		{
+			sprite(tCharacters, button, button.Substring(button.LastIndexOf('/') + 1));
+		}
 		tCharacters.gameObject.AddComponent<SwipeControls>();
 		CharactersTabScript hCharactersTabScript = tCharacters.gameObject.AddComponent<CharactersTabScript>();
 		hCharactersTabScript.center = tCharacters.Find("Center");

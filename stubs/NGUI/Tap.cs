@@ -5,10 +5,28 @@ namespace UnityEngine.StandIn
 {
 	public static partial class Engine
 	{
+		// The active object at PATH, or with PATH#N the Nth of those that match, counting from 1.
+		static GameObject FindNth(string path)
+		{
+			int hash = path.LastIndexOf('#');
+			int n;
+			if (hash < 0 || !int.TryParse(path.Substring(hash + 1), out n))
+			{
+				return Find(path);
+			}
+			string[] parts = path.Substring(0, hash).TrimStart('/').Split('/');
+			List<GameObject> found = new List<GameObject>();
+			foreach (GameObject root in Roots)
+			{
+				Walk(root, false, g => { if (g.name == parts[parts.Length - 1] && Matches(g, parts, path.StartsWith("/"))) found.Add(g); });
+			}
+			return n >= 1 && n <= found.Count ? found[n - 1] : null;
+		}
+
 		// NGUI points UICamera.lastHit at the collider, then sends OnPress(true), OnPress(false) and OnClick.
 		public static string Click(string path)
 		{
-			GameObject go = Find(path);
+			GameObject go = FindNth(path);
 			if (go == null)
 			{
 				return "click: no active object at " + path;
@@ -32,7 +50,7 @@ namespace UnityEngine.StandIn
 		public static List<string> Show(string path)
 		{
 			List<string> lines = new List<string>();
-			GameObject top = Find(path);
+			GameObject top = FindNth(path);
 			if (top == null)
 			{
 				lines.Add("show: no active object at " + path);
