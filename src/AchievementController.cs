@@ -195,7 +195,8 @@ public class AchievementController : MonoBehaviour {
 		{
 			if (checkCompletion (index))
 			{
-				SwitchGPGSGameCenter.incrementAchievement (achievementsList [index].achievementID, 10000, 10000, 10000);
+				// Reports the steps left, on the same 10000-step scale as the branch below.
+				SwitchGPGSGameCenter.incrementAchievement (achievementsList [index].achievementID, 10000, (int)(10000f / achievementsList [index].totalCount * achievementsList [index].previousProgress), 10000);
 			}
 			else
 			{

@@ -14,6 +14,7 @@ public class ChallengesScript : MonoBehaviour
 	UILabel uilTitle;
 	UILabel[] uilMissionDescriptions;
 	UISprite[] uisMissionIcons;
+	MissionsButtonHandler[] hMissionsButtonHandlers;
 	Transform tMissionProgressBar;
 	UILabel uilCurrentMultiplier;
 	UILabel uilNextMultiplier;
@@ -52,11 +53,13 @@ public class ChallengesScript : MonoBehaviour
 		int missionCount = hMissionsController.getActiveMissionCount();
 		uilMissionDescriptions = new UILabel[missionCount];
 		uisMissionIcons = new UISprite[missionCount];
+		hMissionsButtonHandlers = new MissionsButtonHandler[missionCount];
 		for (int i = 0; i < missionCount; i++)
 		{
 			Transform tItem = tMissions.Find("MissionItems/Item_" + i);
 			uilMissionDescriptions[i] = tItem.Find("Description").GetComponent<UILabel>();
 			uisMissionIcons[i] = tItem.Find("Icon").GetComponent<UISprite>();
+			hMissionsButtonHandlers[i] = tItem.GetComponent<MissionsButtonHandler>();
 		}
 
 		for (int i = 0; i < goChallengesMenus.Length; i++)
@@ -134,7 +137,7 @@ public class ChallengesScript : MonoBehaviour
 		{
 			for (int i = 0; i < uilMissionDescriptions.Length; i++)
 			{
-				updateMissionDescription(i);
+				updateMissionRow(i);
 			}
 			resetMultiplierValues();
 			tMissionProgressBar.localScale = new Vector3(hMissionsController.getMissionProgressPercentage(), 1, 1);
@@ -174,9 +177,19 @@ public class ChallengesScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The mission row's description with its progress, and its icon.
+	/// After a skip: the row brought up to date, and every row's skip cost.
 	/// </summary>
 	public void updateMissionDescription(int missionIndex)
+	{
+		foreach (MissionsButtonHandler hMissionsButtonHandler in hMissionsButtonHandlers)
+		{
+			hMissionsButtonHandler.updateMissionSkipCost(hMissionsController.getMissionSkipCost());
+		}
+		updateMissionRow(missionIndex);
+	}
+
+	// The mission row's description with its progress, and its icon.
+	private void updateMissionRow(int missionIndex)
 	{
 		MissionDetail mission = hMissionsController.getCurrentMissionDetail(missionIndex);
 		if (mission.progressCount >= mission.totalCount)

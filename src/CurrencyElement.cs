@@ -14,12 +14,14 @@ public class CurrencyElement : MonoBehaviour
 	private Transform tPlayer;
 	private GameController hGameController;
 	private HUDController hHUDController;
+	private MissionsController hMissionsController;
 
 	void Start()
 	{
 		tPlayer = GameObject.Find("Player").transform;
 		hGameController = GameObject.Find("Player").GetComponent<GameController>();
 		hHUDController = GameObject.Find("GUIGroup/HUDGroup").GetComponent<HUDController>();
+		hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
 	}
 
 	/// <summary>
@@ -48,6 +50,7 @@ public class CurrencyElement : MonoBehaviour
 			gameObject.SetActive(false);
 			hGameController.updateUserStandardCurrency(1);
 			hHUDController.addCurrency(1);
+			hMissionsController.incrementMissionCount(MissionTypes.StandardCurrency);
 		}
 	}
 }

@@ -14,6 +14,7 @@ public class HUDController : MonoBehaviour
 	public UILabel uilCurrency;
 
 	private float runScore;
+	private float runDistance;
 	private int runCurrency;
 
 	private GameController hGameController;
@@ -40,7 +41,13 @@ public class HUDController : MonoBehaviour
 	/// </summary>
 	public void addDistance(float distance)
 	{
+		runDistance += distance;
 		runScore += distance * hGameController.getDefaultScoreMultiplier();
+	}
+
+	public float getCurrentRunDistance()
+	{
+		return runDistance;
 	}
 
 	public void addCurrency(int amount)
@@ -62,6 +69,7 @@ public class HUDController : MonoBehaviour
 	public void resetRun()
 	{
 		runScore = 0;
+		runDistance = 0;
 		runCurrency = 0;
 	}
 }

@@ -33,6 +33,8 @@ public class InGameController : MonoBehaviour
 	private ElementsGenerator hElementsGenerator;
 	private HUDController hHUDController;
 	private OpeningSetController hOpeningSetController;
+	private MissionsController hMissionsController;
+	private AchievementController hAchievementController;
 
 	void Start()
 	{
@@ -46,6 +48,8 @@ public class InGameController : MonoBehaviour
 		hElementsGenerator = GameObject.Find("Controllers").GetComponent<ElementsGenerator>();
 		hHUDController = GameObject.Find("GUIGroup/HUDGroup").GetComponent<HUDController>();
 		hOpeningSetController = hMenuScript.hOpeningSetController;
+		hMissionsController = GetComponent<MissionsController>();
+		hAchievementController = GetComponent<AchievementController>();
 	}
 
 	/// <summary>
@@ -61,6 +65,7 @@ public class InGameController : MonoBehaviour
 		hHUDController.toggleHUD(true);
 		gamePaused = false;
 		hPlayerController.startRunning();
+		hMissionsController.incrementMissionCount(MissionTypes.StartGame);
 		AnalyticsController.LogEvent(AnalyticsEvents.RunStart.ToString());
 
 		yield return new WaitForSeconds(launchAnimationTime);
@@ -100,16 +105,21 @@ public class InGameController : MonoBehaviour
 	{
 		gamePaused = false;
 		hPlayerController.revive();
+		hMissionsController.incrementMissionCount(MissionTypes.Revive);
 		AnalyticsController.LogEvent(AnalyticsEvents.Revive.ToString());
 	}
 
 	/// <summary>
-	/// The run is over: the high score and the exploration are kept, and the first game-over
-	/// screen shows the run.
+	/// The run is over: its score and distance count for the missions and achievements, the high
+	/// score and the exploration are kept, and the first game-over screen shows the run.
 	/// </summary>
 	public void endRun()
 	{
 		int score = Mathf.RoundToInt(hHUDController.getCurrentRunAccumulatedScore());
+		hMissionsController.incrementMissionCount(MissionTypes.Score, score);
+		hMissionsController.incrementMissionCount(MissionTypes.Distance, Mathf.RoundToInt(hHUDController.getCurrentRunDistance()));
+		hAchievementController.updateAllAchievementData();
+		PlayerPrefs2.save();
 		bool isNewHighScore = hGameController.updateUserHighScore(score);
 		hMiniMapController.saveAllTimeExplorationDataToDevice();
 		hPatchController.logAnalyticEvents();

@@ -17,10 +17,12 @@ public class MissionsController : MonoBehaviour
 	private int missionSkipCost;
 
 	private GameController hGameController;
+	private AchievementController hAchievementController;
 
 	void Awake()
 	{
 		hGameController = GetComponent<GameController>();
+		hAchievementController = GetComponent<AchievementController>();
 		// One mission per line: description;total count;MissionTypes name.
 		foreach (string line in hGameController.getFileData(DataFiles.Missions))
 		{
@@ -58,16 +60,22 @@ public class MissionsController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// One more of the kind for every active mission that counts it.
+	/// One more of the kind for every active mission that counts it, and for the achievements.
 	/// </summary>
 	public void incrementMissionCount(MissionTypes type)
 	{
+		incrementMissionCount(type, 1);
+	}
+
+	public void incrementMissionCount(MissionTypes type, int count)
+	{
+		hAchievementController.incrementAchievementCount(type, count);
 		for (int i = 0; i < activeMissionCount; i++)
 		{
 			MissionDetail mission = getCurrentMissionDetail(i);
 			if (mission.type == type && mission.progressCount < mission.totalCount)
 			{
-				mission.progressCount++;
+				mission.progressCount = Mathf.Min(mission.totalCount, mission.progressCount + count);
 				PlayerPrefs2.setInt("MissionProgress_" + i, mission.progressCount);
 				if (mission.progressCount >= mission.totalCount)
 				{

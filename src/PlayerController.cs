@@ -51,6 +51,7 @@ public class PlayerController : MonoBehaviour
 	private PowerupController hPowerupController;
 	private ElementsGenerator hElementsGenerator;
 	private HUDController hHUDController;
+	private MissionsController hMissionsController;
 
 	void Awake()
 	{
@@ -63,6 +64,7 @@ public class PlayerController : MonoBehaviour
 		hInGameController = GetComponent<InGameController>();
 		hPatchController = GetComponent<PatchController>();
 		hPowerupController = GetComponent<PowerupController>();
+		hMissionsController = GetComponent<MissionsController>();
 	}
 
 	void Start()
@@ -90,11 +92,13 @@ public class PlayerController : MonoBehaviour
 		{
 			jumpStartTime = Time.time;
 			duckStartTime = -100;
+			hMissionsController.incrementMissionCount(MissionTypes.Jump);
 		}
 		else if (swipe == SwipeDirection.Duck)
 		{
 			duckStartTime = Time.time;
 			jumpStartTime = -100;
+			hMissionsController.incrementMissionCount(MissionTypes.Duck);
 		}
 	}
 
@@ -252,6 +256,7 @@ public class PlayerController : MonoBehaviour
 		lateralOffset = 0;
 		transform.position = new Vector3(middle.x, transform.position.y, middle.z);
 		transform.rotation = Quaternion.LookRotation(getCurrentForwardUnitVector());
+		hMissionsController.incrementMissionCount(currentDirection == turnedTo(previousDirection, SwipeDirection.Left) ? MissionTypes.TurnLeft : MissionTypes.TurnRight);
 		hPatchController.handlePlayerTurn();
 	}
 	#endregion

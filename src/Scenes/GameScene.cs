@@ -253,7 +253,24 @@ public static class GameScene
 		label(tTasks, "TasksHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency");
 		label(tTasks, "TasksHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency");
 		label(tTasks, "SettingsTab/Visual/Text_BuildVersion");
-		tTasks.Find("SettingsTab").gameObject.AddComponent<SettingsTabController>();
+		Transform tSettings = tTasks.Find("SettingsTab");
+		foreach (string toggle in new[] { "Sound", "Music" })
+		{
+			sprite(tSettings, toggle + "/RadioButton", toggle + "_RadioButton");
+			sprite(tSettings, toggle + "/RadioButton/ON", toggle + "_ON");
+			sprite(tSettings, toggle + "/RadioButton/OFF", toggle + "_OFF");
+		}
+		foreach (string button in new[] { "Button_Credits", "Button_PrivacyPolicy", "Button_TermsService" })
+		{
+			sprite(tSettings, "Buttons/" + button, button);
+		}
+		sprite(tSettings, "Credits/Button_Back", "Button_Back");
+		tSettings.Find("Credits/Credits").gameObject.AddComponent<UIScrollView>();
+		SettingsTabController hSettingsTabController = tSettings.gameObject.AddComponent<SettingsTabController>();
+		hSettingsTabController.creditsHeading = Engine.Asset("CreditsHeading");
+		hSettingsTabController.creditsHeading.AddComponent<UILabel>();
+		hSettingsTabController.creditsName = Engine.Asset("CreditsName");
+		hSettingsTabController.creditsName.AddComponent<UILabel>();
 
 		GameObject goAchievement = Engine.Asset("AchievementItem");
 		label(goAchievement.transform, "Group_01/Text_Title");

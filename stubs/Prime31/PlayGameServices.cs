@@ -54,3 +54,20 @@ namespace Prime31
 		}
 	}
 }
+
+namespace UnityEngine.StandIn
+{
+	public static partial class Engine
+	{
+		// The plug-ins keep their state in the program's memory: a new start begins without it.
+		static void ResetServices()
+		{
+			Prime31.PlayGameServices.signedIn = false;
+			Prime31.PlayGameServices.scores.Clear();
+			Prime31.PlayGameServices.achievementSteps.Clear();
+			Prime31.PlayGameServices.unlockedAchievements.Clear();
+			Prime31.FacebookCombo.sessionValid = false;
+			Prime31.Facebook.instance.scores.Clear();
+		}
+	}
+}

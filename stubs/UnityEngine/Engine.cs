@@ -87,6 +87,7 @@ namespace UnityEngine.StandIn
 			Application.openedURLs.Clear();
 			animationEvents.Clear();
 			contacts.Clear();
+			ResetServices();
 			quitting = false;
 		}
 
