@@ -110,12 +110,32 @@ public class InGameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The run is over: its score and distance count for the missions and achievements, the high
-	/// score and the exploration are kept, and the first game-over screen shows the run.
+	/// The run is over: the first game-over screen shows it.
 	/// </summary>
 	public void endRun()
 	{
 		int score = Mathf.RoundToInt(hHUDController.getCurrentRunAccumulatedScore());
+		bool isNewHighScore = finishRun(score);
+		uilGameOverScore.text = hMenuScript.parseCurrencyToString(score);
+		uilGameOverCurrency.text = hMenuScript.parseCurrencyToString(hHUDController.getCurrentRunCurrency());
+		uilGameOverHighScore.text = (isNewHighScore ? "New high score: " : "High score: ") + hMenuScript.parseCurrencyToString(hGameController.getUserHighScore());
+		hMenuScript.ShowMenu((int)Menus.GameOverMenu_0);
+	}
+
+	/// <summary>
+	/// The run is left from the pause menu: it is over, and the main menu comes back.
+	/// </summary>
+	public void quitRun()
+	{
+		finishRun(Mathf.RoundToInt(hHUDController.getCurrentRunAccumulatedScore()));
+		restartWorld();
+		hMenuScript.ShowMenu((int)Menus.MainMenu);
+	}
+
+	// The run's score and distance count for the missions and achievements, and the high score and
+	// the exploration are kept; says whether the score is a new high score.
+	private bool finishRun(int score)
+	{
 		hMissionsController.incrementMissionCount(MissionTypes.Score, score);
 		hMissionsController.incrementMissionCount(MissionTypes.Distance, Mathf.RoundToInt(hHUDController.getCurrentRunDistance()));
 		hAchievementController.updateAllAchievementData();
@@ -130,14 +150,12 @@ public class InGameController : MonoBehaviour
 		}
 
 		hHUDController.toggleHUD(false);
-		uilGameOverScore.text = hMenuScript.parseCurrencyToString(score);
-		uilGameOverCurrency.text = hMenuScript.parseCurrencyToString(hHUDController.getCurrentRunCurrency());
-		uilGameOverHighScore.text = (isNewHighScore ? "New high score: " : "High score: ") + hMenuScript.parseCurrencyToString(hGameController.getUserHighScore());
-		hMenuScript.ShowMenu((int)Menus.GameOverMenu_0);
+		return isNewHighScore;
 	}
 
 	/// <summary>
-	/// The game-over screens' buttons: Next to the second screen, Play for a new run, MainMenu home.
+	/// The game-over screens' buttons: Next to the second screen, Play for a new run, MainMenu home,
+	/// MiniMap over the screen.
 	/// </summary>
 	public void procesClicksDeathMenu(GameOverMenuEvents gameOverEvent)
 	{
@@ -156,6 +174,9 @@ public class InGameController : MonoBehaviour
 				hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());
 				restartWorld();
 				hMenuScript.ShowMenu((int)Menus.MainMenu);
+				break;
+			case GameOverMenuEvents.MiniMap:
+				hMenuScript.ShowMenu((int)Menus.MiniMap);
 				break;
 		}
 	}

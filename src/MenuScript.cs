@@ -60,6 +60,8 @@ public class MenuScript : MonoBehaviour
 	private ChallengesScript hChallengesScript;
 	private PauseMenuScript hPauseMenuScript;
 	private PopupMenu hPopupMenu;
+	private MiniMapGUIScript hMiniMapGUIScript;
+	private MiniMapController hMiniMapController;
 
 	void Awake()
 	{
@@ -89,6 +91,8 @@ public class MenuScript : MonoBehaviour
 		hChallengesScript = goMenus[(int)Menus.ChallengesMenu].GetComponent<ChallengesScript>();
 		hPauseMenuScript = goMenus[(int)Menus.PauseMenu].GetComponent<PauseMenuScript>();
 		hPopupMenu = goMenus[(int)Menus.GenericPopup].GetComponent<PopupMenu>();
+		hMiniMapGUIScript = goMenus[(int)Menus.MiniMap].GetComponent<MiniMapGUIScript>();
+		hMiniMapController = GameObject.Find("Player").GetComponent<MiniMapController>();
 		StartCoroutine(showMainMenu());
 	}
 
@@ -130,6 +134,9 @@ public class MenuScript : MonoBehaviour
 					break;
 				case Menus.GenericPopup:
 					hitGenericPopupBackButton();
+					break;
+				case Menus.MiniMap:
+					closeTheMiniMap();
 					break;
 				case Menus.IAP_Popup:
 					handlerIAPPopupMenu(false);
@@ -234,6 +241,18 @@ public class MenuScript : MonoBehaviour
 		else if (index == (int)Menus.PauseMenu)
 		{
 			hPauseMenuScript.SendMessage("init");
+		}
+		else if (index == (int)Menus.MiniMap)
+		{
+			// The explored tiles of all time, where the player is, and this run's share when the
+			// map is opened during or after one.
+			hMiniMapGUIScript.launchedDuringOrAfterARun(menuBeneathMiniMap == Menus.PauseMenu || menuBeneathMiniMap == Menus.GameOverMenu_1);
+			hMiniMapGUIScript.updateMiniMapExplorationHighlights(hMiniMapController.getAllTimeExplorationStatusArray());
+			ArrayIndex2D location = hMiniMapController.getLastUpdatedLocation();
+			hMiniMapGUIScript.updateCurrentLocation(location.row, location.column, true);
+			hMiniMapGUIScript.updateProgressBarOneTime(hMiniMapController.getOneTimeExplorationPercentage());
+			hMiniMapGUIScript.updateProgressBarAllTIme(hMiniMapController.getAllTimeExplorationPercentage());
+			AnalyticsController.LogEvent(AnalyticsEvents.MapOpened.ToString());
 		}
 		else if (index == (int)Menus.GameOverMenu_1)
 		{
@@ -378,7 +397,8 @@ public class MenuScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No closes the question; Yes over the main menu quits the game.
+	/// No closes the question; Yes over the main menu quits the game, and over the pause menu ends
+	/// the run.
 	/// </summary>
 	public void handlerExitGamePopup(ExitGameOptions option)
 	{
@@ -386,6 +406,22 @@ public class MenuScript : MonoBehaviour
 		if (option == ExitGameOptions.Yes && currentMenu == Menus.MainMenu)
 		{
 			Application.Quit();
+		}
+		else if (option == ExitGameOptions.Yes && currentMenu == Menus.PauseMenu)
+		{
+			CloseMenu((int)Menus.PauseMenu);
+			hInGameController.quitRun();
+		}
+	}
+
+	/// <summary>
+	/// The map's Back returns to the menu it was opened from.
+	/// </summary>
+	public void handlerMiniMap(Transform button)
+	{
+		if (button.name == "Button_Back")
+		{
+			closeTheMiniMap();
 		}
 	}
 

@@ -65,6 +65,15 @@ public static class GameScene
 		{
 			hPatchController.patchTileRow[i] = new PatchGridRow { column = new GameObject[10] };
 		}
+		// The cells off the route hold a blank tile with no PatchProperties: an empty cell.
+		GameObject goEmptyTile = Engine.Asset("EmptyTile");
+		foreach (PatchGridRow row in hPatchController.patchTileRow)
+		{
+			for (int i = 0; i < row.column.Length; i++)
+			{
+				row.column[i] = goEmptyTile;
+			}
+		}
 		for (int i = 0; i < route.GetLength(0); i++)
 		{
 			hPatchController.patchTileRow[route[i, 0]].column[route[i, 1]] = tile(route[i, 0], route[i, 1], (Directions)route[i, 2], (Directions)route[i, 3]);
@@ -109,6 +118,7 @@ public static class GameScene
 		loadChallenges(goMenus[(int)Menus.ChallengesMenu].transform);
 		loadPause(goMenus[(int)Menus.PauseMenu].transform);
 		loadGenericPopup(goMenus[(int)Menus.GenericPopup].transform);
+		loadMiniMap(goMenus[(int)Menus.MiniMap].transform);
 
 		MenuScript hMenuScript = goMenuGroup.AddComponent<MenuScript>();
 		hMenuScript.goMenus = goMenus;
@@ -130,7 +140,7 @@ public static class GameScene
 		hInGameController.uilGameOverCurrency = label(tGameOver, "Coins");
 		hInGameController.uilGameOverHighScore = label(tGameOver, "HighScore");
 		sprite(tGameOver, "Button_Next", "Button_Next").gameObject.AddComponent<GameOverButtonHandler>().eventType = GameOverMenuEvents.Next;
-		foreach (GameOverMenuEvents gameOverEvent in new[] { GameOverMenuEvents.Play, GameOverMenuEvents.MainMenu })
+		foreach (GameOverMenuEvents gameOverEvent in new[] { GameOverMenuEvents.Play, GameOverMenuEvents.MainMenu, GameOverMenuEvents.MiniMap })
 		{
 			sprite(goMenus[(int)Menus.GameOverMenu_1].transform, "Button_" + gameOverEvent, "Button_" + gameOverEvent).gameObject.AddComponent<GameOverButtonHandler>().eventType = gameOverEvent;
 		}
@@ -337,6 +347,24 @@ public static class GameScene
 			label(tPopup, "Buttons/button" + i + "/Label");
 		}
 		tPopup.gameObject.AddComponent<PopupMenu>();
+	}
+
+	// The map: a tile per grid cell of the route, the player's marker, the two exploration bars and Back.
+	private static void loadMiniMap(Transform tMiniMap)
+	{
+		tMiniMap.Find("Map/TilesParent/LocationMarker");
+		foreach (string bar in new[] { "OneTime", "AllTime" })
+		{
+			tMiniMap.Find("ProgressBar" + bar + "/ProgressBar/Clipper").gameObject.AddComponent<UIPanel>();
+			tMiniMap.Find("ProgressBar" + bar + "/ProgressBar/Clipper/bar").gameObject.AddComponent<UISprite>().width = 100;
+			label(tMiniMap, "ProgressBar" + bar + "/ProgressBarForeground/ProgressText/Completion_Percentage_" + bar + "_Text");
+		}
+		sprite(tMiniMap, "Button_Back", "Button_Back").gameObject.AddComponent<MiniMapButtonHandler>();
+		MiniMapGUIScript hMiniMapGUIScript = tMiniMap.gameObject.AddComponent<MiniMapGUIScript>();
+		hMiniMapGUIScript.goMapTile = Engine.Asset("MapTile");
+		hMiniMapGUIScript.goMapTile.AddComponent<UISprite>();
+		hMiniMapGUIScript.goMapTileBG = Engine.Asset("MapTileBG");
+		hMiniMapGUIScript.goMapTileBG.AddComponent<UISprite>();
 	}
 
 	// A leaderboard with its rows' prefab: a name and a score.
