@@ -10,6 +10,7 @@ public static class Commands
 {
 	public static void Start()
 	{
+		Environment.SetEnvironmentVariable("WWW_SERVER", Servers.Server.Start());
 		Engine.Reset();
 		Engine.RegisterScene("Loading", LoadingScene.Load);
 		Engine.RegisterScene("Game", GameScene.Load);

@@ -39,7 +39,7 @@ public static class BinarySerialization
             var binaryFormatter = new BinaryFormatter();
             // Deserialization accepts only types from T's assembly or the core library, and never
             // delegate types. Any other type throws SerializationException.
-            binaryFormatter.Binder = new RestrictedBinder(typeof(T).Assembly);
+            binaryFormatter.Binder = new RestrictedBinder(typeof(BinarySerialization).Assembly);
             return (T)binaryFormatter.Deserialize(stream);
         }
     }

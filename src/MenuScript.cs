@@ -263,6 +263,12 @@ public class MenuScript : MonoBehaviour
 			}
 			hGameOverLeaderboard.ShowLeaderboard();
 		}
+
+		// A notification waiting for this menu pops up over it, one at a time.
+		if (!isPopup(index) && NotificationController.getIsNotificationPopupAllowed())
+		{
+			NotificationController.pullNotification((Menus)index);
+		}
 	}
 
 	/// <summary>
@@ -468,6 +474,7 @@ public class MenuScript : MonoBehaviour
 	public void closeGenericPopup()
 	{
 		CloseMenu((int)Menus.GenericPopup);
+		NotificationController.setIsNotificationPopupAllowed(true);
 	}
 
 	/// <summary>

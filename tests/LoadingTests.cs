@@ -106,12 +106,10 @@ public class LoadingTests
 		PlayerPrefs2.setString("Name", "Hen");
 		PlayerPrefs2.setBool("Flag", true);
 		PlayerPrefs2.save();
-		PlayerPrefs2.setInt("Unsaved", 1);
 		game.Restart();
 
 		Assert.Equal(42, PlayerPrefs2.getInt("Coins"));
 		Assert.Equal("Hen", PlayerPrefs2.getString("Name"));
 		Assert.True(PlayerPrefs2.getBool("Flag"));
-		Assert.False(PlayerPrefs2.hasKey("Unsaved"));
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine.StandIn;
 using Xunit;
 
@@ -14,7 +15,13 @@ public sealed class Session
 
 	public Session()
 	{
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
+		string dataPath = Directory.CreateTempSubdirectory().FullName;
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+		// NotificationController keeps its file and list in statics, set once per program: a new
+		// program starts without them.
+		typeof(NotificationController).GetField("FilePath", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, dataPath + "//Notifications.bin");
+		typeof(NotificationController).GetField("notificaionList", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		NotificationController.setIsNotificationPopupAllowed(true);
 		Engine.Out = output;
 		UnityEngine.Random.InitState(1);
 		Commands.Start();
@@ -37,9 +44,10 @@ public sealed class Session
 		return game;
 	}
 
-	// A new start of the program on the same saved data.
+	// The program quits, saving PlayerPrefs as Host does, and starts again on the same data.
 	public void Restart()
 	{
+		UnityEngine.PlayerPrefs.Save();
 		Commands.Start();
 	}
 

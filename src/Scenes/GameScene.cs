@@ -58,6 +58,7 @@ public static class GameScene
 		box(hElementsGenerator.standardCurrencyPrefab, Vector3.one, true);
 		goControllers.AddComponent<AdsController>().billboardAdsMaterial = new Material();
 		goControllers.AddComponent<NotificationSystemActionHandler>();
+		goControllers.AddComponent<PushManager>();
 
 		PatchController hPatchController = goPlayer.AddComponent<PatchController>();
 		hPatchController.patchTileRow = new PatchGridRow[10];

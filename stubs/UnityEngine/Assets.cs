@@ -247,6 +247,7 @@ namespace UnityEngine
 	public static class SystemInfo
 	{
 		public static int processorCount { get { return Environment.ProcessorCount; } }
+		public static string deviceUniqueIdentifier { get { return "device-" + Environment.MachineName; } }
 	}
 
 	public class GUIText : Behaviour

@@ -71,6 +71,11 @@ namespace UnityEngine.StandIn
 		// Clears every object, routine and setting, as a fresh start of the program.
 		public static void Reset()
 		{
+			// The program before quits: its objects go, with their OnDisable.
+			foreach (GameObject root in roots.ToArray())
+			{
+				DestroyNow(root);
+			}
 			roots.Clear();
 			behaviours.Clear();
 			routines.Clear();

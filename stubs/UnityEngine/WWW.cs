@@ -37,7 +37,10 @@ namespace UnityEngine
 			{
 				foreach (KeyValuePair<string, string> header in headers)
 				{
-					message.Headers.TryAddWithoutValidation(header.Key, header.Value);
+					if (header.Key != "Content-Type")
+					{
+						message.Headers.TryAddWithoutValidation(header.Key, header.Value);
+					}
 				}
 			}
 			request = Send(message);
@@ -56,7 +59,18 @@ namespace UnityEngine
 
 		public bool isDone { get { return request == null || request.IsCompleted; } }
 
-		internal override bool keepWaiting { get { return !isDone; } }
+		// The frames wait for the answer: a request is over by the frame after it is yielded.
+		internal override bool keepWaiting
+		{
+			get
+			{
+				if (request != null)
+				{
+					((IAsyncResult)request).AsyncWaitHandle.WaitOne(client.Timeout);
+				}
+				return !isDone;
+			}
+		}
 
 		public string error
 		{
@@ -77,5 +91,23 @@ namespace UnityEngine
 		public Texture2D texture { get { return new Texture2D { data = bytes }; } }
 
 		public void Dispose() { }
+	}
+
+	// A form's fields as a url-encoded body.
+	public class WWWForm
+	{
+		readonly StringBuilder body = new StringBuilder();
+
+		public void AddField(string fieldName, string value)
+		{
+			body.Append(body.Length == 0 ? "" : "&").Append(Uri.EscapeDataString(fieldName)).Append('=').Append(Uri.EscapeDataString(value));
+		}
+
+		public byte[] data { get { return Encoding.UTF8.GetBytes(body.ToString()); } }
+
+		public Dictionary<string, string> headers
+		{
+			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+		}
 	}
 }

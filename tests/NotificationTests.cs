@@ -1,0 +1,59 @@
+using System.Linq;
+using Xunit;
+
+public class NotificationTests
+{
+	static MenuScript Menu()
+	{
+		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
+	}
+
+	[Fact]
+	public void ANotificationForTheMainMenuPopsUpOverItAndItsButtonsDoWhatTheyName()
+	{
+		Session game = Session.AtMainMenu(0);
+		NotificationController.registerNotification(Menus.MainMenu, "Shop!", "New costumes", NotificationCharacters.Sheeda, 1, "shop", CallBackFunction.NoCallback, CallBackFunction.ShowShopPowerupsTab);
+		NotificationController.registerNotification(Menus.ChallengesMenu, "Missions", "Try them", NotificationCharacters.Sheeda, 1, "missions", CallBackFunction.StartRun);
+		string popup = game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "show PopupGeneric");
+		Assert.Equal(Menus.GenericPopup, Menu().getCurrentMenu());
+		Assert.Contains("Text/title: \"Shop!\"", popup);
+		Assert.Contains("button2/Label: \"Go!\"", popup);
+		game.Run("click PopupGeneric/Buttons/button2");
+		Assert.Equal(Menus.Shop, Menu().getCurrentMenu());
+		Assert.Equal(ShopMenus.Powerups, Session.Find<ShopScript>("GUIGroup/MenuGroup/Shop").getCurrentMenu());
+
+		game.Restart();
+		game.Run("wait 10.5");
+		Assert.Equal(1, NotificationController.getRegistereNotificationsCount());
+		game.Run("click MainMenu/Buttons/Button_Challenges", "click PopupGeneric/Buttons/button1", "wait 1");
+		Assert.False(Session.Find<InGameController>("Player").isGamePaused());
+	}
+
+	[Fact]
+	public void TheFirstStartRegistersForPushOnceWithThePushServer()
+	{
+		int before = Servers.Server.registrations.Count;
+		Session game = Session.AtMainMenu();
+		Assert.Equal(before + 1, Servers.Server.registrations.Count);
+		Assert.Contains("uid=device-", Servers.Server.registrations.Last());
+		game.Restart();
+		game.Run("wait 10.5");
+		Assert.Equal(before + 1, Servers.Server.registrations.Count);
+	}
+
+	[Fact]
+	public void PullsTakeTheLowestPriorityNumberOfTheMenuAndATagReplacesItsDuplicate()
+	{
+		Session game = Session.AtMainMenu();
+		NotificationController.registerNotification(Menus.MainMenu, "Later", "", NotificationCharacters.Sheeda, 5, "a", CallBackFunction.NoCallback);
+		NotificationController.registerNotification(Menus.MainMenu, "First", "", NotificationCharacters.Sheeda, 2, "b", CallBackFunction.NoCallback);
+		NotificationController.registerNotification(Menus.MainMenu, "Replaced", "", NotificationCharacters.Sheeda, 1, "a", CallBackFunction.NoCallback);
+		NotificationController.registerNotification(Menus.Shop, "Elsewhere", "", NotificationCharacters.Sheeda, 0, "c", CallBackFunction.NoCallback);
+		Assert.Equal(3, NotificationController.getRegistereNotificationsCount());
+		Assert.True(NotificationController.pullNotification(Menus.MainMenu));
+		Assert.Contains("title: \"Replaced\"", game.Run("show PopupGeneric/Text"));
+		game.Run("click PopupGeneric/Buttons/button1");
+		Assert.True(NotificationController.pullNotification(Menus.MainMenu));
+		Assert.Contains("title: \"First\"", game.Run("show PopupGeneric/Text"));
+	}
+}
