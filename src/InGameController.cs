@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using Prime31;
 
 /// <summary>
 /// Runs a run from its start to its end: launch, pause, death, revive, the end's bookkeeping, the
@@ -21,6 +22,7 @@ public class InGameController : MonoBehaviour
 	public UILabel uilGameOverHighScore;
 
 	private bool gamePaused = true;
+	private bool isHighScoreToPost = false;
 	private TutorialStages tutorialStage = TutorialStages.Inactive;
 
 	private MenuScript hMenuScript;
@@ -70,6 +72,14 @@ public class InGameController : MonoBehaviour
 
 		yield return new WaitForSeconds(launchAnimationTime);
 		hOpeningSetController.Restart();
+	}
+
+	private static void raiseFBHighScoreSubmissionResult(bool submitted)
+	{
+		if (FBHighScoreSubmissionResultEvent != null)
+		{
+			FBHighScoreSubmissionResultEvent(submitted);
+		}
 	}
 
 	public bool isGamePaused()
@@ -141,6 +151,8 @@ public class InGameController : MonoBehaviour
 		hAchievementController.updateAllAchievementData();
 		PlayerPrefs2.save();
 		bool isNewHighScore = hGameController.updateUserHighScore(score);
+		SwitchGPGSGameCenter.submitScore(LeaderboardScript.leaderboardIDScores, score);
+		isHighScoreToPost = isNewHighScore && FacebookCombo.isSessionValid();
 		hMiniMapController.saveAllTimeExplorationDataToDevice();
 		hPatchController.logAnalyticEvents();
 		AnalyticsController.LogEvent(AnalyticsEvents.RunEnd.ToString());
@@ -164,6 +176,12 @@ public class InGameController : MonoBehaviour
 			case GameOverMenuEvents.Next:
 				hMenuScript.CloseMenu((int)Menus.GameOverMenu_0);
 				hMenuScript.ShowMenu((int)Menus.GameOverMenu_1);
+				// The new high score goes to Facebook once its leaderboard is up to take the answer.
+				if (isHighScoreToPost)
+				{
+					isHighScoreToPost = false;
+					Facebook.instance.postScore(hGameController.getUserHighScore(), raiseFBHighScoreSubmissionResult);
+				}
 				break;
 			case GameOverMenuEvents.Play:
 				hMenuScript.CloseMenu((int)hMenuScript.getCurrentMenu());

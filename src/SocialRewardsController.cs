@@ -106,7 +106,8 @@ public class SocialRewardsController : MonoBehaviour
 			// The flag is written only after the currency is added, and it is what blocks a second
 			// payout.
 			PlayerPrefs2.setBool(isFacebookLoginRewardedKey, true);
-			hMenuScript.showMessagePopup("5000 Coins Rewarded!");
+			Reward reward = socialRewardsList[(int)SocialRewards.FacebookLogin].reward;
+			hMenuScript.showMessagePopup(hMenuScript.parseCurrencyToString(reward.amount) + (reward.premiumCurrencyReward ? " Marbles" : " Coins") + " Rewarded!");
 			ProdDebug.Log ("Facebook Reward Awarded!", LogMode.Prod);
 			AnalyticsController.LogEvent(AnalyticsEvents.FacebookConnectRewarded.ToString());
 			return true;

@@ -271,7 +271,8 @@ public static class GameScene
 			sprite(tSettings, toggle + "/RadioButton/ON", toggle + "_ON");
 			sprite(tSettings, toggle + "/RadioButton/OFF", toggle + "_OFF");
 		}
-		foreach (string button in new[] { "Button_Credits", "Button_PrivacyPolicy", "Button_TermsService" })
+		sprite(tSettings, "Buttons/Button_FacebookConnect/Button_GetCoins", "Button_GetCoins");
+		foreach (string button in new[] { "Button_Credits", "Button_PrivacyPolicy", "Button_TermsService", "Button_FacebookLogout", "Button_FacebookConnect" })
 		{
 			sprite(tSettings, "Buttons/" + button, button);
 		}
@@ -376,6 +377,11 @@ public static class GameScene
 		label(goRow.transform, "Label_Score");
 		LeaderboardScript hLeaderboardScript = go.AddComponent<LeaderboardScript>();
 		hLeaderboardScript.leaderboardItemPrefab = goRow;
+		foreach (string button in new[] { "Button_GooglePlay", "Button_FacebookConnect", "Button_FacebookPost" })
+		{
+			sprite(go.transform, "Buttons/" + button, button).gameObject.AddComponent<LeaderboardButtonHandler>().leaderboardButton = button == "Button_GooglePlay" ? LeaderboardButtonHandler.LeaderboardButtons.GooglePlay : button == "Button_FacebookConnect" ? LeaderboardButtonHandler.LeaderboardButtons.FacebookLogin : LeaderboardButtonHandler.LeaderboardButtons.FacebookPost;
+		}
+		sprite(go.transform, "Buttons/Button_FacebookConnect/Button_GetCoins", "Button_GetCoins");
 		return hLeaderboardScript;
 	}
 

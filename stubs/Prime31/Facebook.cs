@@ -93,6 +93,14 @@ namespace Prime31
 			onComplete(null, JsonSerializer.Serialize(new Dictionary<string, object> { { "data", rows.ToList() } }));
 		}
 
+		// The player's score, kept under the player's name; the answer says whether it was taken.
+		public void postScore(int score, Action<bool> completionHandler)
+		{
+			scores[username] = score;
+			Engine.Out.WriteLine("Facebook: score " + score + " posted");
+			completionHandler(FacebookCombo.sessionValid);
+		}
+
 		public void getMe(Action<string, FacebookMeResult> completionHandler)
 		{
 			completionHandler(null, new FacebookMeResult { username = username });
