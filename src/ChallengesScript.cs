@@ -24,6 +24,7 @@ public class ChallengesScript : MonoBehaviour
 	SoundController hSoundController;
 	GameController hGameController;
 	MissionsController hMissionsController;
+	PowerupController hPowerupController;
 	LeaderboardScript hLeaderboardScript;
 
 	void Start()
@@ -32,6 +33,7 @@ public class ChallengesScript : MonoBehaviour
 		hSoundController = GameObject.Find("SoundManager").GetComponent<SoundController>();
 		hGameController = GameObject.Find("Player").GetComponent<GameController>();
 		hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
+		hPowerupController = GameObject.Find("Player").GetComponent<PowerupController>();
 
 		goChallengesMenus = new GameObject[System.Enum.GetValues(typeof(ChallengesMenus)).Length];
 		goChallengesMenus[(int)ChallengesMenus.Missions] = transform.Find("Missions").gameObject;
@@ -141,6 +143,12 @@ public class ChallengesScript : MonoBehaviour
 			}
 			resetMultiplierValues();
 			tMissionProgressBar.localScale = new Vector3(hMissionsController.getMissionProgressPercentage(), 1, 1);
+		}
+		else if (index == (int)ChallengesMenus.DailyChallenge)
+		{
+			Transform tDailyChallenge = goChallengesMenus[index].transform;
+			tDailyChallenge.Find("Text_Pieces").GetComponent<UILabel>().text = "Pieces: " + hPowerupController.getDailyChallengeCollectedCount() + "/4";
+			tDailyChallenge.Find("Text_Time").GetComponent<UILabel>().text = hPowerupController.computeDailyChallengeTimer();
 		}
 		else if (index == (int)ChallengesMenus.Leaderboard)
 		{

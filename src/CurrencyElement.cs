@@ -8,6 +8,10 @@ public class CurrencyElement : MonoBehaviour
 	// How many coins the spool holds.
 	public int spoolSize;
 
+	// How near the magnet or the flying hen draws a coin in, and how fast.
+	private const float attractionDistance = 20f;
+	private const float attractionSpeed = 40f;
+
 	private GameObject goChicken;
 	private GameObject goPlayerCharacter;
 
@@ -15,6 +19,7 @@ public class CurrencyElement : MonoBehaviour
 	private GameController hGameController;
 	private HUDController hHUDController;
 	private MissionsController hMissionsController;
+	private PowerupController hPowerupController;
 
 	void Start()
 	{
@@ -22,6 +27,29 @@ public class CurrencyElement : MonoBehaviour
 		hGameController = GameObject.Find("Player").GetComponent<GameController>();
 		hHUDController = GameObject.Find("GUIGroup/HUDGroup").GetComponent<HUDController>();
 		hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
+		hPowerupController = GameObject.Find("Player").GetComponent<PowerupController>();
+	}
+
+	// Magnetism draws the coin to the player's character; a coin laid for ChickenAway goes to the
+	// hen, which collects it.
+	void FixedUpdate()
+	{
+		GameObject goTarget = goChicken != null ? goChicken : (hPowerupController.isPowerupActive(Powerups.Magnetism) ? goPlayerCharacter : null);
+		if (goTarget == null || Vector3.Distance(transform.position, goTarget.transform.position) > attractionDistance)
+		{
+			return;
+		}
+		Vector3 toTarget = goTarget.transform.position - transform.position;
+		if (toTarget.magnitude <= attractionSpeed * Time.deltaTime)
+		{
+			transform.position = goTarget.transform.position;
+			if (goTarget == goChicken)
+			{
+				collect();
+			}
+			return;
+		}
+		transform.position += toTarget / toTarget.magnitude * attractionSpeed * Time.deltaTime;
 	}
 
 	/// <summary>
@@ -47,10 +75,15 @@ public class CurrencyElement : MonoBehaviour
 	{
 		if (other.transform.IsChildOf(tPlayer))
 		{
-			gameObject.SetActive(false);
-			hGameController.updateUserStandardCurrency(1);
-			hHUDController.addCurrency(1);
-			hMissionsController.incrementMissionCount(MissionTypes.StandardCurrency);
+			collect();
 		}
+	}
+
+	private void collect()
+	{
+		gameObject.SetActive(false);
+		hGameController.updateUserStandardCurrency(1);
+		hHUDController.addCurrency(1);
+		hMissionsController.incrementMissionCount(MissionTypes.StandardCurrency);
 	}
 }

@@ -912,11 +912,8 @@ public class ElementsGenerator : MonoBehaviour
 				pickCounter[i] = 0;
 				int tmpIndex = ((i - 1) < 0) ? 0 : i - 1;
 				
-				// totalSum lags one step behind valueMarkers: it adds the weight of entry i-1 and
-				// adds entry 0 twice, so it never includes the last entry's weight. With the
-				// defaults {10,10,10,10,10,0,8,25} and no zeroing, totalSum is
-				// 10+10+10+10+10+10+0+8 = 68, while valueMarkers ends at 83.
-				totalSum += tmpPowerupFrequency[tmpIndex];
+				// totalSum is the running total of the weights, so it ends where valueMarkers ends.
+				totalSum += tmpPowerupFrequency[i];
 				// valueMarkers holds running totals, so entry j owns the range [valueMarkers[j-1],
 				// valueMarkers[j]). For j = 0 the read of valueMarkers[0] is still the zero the
 				// array started with.

@@ -19,6 +19,8 @@ public class PlayerController : MonoBehaviour
 	private const float deadEndDistance = 8f;
 	// How long a revived player passes through obstacles.
 	private const float reviveSafeTime = 2f;
+	// How fast the player rises to the hen's height and comes down again.
+	private const float flightSpeed = 15f;
 
 	private Directions currentDirection = Directions.North;
 	private Directions previousDirection = Directions.North;
@@ -38,6 +40,7 @@ public class PlayerController : MonoBehaviour
 	private float headstartStartTime;
 	private float headstartDuration;
 	private bool cheatFullSpeedEnabled = false;
+	private float speedBeforeHeadstart;
 	private Vector3 startPosition;
 
 	private Transform tCharacterGroup;
@@ -108,7 +111,19 @@ public class PlayerController : MonoBehaviour
 		{
 			return;
 		}
-		forwardSpeed = cheatFullSpeedEnabled ? maxForwardSpeed : Mathf.Min(maxForwardSpeed, forwardSpeed + forwardAcceleration * Time.deltaTime);
+		if (headstartActive && getHeadstartProgressPercentage() >= 100)
+		{
+			headstartActive = false;
+			forwardSpeed = speedBeforeHeadstart;
+		}
+		forwardSpeed = cheatFullSpeedEnabled || headstartActive ? maxForwardSpeed : Mathf.Min(maxForwardSpeed, forwardSpeed + forwardAcceleration * Time.deltaTime);
+
+		// The hen carries the player up while ChickenAway lasts.
+		Vector3 height = tCharacterGroup.localPosition;
+		float targetHeight = hPowerupController.isPowerupActive(Powerups.ChickenAway) ? PowerupController.flightHeight : 0;
+		height.y = Mathf.Abs(targetHeight - height.y) <= flightSpeed * Time.deltaTime ? targetHeight : height.y + Mathf.Sign(targetHeight - height.y) * flightSpeed * Time.deltaTime;
+		tCharacterGroup.localPosition = height;
+
 		Vector3 forward = getCurrentForwardUnitVector();
 		Vector3 position = transform.position + forward * forwardSpeed * Time.deltaTime;
 
@@ -136,7 +151,8 @@ public class PlayerController : MonoBehaviour
 
 	void OnTriggerEnter(Collider other)
 	{
-		if (!isRunning || Time.time < safeUntil)
+		// A revived player, a headstart and the rickshaw ride go through obstacles.
+		if (!isRunning || Time.time < safeUntil || headstartActive || hPowerupController.isPowerupActive(Powerups.RickshawRider))
 		{
 			return;
 		}
@@ -272,6 +288,8 @@ public class PlayerController : MonoBehaviour
 	{
 		isRunning = false;
 		hasPendingTurn = false;
+		headstartActive = false;
+		hPowerupController.endChickenAwayOnCrash();
 		hInGameController.handlePlayerDeath();
 	}
 
@@ -309,7 +327,9 @@ public class PlayerController : MonoBehaviour
 		jumpStartTime = -100;
 		duckStartTime = -100;
 		hasPendingTurn = false;
+		headstartActive = false;
 		currentPatch = null;
+		tCharacterGroup.localPosition = Vector3.zero;
 	}
 
 	public void updatePatchTile(PatchController.Patch patch)
@@ -367,6 +387,17 @@ public class PlayerController : MonoBehaviour
 	public float getHeadstartProgressPercentage()
 	{
 		return headstartActive ? Mathf.Clamp((Time.time - headstartStartTime) / headstartDuration * 100f, 0, 100) : 0;
+	}
+
+	/// <summary>
+	/// A fast start for the given seconds: full speed through obstacles.
+	/// </summary>
+	public void startHeadstart(float duration)
+	{
+		speedBeforeHeadstart = forwardSpeed;
+		headstartActive = true;
+		headstartStartTime = Time.time;
+		headstartDuration = duration;
 	}
 
 	public bool getIsCheatFullSpeedEnabled()

@@ -10,7 +10,20 @@ public class PowerupController : MonoBehaviour
 	public static event Action<float> initiateFlightBonus;
 	public static event Action<bool> endFlightBonus;
 
+	// How high the hen carries the player: the height of ChickenAway's coins.
+	public const float flightHeight = 14.75f;
+	private const int dailyChallengePieceCount = 4;
+	private const int premiumCurrencyPickup = 1;
+	private const int standardCurrencyPickup = 100;
+
 	private Powerup[] powerups;
+	private bool isChickenAwayLanding = false;
+	private string[] dailyChallengeRewards;
+
+	private GameController hGameController;
+	private MissionsController hMissionsController;
+	private ElementsGenerator hElementsGenerator;
+	private VermicelliParticalEffect hVermicelliParticalEffect;
 
 	void Awake()
 	{
@@ -34,6 +47,16 @@ public class PowerupController : MonoBehaviour
 			powerup.currentLevel = PlayerPrefs2.getInt("PowerupLevel_" + type);
 			powerups[(int)type] = powerup;
 		}
+		// One day's reward per line: amount;premium (1 or 0).
+		dailyChallengeRewards = GetComponent<GameController>().getFileData(DataFiles.DailyChallengeRewards);
+	}
+
+	void Start()
+	{
+		hGameController = GetComponent<GameController>();
+		hMissionsController = GetComponent<MissionsController>();
+		hElementsGenerator = GameObject.Find("Controllers").GetComponent<ElementsGenerator>();
+		hVermicelliParticalEffect = transform.Find("CharacterGroup/Vermicelli").GetComponent<VermicelliParticalEffect>();
 	}
 
 	void FixedUpdate()
@@ -42,27 +65,95 @@ public class PowerupController : MonoBehaviour
 		{
 			if (powerups[i].isActive && getPowerupProgressPercentage((Powerups)i) >= 100)
 			{
-				deactivatePowerup((Powerups)i);
+				endPowerup((Powerups)i);
 			}
 		}
 	}
 
 	/// <summary>
-	/// Makes the powerup active for its level's duration; one without a duration lasts no time.
+	/// A collectable taken: a powerup becomes active for its level's duration, a currency is
+	/// credited, a daily challenge piece is counted.
 	/// </summary>
 	public void activatePowerup(Powerups type)
 	{
-		if (powerups[(int)type].duration == null)
+		if (type == Powerups.StandardCurrency || type == Powerups.PremiumCurrency)
+		{
+			hGameController.updateUserPremiumCurrency(type == Powerups.PremiumCurrency ? premiumCurrencyPickup : 0);
+			hGameController.updateUserStandardCurrency(type == Powerups.StandardCurrency ? standardCurrencyPickup : 0);
+			return;
+		}
+		if (type == Powerups.DailyChallenge)
+		{
+			collectDailyChallengePiece();
+			return;
+		}
+		bool wasActive = powerups[(int)type].isActive;
+		powerups[(int)type].isActive = true;
+		powerups[(int)type].powerupStartTime = Time.time;
+		if (wasActive)
 		{
 			return;
 		}
-		powerups[(int)type].isActive = true;
-		powerups[(int)type].powerupStartTime = Time.time;
+		if (type == Powerups.ChickenAway)
+		{
+			isChickenAwayLanding = false;
+			if (initiateFlightBonus != null)
+			{
+				initiateFlightBonus(flightHeight);
+			}
+			hElementsGenerator.StartCoroutine(hElementsGenerator.spawnChickenAwayCurrencyUnits());
+		}
+		else if (type == Powerups.Vermicelli)
+		{
+			hVermicelliParticalEffect.startAnimaiton();
+		}
+	}
+
+	// A powerup's time is up: the hen glides down before ChickenAway ends, the others end at once.
+	private void endPowerup(Powerups type)
+	{
+		if (type != Powerups.ChickenAway)
+		{
+			if (type == Powerups.Vermicelli)
+			{
+				hVermicelliParticalEffect.stopAnimaiton();
+			}
+			deactivatePowerup(type);
+		}
+		else if (!isChickenAwayLanding)
+		{
+			isChickenAwayLanding = true;
+			hElementsGenerator.setChickenAwayState(ChickenAwayStates.StopChickenAway);
+			if (endFlightBonus != null)
+			{
+				endFlightBonus(false);
+			}
+		}
 	}
 
 	public void deactivatePowerup(Powerups type)
 	{
 		powerups[(int)type].isActive = false;
+		if (type == Powerups.ChickenAway)
+		{
+			isChickenAwayLanding = false;
+		}
+	}
+
+	/// <summary>
+	/// A crash ends ChickenAway at once: the hen drops with no glide.
+	/// </summary>
+	public void endChickenAwayOnCrash()
+	{
+		if (powerups[(int)Powerups.ChickenAway].isActive)
+		{
+			hElementsGenerator.setChickenAwayState(ChickenAwayStates.StopChickenAway);
+			if (endFlightBonus != null)
+			{
+				endFlightBonus(true);
+			}
+			deactivatePowerup(Powerups.ChickenAway);
+		}
 	}
 
 	/// <summary>
@@ -70,6 +161,11 @@ public class PowerupController : MonoBehaviour
 	/// </summary>
 	public void Restart()
 	{
+		endChickenAwayOnCrash();
+		if (powerups[(int)Powerups.Vermicelli].isActive)
+		{
+			hVermicelliParticalEffect.stopAnimaiton();
+		}
 		for (int i = 0; i < powerups.Length; i++)
 		{
 			deactivatePowerup((Powerups)i);
@@ -118,11 +214,11 @@ public class PowerupController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// No daily challenge is kept yet, so none is active.
+	/// Today's challenge runs until its pieces are collected; a new day brings a new one.
 	/// </summary>
 	public bool isDailyChallengeActive()
 	{
-		return false;
+		return getDailyChallengeCollectedCount() < dailyChallengePieceCount;
 	}
 
 	/// <summary>
@@ -136,6 +232,30 @@ public class PowerupController : MonoBehaviour
 	public int getDailyChallengeCollectedCount()
 	{
 		return PlayerPrefs2.getInt("DailyChallengeCollected_" + DateTime.Today.ToString("yyyyMMdd"));
+	}
+
+	// One more of today's pieces; the last pays the day's reward, once.
+	private void collectDailyChallengePiece()
+	{
+		string today = DateTime.Today.ToString("yyyyMMdd");
+		int collected = Mathf.Min(dailyChallengePieceCount, getDailyChallengeCollectedCount() + 1);
+		PlayerPrefs2.setInt("DailyChallengeCollected_" + today, collected);
+		if (collected == dailyChallengePieceCount && !PlayerPrefs2.getBool("DailyChallengeRewarded_" + today))
+		{
+			PlayerPrefs2.setBool("DailyChallengeRewarded_" + today, true);
+			string[] reward = dailyChallengeRewards[(getCurrentDailyChallengeDay() - 1) % dailyChallengeRewards.Length].Split(';');
+			if (reward[1] == "1")
+			{
+				hGameController.updateUserPremiumCurrency(int.Parse(reward[0]));
+			}
+			else
+			{
+				hGameController.updateUserStandardCurrency(int.Parse(reward[0]));
+			}
+			hMissionsController.incrementMissionCount(MissionTypes.DailyChallenge);
+			AnalyticsController.LogEvent(AnalyticsEvents.DailyChallengeCompleted.ToString());
+		}
+		PlayerPrefs2.save();
 	}
 
 	/// <summary>

@@ -36,6 +36,10 @@ public static class GameScene
 		GameObject goLandmarkCollider = goPlayer.transform.Find("CharacterGroup/Colliders/PlayerLandmarkCollider").gameObject;
 		box(goLandmarkCollider, new Vector3(0.5f, 0.5f, 0.5f), false);
 		goLandmarkCollider.AddComponent<PlayerLandmarkCollider>();
+		Transform tVermicelli = goPlayer.transform.Find("CharacterGroup/Vermicelli");
+		tVermicelli.Find("Loop1/Visual").gameObject.AddComponent<Animation>();
+		tVermicelli.Find("Loop2/Visual").gameObject.AddComponent<Animation>();
+		tVermicelli.gameObject.AddComponent<VermicelliParticalEffect>();
 		GameObject goHen = goPlayer.transform.Find("Hen").gameObject;
 		goHen.transform.localPosition = new Vector3(0, 0, -8);
 		goHen.AddComponent<HenController>().chickenAwayEffect = Engine.Asset("ChickenAwayEffect");
@@ -85,7 +89,12 @@ public static class GameScene
 		hHUDController.goHUDPanel = goHUD.transform.Find("Panel").gameObject;
 		hHUDController.uilScore = label(goHUD.transform, "Panel/Score");
 		hHUDController.uilCurrency = label(goHUD.transform, "Panel/Coins");
+		hHUDController.uilPowerup = label(goHUD.transform, "Panel/Powerup");
 		sprite(goHUD.transform, "Panel/Button_Pause", "Button_Pause").gameObject.AddComponent<PauseHUDButtonHandler>();
+		foreach (Utilities utility in new[] { Utilities.Headstart, Utilities.ScoreBooster })
+		{
+			sprite(goHUD.transform, "Panel/Button_" + utility, "Button_" + utility).gameObject.AddComponent<UtilityHUDButton>().utility = utility;
+		}
 
 		GameObject goMenuGroup = Engine.Create("GUIGroup/MenuGroup");
 		GameObject[] goMenus = new GameObject[menuNames.Length];
