@@ -50,7 +50,8 @@ public class AdsController : MonoBehaviour
 				iServerAtalsState = 0;
 				iServerAdsDataState = 0;
 				iServerTimeStampState = 0;
-				timeStamp = string.Empty;
+				// The stored records and the timestamp they came with.
+				initAdRecords ();
 				bServerAdDataUpdated = false;
 				
 				PlayerPrefs2.save ();
@@ -213,8 +214,11 @@ public class AdsController : MonoBehaviour
 						// the stored one.
 						if (bServerAdDataUpdated)							//Data needs to be retrieved
 								AdsProcessState = 4;
-						else										        //Stored data is current
-								AdsProcessState = 7;
+						else {										        //Stored data is current: only the atlas is fetched
+								iServerAdsDataState = 1;
+								StartCoroutine ("getAdsAtlasRoutine");
+								AdsProcessState = 6;
+						}
 				} else if (AdsProcessState == 4) {                  //Get ad data from server
 						getAdsDataFromServer ();
 						AdsProcessState = 5;
@@ -302,7 +306,7 @@ public class AdsController : MonoBehaviour
 						if (billboardAdRecords [i].ID == ID) {
 								billboardAdRecords [i].recordedImpressions++;
 				
-								PlayerPrefs2.setInt ("Ad_RcdImp_" + i, billboardAdRecords [i].recordedImpressions);
+								PlayerPrefs2.setInt ("Ad_RecImp_" + (int)billboardAdRecords [i].adType + "_" + i, billboardAdRecords [i].recordedImpressions);
 								if (billboardAdRecords [i].recordedImpressions >= billboardAdRecords [i].maxImpressions)
 										adGrowthFactored = true;
 								else//IMP
@@ -383,20 +387,21 @@ public class AdsController : MonoBehaviour
 							billboardAdRecords[i].adType=(AdType)int.Parse(rowFields[3]);
 							billboardAdRecords[i].URL=rowFields[4];
 							billboardAdRecords[i].altasIndex=int.Parse(rowFields[5]);
-							PlayerPrefs2.setInt ("Ad_ID_" + i, billboardAdRecords[i].ID);
-							PlayerPrefs2.setInt ("Ad_MinImp_" + i, billboardAdRecords[i].minImpressions);
-							PlayerPrefs2.setInt ("Ad_MaxImp_" + i, billboardAdRecords[i].maxImpressions);
-							PlayerPrefs2.setInt ("Ad_Type_" + i, (int)billboardAdRecords[i].adType);
+							PlayerPrefs2.setInt ("Ad_ID_" + (int)billboardAdRecords[i].adType + "_" + i, billboardAdRecords[i].ID);
+							PlayerPrefs2.setInt ("Ad_MinImp_" + (int)billboardAdRecords[i].adType + "_" + i, billboardAdRecords[i].minImpressions);
+							PlayerPrefs2.setInt ("Ad_MaxImp_" + (int)billboardAdRecords[i].adType + "_" + i, billboardAdRecords[i].maxImpressions);
+							PlayerPrefs2.setInt ("Ad_AtlasIndex_" + (int)billboardAdRecords[i].adType + "_" + i, billboardAdRecords[i].altasIndex);
 							
 							// Fresh server data resets the impression count of the slot to zero.
 							billboardAdRecords[i].recordedImpressions=0;	
 							
-							PlayerPrefs2.setInt ("Ad_RcdImp_" + i, billboardAdRecords[i].recordedImpressions);
+							PlayerPrefs2.setInt ("Ad_RecImp_" + (int)billboardAdRecords[i].adType + "_" + i, billboardAdRecords[i].recordedImpressions);
 						
 						
 						}
 						iServerAdsDataState = 1;
-						
+						// The records are kept with the timestamp they belong to.
+						PlayerPrefs2.setString ("AdTimeStamp", timeStamp);
 						PlayerPrefs2.save ();
 			
 				}

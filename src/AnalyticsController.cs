@@ -36,11 +36,11 @@ public class AnalyticsController : MonoBehaviour
 		}
 		
 		/// <summary>
-		/// Logs the event again as a timed event with parameters, passing true to logEvent.
+		/// Ends the timed event; the parameters were given when it started.
 		/// </summary>
 		public static void EndTimedEvent (string eventId, string[] s1, string[] s2)
 		{
-				FlurryAnalytics.logEvent (eventId, getDictionaryFromStringArrays (s1, s2), true);
+				FlurryAnalytics.endTimedEvent (eventId);
 		}
 
 		public static void LogEventWithDictionary (string eventId, string[] s1, string[] s2, bool timed)

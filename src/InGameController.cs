@@ -50,6 +50,7 @@ public class InGameController : MonoBehaviour
 		hElementsGenerator = GameObject.Find("Controllers").GetComponent<ElementsGenerator>();
 		hHUDController = GameObject.Find("GUIGroup/HUDGroup").GetComponent<HUDController>();
 		hOpeningSetController = hMenuScript.hOpeningSetController;
+		OguryController.Init();
 		hMissionsController = GetComponent<MissionsController>();
 		hAchievementController = GetComponent<AchievementController>();
 	}
@@ -162,6 +163,12 @@ public class InGameController : MonoBehaviour
 		}
 
 		hHUDController.toggleHUD(false);
+		// An interstitial between runs, when enough runs and time have passed since the last.
+		OguryController.incrementRunSessionsCount();
+		if (OguryController.areAdShowingConditionsMet())
+		{
+			OguryController.ShowAdd();
+		}
 		return isNewHighScore;
 	}
 

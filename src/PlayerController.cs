@@ -159,6 +159,12 @@ public class PlayerController : MonoBehaviour
 		ObstacleProperties obstacle = other.GetComponent<ObstacleProperties>();
 		if (obstacle != null && !canPass(obstacle.obstacleType))
 		{
+			// Obstacles named after a kind of the collision events report it.
+			AnalyticsEvents collision;
+			if (System.Enum.TryParse("Collision" + other.name.Replace("(Clone)", ""), out collision))
+			{
+				AnalyticsController.LogEvent(collision.ToString());
+			}
 			crash();
 		}
 	}

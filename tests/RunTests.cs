@@ -26,7 +26,7 @@ public class RunTests
 
 	// A run of Easy tiles, with no obstacles, turned right at the first two turns: in the landmark
 	// south of the second from 27 s.
-	static Session RunWithoutObstacles(float seconds)
+	internal static Session RunWithoutObstacles(float seconds)
 	{
 		Session game = Session.AtMainMenu(0);
 		game.Run("click MainMenu/Buttons/Button_Play");
@@ -207,7 +207,7 @@ public class RunTests
 	{
 		Session game = Session.AtMainMenu(2);
 		game.Run("click MainMenu/Buttons/Button_Play", "swipe left", "wait 2");
-		Transform tFoodCart = GameObject.Find("/Obstacles").transform.Cast<Transform>().First(o => o.name == "FoodCart(Clone)" && o.gameObject.activeSelf);
+		Transform tFoodCart = GameObject.Find("/Obstacles").transform.Cast<Transform>().First(o => o.name == "Rickshaw(Clone)" && o.gameObject.activeSelf);
 		Assert.Contains("default", tFoodCart.Find("MovingGroup").GetComponent<Animation>().played);
 	}
 

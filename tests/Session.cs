@@ -12,6 +12,7 @@ using Xunit;
 public sealed class Session
 {
 	readonly StringWriter output = new StringWriter();
+	int obstaclePatternIndex = -1;
 
 	public Session()
 	{
@@ -24,6 +25,7 @@ public sealed class Session
 		NotificationController.setIsNotificationPopupAllowed(true);
 		Engine.Out = output;
 		UnityEngine.Random.InitState(1);
+		OguryController.setLastAdShowTimeStamp(0);
 		Commands.Start();
 	}
 
@@ -34,12 +36,8 @@ public sealed class Session
 		Session game = new Session();
 		PlayerPrefs2.setBool("DisplayComic", false);
 		PlayerPrefs2.save();
+		game.obstaclePatternIndex = obstaclePatternIndex;
 		game.Restart();
-		Engine.RegisterScene("Game", () =>
-		{
-			GameScene.Load();
-			Find<ElementsGenerator>("Controllers").obstaclePatternIndex = obstaclePatternIndex;
-		});
 		game.Run("wait 10.5");
 		return game;
 	}
@@ -49,6 +47,11 @@ public sealed class Session
 	{
 		UnityEngine.PlayerPrefs.Save();
 		Commands.Start();
+		Engine.RegisterScene("Game", () =>
+		{
+			GameScene.Load();
+			Find<ElementsGenerator>("Controllers").obstaclePatternIndex = obstaclePatternIndex;
+		});
 	}
 
 	public static T Find<T>(string path) where T : UnityEngine.Component

@@ -52,8 +52,9 @@ public static class GameScene
 
 		GameObject goControllers = Engine.Create("Controllers");
 		ElementsGenerator hElementsGenerator = goControllers.AddComponent<ElementsGenerator>();
-		hElementsGenerator.obstaclePrefabs = new[] { obstacle("Barrier", ObstacleType.JumpOnly), obstacle("Sign", ObstacleType.SlideOnly), obstacle("Cart", ObstacleType.JumpAndSlide), obstacle("Truck", ObstacleType.StrafeOnly), movingObstacle("FoodCart") };
-		hElementsGenerator.propPrefabs = new[] { prop("Tree", PropType.Static), prop("Lamp", PropType.Animated) };
+		// Obstacles are named after the kinds of the collision events.
+		hElementsGenerator.obstaclePrefabs = new[] { obstacle("RoadDivider", ObstacleType.JumpOnly), obstacle("SignBoard", ObstacleType.SlideOnly), obstacle("Cart", ObstacleType.JumpAndSlide), obstacle("Truck", ObstacleType.StrafeOnly), movingObstacle("Rickshaw") };
+		hElementsGenerator.propPrefabs = new[] { prop("Tree", PropType.Static), prop("Lamp", PropType.Animated), prop("AdBillboard", PropType.AdBillboards) };
 		hElementsGenerator.powerupPrefabs = new[] { collectable(Powerups.Magnetism), collectable(Powerups.MultiplierDoubler), collectable(Powerups.RickshawRider), collectable(Powerups.ChickenAway), collectable(Powerups.Vermicelli) };
 		hElementsGenerator.premiumCurrencyPrefab = collectable(Powerups.PremiumCurrency);
 		hElementsGenerator.dailyChallengePrefab = collectable(Powerups.DailyChallenge);
@@ -61,6 +62,7 @@ public static class GameScene
 		hElementsGenerator.standardCurrencyPrefab.AddComponent<CurrencyElement>().spoolSize = 150;
 		box(hElementsGenerator.standardCurrencyPrefab, Vector3.one, true);
 		goControllers.AddComponent<AdsController>().billboardAdsMaterial = new Material();
+		goControllers.AddComponent<AdMobController>();
 		goControllers.AddComponent<NotificationSystemActionHandler>();
 		goControllers.AddComponent<PushManager>();
 
@@ -456,6 +458,16 @@ public static class GameScene
 		PropProperties hPropProperties = goProp.AddComponent<PropProperties>();
 		hPropProperties.type = type;
 		hPropProperties.spoolSize = 24;
+		if (type == PropType.AdBillboards)
+		{
+			// The planes of the ads' atlas: the server's records pick one by its index.
+			goProp.AddComponent<AdElement>().billboardAds = new GameObject[2];
+			for (int i = 0; i < 2; i++)
+			{
+				goProp.GetComponent<AdElement>().billboardAds[i] = Engine.Asset("AdPlane" + i);
+				goProp.GetComponent<AdElement>().billboardAds[i].AddComponent<UISprite>().spriteName = "Ad_" + i;
+			}
+		}
 		if (type != PropType.Static)
 		{
 			goProp.transform.Find("Visual").gameObject.AddComponent<Animation>();
