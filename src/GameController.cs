@@ -59,6 +59,11 @@ public class GameController : MonoBehaviour
 		PlayerPrefs2.save();
 	}
 
+	void Start()
+	{
+		ProdDebug.setDeviceQuality(deviceQuality);
+	}
+
 	private Quality detectDeviceQuality()
 	{
 		if (SystemInfo.processorCount >= 4)

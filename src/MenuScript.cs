@@ -62,6 +62,8 @@ public class MenuScript : MonoBehaviour
 	private PopupMenu hPopupMenu;
 	private MiniMapGUIScript hMiniMapGUIScript;
 	private MiniMapController hMiniMapController;
+	private PlayerController hPlayerController;
+	private NotificationSystemActionHandler hNotificationSystemActionHandler;
 
 	void Awake()
 	{
@@ -93,6 +95,8 @@ public class MenuScript : MonoBehaviour
 		hPopupMenu = goMenus[(int)Menus.GenericPopup].GetComponent<PopupMenu>();
 		hMiniMapGUIScript = goMenus[(int)Menus.MiniMap].GetComponent<MiniMapGUIScript>();
 		hMiniMapController = GameObject.Find("Player").GetComponent<MiniMapController>();
+		hPlayerController = GameObject.Find("Player").GetComponent<PlayerController>();
+		hNotificationSystemActionHandler = GameObject.Find("Controllers").GetComponent<NotificationSystemActionHandler>();
 		StartCoroutine(showMainMenu());
 	}
 
@@ -350,6 +354,9 @@ public class MenuScript : MonoBehaviour
 				hTasksScript.ShowMenu((int)TasksSubMenus.AchievementsMenu);
 				hTasksScript.ShowMenu((int)AchievementsMenuTabs.AchievementsTab);
 				break;
+			case "Button_CheatMenu":
+				ShowMenu((int)Menus.CheatMenu);
+				break;
 		}
 	}
 
@@ -382,6 +389,40 @@ public class MenuScript : MonoBehaviour
 		if (currentMenu == Menus.GameOverMenu_0 || currentMenu == Menus.GameOverMenu_1)
 		{
 			hInGameController.procesClicksDeathMenu(gameOverEvent);
+		}
+	}
+
+	/// <summary>
+	/// The developers' cheat menu, a popup over the main menu.
+	/// </summary>
+	public void handlerCheatMenu(Transform button, CheatMenuButtonTypes type, int amount)
+	{
+		switch (type)
+		{
+			case CheatMenuButtonTypes.Back:
+				CloseMenu((int)Menus.CheatMenu);
+				break;
+			case CheatMenuButtonTypes.StandardCurrency:
+				hGameController.updateUserStandardCurrency(amount);
+				break;
+			case CheatMenuButtonTypes.PremiumCurrency:
+				hGameController.updateUserPremiumCurrency(amount);
+				break;
+			case CheatMenuButtonTypes.MaximumSpeedStart:
+				hPlayerController.setIsCheatFullSpeedEnabled(!hPlayerController.getIsCheatFullSpeedEnabled());
+				break;
+			case CheatMenuButtonTypes.NotificationRegisterOneButton:
+				NotificationController.registerNotification(Menus.MainMenu, "Test", "A test notification.", NotificationCharacters.Sheeda, 1, "Notification^" + NotificationIDTag.CheatMenuNotification, CallBackFunction.TestNotification);
+				break;
+			case CheatMenuButtonTypes.NotificationRegisterTwoButton:
+				NotificationController.registerNotification(Menus.MainMenu, "Test", "A test notification.", NotificationCharacters.Sheeda, 1, "Notification^" + NotificationIDTag.CheatMenuNotification, CallBackFunction.close, CallBackFunction.TestNotification);
+				break;
+			case CheatMenuButtonTypes.NotificationPull:
+				NotificationController.pullNotification(menuBeneathPopup[(int)Menus.CheatMenu]);
+				break;
+			case CheatMenuButtonTypes.NotificationAction:
+				hNotificationSystemActionHandler.ActionFunction(CallBackFunction.TestNotification);
+				break;
 		}
 	}
 

@@ -117,6 +117,7 @@ public class PlayerController : MonoBehaviour
 			forwardSpeed = speedBeforeHeadstart;
 		}
 		forwardSpeed = cheatFullSpeedEnabled || headstartActive ? maxForwardSpeed : Mathf.Min(maxForwardSpeed, forwardSpeed + forwardAcceleration * Time.deltaTime);
+		ProdDebug.setPlayerSpeed(forwardSpeed);
 
 		// The hen carries the player up while ChickenAway lasts.
 		Vector3 height = tCharacterGroup.localPosition;
@@ -409,6 +410,11 @@ public class PlayerController : MonoBehaviour
 	public bool getIsCheatFullSpeedEnabled()
 	{
 		return cheatFullSpeedEnabled;
+	}
+
+	public void setIsCheatFullSpeedEnabled(bool state)
+	{
+		cheatFullSpeedEnabled = state;
 	}
 	#endregion
 

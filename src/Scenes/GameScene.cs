@@ -18,6 +18,14 @@ public static class GameScene
 
 	public static void Load()
 	{
+		// The debug display, first so that its texts are there for the scripts below.
+		GameObject goDebugInfo = Engine.Create("DebugInfo");
+		foreach (string text in new[] { "PatchIndex", "LevelIndex", "Difficulty", "Device", "PlayerSpeed" })
+		{
+			goDebugInfo.transform.Find(text).gameObject.AddComponent<GUIText>();
+		}
+		goDebugInfo.AddComponent<ProdDebug>();
+
 		// The player's scripts go on in the order their Start methods need: PatchController last.
 		GameObject goPlayer = Engine.Create("Player");
 		goPlayer.transform.position = new Vector3(0, 0, -45);
@@ -111,6 +119,18 @@ public static class GameScene
 		foreach (string button in new[] { "Button_Play", "Button_Shop", "Button_Challenges", "Button_Tasks" })
 		{
 			sprite(tMainMenu, "Buttons/" + button, button).gameObject.AddComponent<MainMenuButtonHandler>();
+		}
+		// The cheat menu's button, which its own handler hides outside the developers' modes.
+		UISprite uisCheatButton = sprite(tMainMenu, "Buttons/Button_CheatMenu", "Button_CheatMenu");
+		uisCheatButton.gameObject.AddComponent<MainMenuButtonHandler>();
+		uisCheatButton.gameObject.AddComponent<CheatMenuButtonHandler>().unitType = CheatMenuButtonTypes.EmptyButton;
+		foreach (CheatMenuButtonTypes type in new[] { CheatMenuButtonTypes.Back, CheatMenuButtonTypes.StandardCurrency, CheatMenuButtonTypes.PremiumCurrency, CheatMenuButtonTypes.MaximumSpeedStart, CheatMenuButtonTypes.NotificationRegisterOneButton, CheatMenuButtonTypes.NotificationRegisterTwoButton, CheatMenuButtonTypes.NotificationPull, CheatMenuButtonTypes.NotificationAction, CheatMenuButtonTypes.EmptyButton })
+		{
+			string name = "Button_" + (type == CheatMenuButtonTypes.Back ? "Back" : type.ToString());
+			Transform tButton = sprite(goMenus[(int)Menus.CheatMenu].transform, "Buttons/" + name, name).transform;
+			tButton.gameObject.AddComponent<CheatMenuButtonHandler>().unitType = type;
+			label(tButton, "Label");
+			sprite(tButton, "Icon", "Icon");
 		}
 
 		// An always-shown backdrop on each screen, so that NGUI's activation of a screen shows only
