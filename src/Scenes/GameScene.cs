@@ -481,11 +481,12 @@ public static class GameScene
 		if (type == PropType.AdBillboards)
 		{
 			// The planes of the ads' atlas: the server's records pick one by its index.
-			goProp.AddComponent<AdElement>().billboardAds = new GameObject[2];
+			AdElement hAdElement = goProp.AddComponent<AdElement>();
+			hAdElement.billboardAds = new GameObject[2];
 			for (int i = 0; i < 2; i++)
 			{
-				goProp.GetComponent<AdElement>().billboardAds[i] = Engine.Asset("AdPlane" + i);
-				goProp.GetComponent<AdElement>().billboardAds[i].AddComponent<UISprite>().spriteName = "Ad_" + i;
+				hAdElement.billboardAds[i] = Engine.Asset("AdPlane" + i);
+				hAdElement.billboardAds[i].AddComponent<UISprite>().spriteName = "Ad_" + i;
 			}
 		}
 		if (type != PropType.Static)
