@@ -26,7 +26,7 @@ public class RunTests
 
 	// A run of Easy tiles, with no obstacles, turned right at the first two turns: in the landmark
 	// south of the second from 27 s.
-	internal static Session RunWithoutObstacles(float seconds)
+	static Session RunWithoutObstacles(float seconds)
 	{
 		Session game = Session.AtMainMenu(0);
 		game.Run("click MainMenu/Buttons/Button_Play");
