@@ -11,11 +11,6 @@ public class CheatTests : IDisposable
 		ProdDebug.CurrentLogMode = LogMode.Distro;
 	}
 
-	static MenuScript Menu()
-	{
-		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
-	}
-
 	static string[] DebugTexts()
 	{
 		return new[] { "PatchIndex", "LevelIndex", "Difficulty", "Device", "PlayerSpeed" }.Select(text => Session.Find<GUIText>("DebugInfo/" + text).text).ToArray();
@@ -37,9 +32,9 @@ public class CheatTests : IDisposable
 
 		Assert.Contains("Text/title: \"Test\"", game.Run("click CheatMenu/Buttons/Button_NotificationRegisterTwoButton", "click CheatMenu/Buttons/Button_NotificationPull", "show PopupGeneric"));
 		game.Run("click PopupGeneric/Buttons/button1");
-		Assert.Equal(Menus.CheatMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.CheatMenu, Session.Menu().getCurrentMenu());
 		game.Run("click CheatMenu/Buttons/Button_Back");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 
 		game.Run("click MainMenu/Buttons/Button_Play", "wait 0.1");
 		Assert.Equal(40, Session.Find<PlayerController>("Player").getCurrentForwardSpeed());

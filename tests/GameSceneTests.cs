@@ -4,11 +4,6 @@ using Xunit;
 
 public class GameSceneTests
 {
-	static MenuScript Menu()
-	{
-		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
-	}
-
 	static GameController Game()
 	{
 		return Session.Find<GameController>("Player");
@@ -19,17 +14,17 @@ public class GameSceneTests
 	{
 		Session game = Session.AtMainMenu();
 		string screen = game.Run("show GUIGroup/MenuGroup");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 		Assert.Contains("[title_normal]", screen);
 		Assert.DoesNotContain("title_quaidday", screen);
 		Assert.Contains("Sound: KnifeSharpen", game.Run("wait 4"));
 		Assert.DoesNotContain("DogBark", game.Run("wait 30"));
 		Assert.Contains("Anim", string.Join(",", Session.Find<Animator>("MainMenuCharacter").played));
 
-		Menu().showMessagePopup("Hello");
+		Session.Menu().showMessagePopup("Hello");
 		Assert.DoesNotContain("KnifeSharpen", game.Run("wait 8"));
-		Menu().handlerMessagePopup();
-		Menu().CloseMenu((int)Menus.MainMenu);
+		Session.Menu().handlerMessagePopup();
+		Session.Menu().CloseMenu((int)Menus.MainMenu);
 		Assert.Contains("Sound: DogBark", game.Run("wait 120"));
 	}
 
@@ -71,22 +66,22 @@ public class GameSceneTests
 	{
 		Session game = Session.AtMainMenu();
 		Assert.Contains("\"Quit the game?\"", game.Run("key Escape", "show ExitGame_Popup"));
-		Assert.Equal(Menus.ExitGame_Popup, Menu().getCurrentMenu());
+		Assert.Equal(Menus.ExitGame_Popup, Session.Menu().getCurrentMenu());
 		game.Run("click ExitGame_Popup/Button_No");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 
-		Menu().showMessagePopup("Facebook Login Successful");
+		Session.Menu().showMessagePopup("Facebook Login Successful");
 		Assert.Contains("\"Facebook Login Successful\"", game.Run("show Message_Popup"));
 		game.Run("click Message_Popup/Button_OK");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 
 		bool closed = false;
-		Menu().ShowIAPMenu(1500, false, () => closed = true);
+		Session.Menu().ShowIAPMenu(1500, false, () => closed = true);
 		Assert.Contains("\"You need 1,500 coins\"", game.Run("show IAP_Popup"));
 		string output = game.Run("key Escape");
 		Assert.True(closed);
 		Assert.Contains("Flurry: event IAPPopupCancelButton", output);
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 		Assert.Contains("no active object", game.Run("show IAP_Popup"));
 
 		Assert.Contains("Application: quit", game.Run("key Escape", "click Button_Yes"));
@@ -144,7 +139,7 @@ public class GameSceneTests
 	public void TheMenuStateKeepsThePreviousMenuAndTheMenuBeneathEachPopup()
 	{
 		Session.AtMainMenu();
-		MenuScript hMenuScript = Menu();
+		MenuScript hMenuScript = Session.Menu();
 		hMenuScript.CloseMenu((int)Menus.MainMenu);
 		Assert.Equal(MenuEnum.HIDDEN_NONE, hMenuScript.getCurrentMenu());
 		Assert.Equal((int)Menus.MainMenu, hMenuScript.getPreviousMenu());
@@ -178,7 +173,7 @@ public class GameSceneTests
 		}
 		Assert.Equal(0, Game().getFileData(DataFiles.Achievements).Length % 8);
 		Assert.Equal(3, Game().getCharactersCount());
-		Assert.Equal("Equipped", Menu().getLocalizedUIText(MenuScript.UITexts.Equipped));
-		Assert.Equal("1,234,567", Menu().parseCurrencyToString(1234567));
+		Assert.Equal("Equipped", Session.Menu().getLocalizedUIText(MenuScript.UITexts.Equipped));
+		Assert.Equal("1,234,567", Session.Menu().parseCurrencyToString(1234567));
 	}
 }

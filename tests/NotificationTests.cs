@@ -3,11 +3,6 @@ using Xunit;
 
 public class NotificationTests
 {
-	static MenuScript Menu()
-	{
-		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
-	}
-
 	[Fact]
 	public void ANotificationForTheMainMenuPopsUpOverItAndItsButtonsDoWhatTheyName()
 	{
@@ -15,11 +10,11 @@ public class NotificationTests
 		NotificationController.registerNotification(Menus.MainMenu, "Shop!", "New costumes", NotificationCharacters.Sheeda, 1, "shop", CallBackFunction.NoCallback, CallBackFunction.ShowShopPowerupsTab);
 		NotificationController.registerNotification(Menus.ChallengesMenu, "Missions", "Try them", NotificationCharacters.Sheeda, 1, "missions", CallBackFunction.StartRun);
 		string popup = game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "show PopupGeneric");
-		Assert.Equal(Menus.GenericPopup, Menu().getCurrentMenu());
+		Assert.Equal(Menus.GenericPopup, Session.Menu().getCurrentMenu());
 		Assert.Contains("Text/title: \"Shop!\"", popup);
 		Assert.Contains("button2/Label: \"Go!\"", popup);
 		game.Run("click PopupGeneric/Buttons/button2");
-		Assert.Equal(Menus.Shop, Menu().getCurrentMenu());
+		Assert.Equal(Menus.Shop, Session.Menu().getCurrentMenu());
 		Assert.Equal(ShopMenus.Powerups, Session.Find<ShopScript>("GUIGroup/MenuGroup/Shop").getCurrentMenu());
 
 		game.Restart();

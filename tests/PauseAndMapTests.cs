@@ -3,11 +3,6 @@ using Xunit;
 
 public class PauseAndMapTests
 {
-	static MenuScript Menu()
-	{
-		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
-	}
-
 	[Fact]
 	public void BackThenYesOnThePauseMenuEndsTheRunOnTheMainMenu()
 	{
@@ -15,7 +10,7 @@ public class PauseAndMapTests
 		game.Run("click MainMenu/Buttons/Button_Play", "wait 2", "click HUDGroup/Panel/Button_Pause");
 		Assert.Contains("Level/text: \"1\"", game.Run("show Pause/Home/Visual"));
 		game.Run("click Pause/Home/Buttons/Button_Back", "click ExitGame_Popup/Button_Yes");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 		Assert.True(Session.Find<InGameController>("Player").isGamePaused());
 		Assert.Equal(new Vector3(0, 0, -45), GameObject.Find("Player").transform.position);
 		Assert.True(Session.Find<GameController>("Player").getUserHighScore() > 30);
@@ -31,12 +26,12 @@ public class PauseAndMapTests
 		Assert.Contains("\"This Run: 8.3%\"", map);
 		Assert.Contains("\"All Time: 8.3%\"", map);
 		game.Run("click MiniMap/Button_Back");
-		Assert.Equal(Menus.PauseMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.PauseMenu, Session.Menu().getCurrentMenu());
 
 		game.Run("click Pause/Home/Buttons/Button_Resume", "wait 8", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_MiniMap");
 		Assert.Contains("\"This Run: 16.7%\"", game.Run("show MiniMap"));
 		game.Run("key Escape");
-		Assert.Equal(Menus.GameOverMenu_1, Menu().getCurrentMenu());
+		Assert.Equal(Menus.GameOverMenu_1, Session.Menu().getCurrentMenu());
 
 		game.Restart();
 		game.Run("wait 10.5");

@@ -14,11 +14,6 @@ public class RunTests
 		return Session.Find<PlayerController>("Player");
 	}
 
-	static MenuScript Menu()
-	{
-		return Session.Find<MenuScript>("GUIGroup/MenuGroup");
-	}
-
 	static GameController Game()
 	{
 		return Session.Find<GameController>("Player");
@@ -49,7 +44,7 @@ public class RunTests
 		Session game = Session.AtMainMenu(2);
 		Assert.True(Session.Find<InGameController>("Player").isGamePaused());
 		Assert.Contains("Flurry: event RunStart", game.Run("click MainMenu/Buttons/Button_Play", "wait 1"));
-		Assert.Equal(MenuEnum.HIDDEN_NONE, Menu().getCurrentMenu());
+		Assert.Equal(MenuEnum.HIDDEN_NONE, Session.Menu().getCurrentMenu());
 		Assert.False(Session.Find<InGameController>("Player").isGamePaused());
 		Assert.True(Player().position.z > -40);
 		Assert.True(GameObject.Find("Patches").transform.childCount >= 2);
@@ -88,7 +83,7 @@ public class RunTests
 	{
 		Session game = Session.AtMainMenu(0);
 		game.Run("click MainMenu/Buttons/Button_Play", "wait 14");
-		Assert.Equal(Menus.Revive, Menu().getCurrentMenu());
+		Assert.Equal(Menus.Revive, Session.Menu().getCurrentMenu());
 		Assert.InRange(Player().position.z, 212, 221);
 	}
 
@@ -141,10 +136,10 @@ public class RunTests
 	{
 		Session game = Session.AtMainMenu(1);
 		game.Run("click MainMenu/Buttons/Button_Play", "wait 3");
-		Assert.Equal(Menus.Revive, Menu().getCurrentMenu());
+		Assert.Equal(Menus.Revive, Session.Menu().getCurrentMenu());
 
 		game.Run("click Revive/Button_Revive");
-		Assert.Equal(Menus.IAP_Popup, Menu().getCurrentMenu());
+		Assert.Equal(Menus.IAP_Popup, Session.Menu().getCurrentMenu());
 		game.Run("click IAP_Popup/Button_Cancel");
 		Game().updateUserPremiumCurrency(1);
 		game.Run("click Revive/Button_Revive", "wait 1");
@@ -153,7 +148,7 @@ public class RunTests
 		Assert.True(Player().position.z > 5);
 
 		game.Run("wait 5");
-		Assert.Equal(Menus.Revive, Menu().getCurrentMenu());
+		Assert.Equal(Menus.Revive, Session.Menu().getCurrentMenu());
 		float score = Session.Find<HUDController>("GUIGroup/HUDGroup").getCurrentRunAccumulatedScore();
 		string gameOver = game.Run("click Revive/Button_Skip", "show GameOverMenu_0");
 		Assert.Contains("New high score", gameOver);
@@ -161,15 +156,15 @@ public class RunTests
 		Assert.True(PlayerPrefs2.getInt("isPatchExplored^0004^0004") > 0);
 
 		game.Run("click GameOverMenu_0/Button_Next");
-		Assert.Equal(Menus.GameOverMenu_1, Menu().getCurrentMenu());
+		Assert.Equal(Menus.GameOverMenu_1, Session.Menu().getCurrentMenu());
 		game.Run("click GameOverMenu_1/Button_Play", "wait 0.5");
-		Assert.Equal(MenuEnum.HIDDEN_NONE, Menu().getCurrentMenu());
+		Assert.Equal(MenuEnum.HIDDEN_NONE, Session.Menu().getCurrentMenu());
 		Assert.InRange(Player().position.z, -45, -30);
 		Assert.Equal(Directions.North, Runner().getCurrentDirection());
 		Assert.True(Session.Find<HUDController>("GUIGroup/HUDGroup").getCurrentRunAccumulatedScore() < 20);
 
 		game.Run("wait 3", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_MainMenu");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 		Assert.Equal(Mathf.RoundToInt(score), Game().getUserHighScore());
 	}
 
@@ -216,7 +211,7 @@ public class RunTests
 	{
 		Session game = RunWithoutObstacles(2);
 		game.Run("click HUDGroup/Panel/Button_Pause");
-		Assert.Equal(Menus.PauseMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.PauseMenu, Session.Menu().getCurrentMenu());
 		float z = Player().position.z;
 		game.Run("wait 2");
 		Assert.Equal(z, Player().position.z);
@@ -230,7 +225,7 @@ public class RunTests
 		ElementsGenerator hElementsGenerator = Session.Find<ElementsGenerator>("Controllers");
 		Assert.Equal(4, hElementsGenerator.getDifficultyPercentage());
 		game.Run("wait 10", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_MainMenu");
-		Assert.Equal(Menus.MainMenu, Menu().getCurrentMenu());
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
 		Assert.Equal(0, hElementsGenerator.getDifficultyPercentage());
 		Assert.Equal(new Vector3(0, 0, -45), Player().position);
 		Assert.Equal(Directions.North, Runner().getCurrentDirection());

@@ -59,6 +59,11 @@ public sealed class Session
 		return UnityEngine.GameObject.Find(path).GetComponent<T>();
 	}
 
+	public static MenuScript Menu()
+	{
+		return Find<MenuScript>("GUIGroup/MenuGroup");
+	}
+
 	// What was printed since the last Run, the commands' output last.
 	public string Run(params string[] lines)
 	{
