@@ -441,8 +441,8 @@ public class AdsController : MonoBehaviour
 		
 		private void updateTimeStamp (string returnedTimeStamp)
 		{
-				// timeStamp starts empty in Start, so any non-empty first reply marks the data as
-				// changed.
+				// timeStamp starts as the stored one (empty on a first launch), so a reply that
+				// differs marks the data as changed.
 				if (returnedTimeStamp != timeStamp)
 						bServerAdDataUpdated = true;
 				timeStamp = returnedTimeStamp;

@@ -37,7 +37,7 @@ public static class BinarySerialization
         using (Stream stream = File.Open(filePath, FileMode.Open))
         {
             var binaryFormatter = new BinaryFormatter();
-            // Deserialization accepts only types from T's assembly or the core library, and never
+            // Deserialization accepts only types from the game's assembly or the core library, and never
             // delegate types. Any other type throws SerializationException.
             binaryFormatter.Binder = new RestrictedBinder(typeof(BinarySerialization).Assembly);
             return (T)binaryFormatter.Deserialize(stream);

@@ -926,8 +926,8 @@ public class ElementsGenerator : MonoBehaviour
 			// result lean toward the heaviest weights more than a single draw would.
 			for(int i = 0; i < iElementsRandomizedIterations; i++)
 			{
-				// Random.Next(totalSum) returns a value from 0 to totalSum-1. Because of how
-				// totalSum is built, the upper slots get only part of their range, or none at all.
+				// Random.Next(totalSum) returns a value from 0 to totalSum-1, so every slot gets
+				// its whole range.
 				int randomValue = randomizer.Next(totalSum);
 				for(int j = 0; j < valueMarkers.Length; j++)
 				{
