@@ -130,7 +130,10 @@ public static class GameScene
 			Transform tButton = sprite(goMenus[(int)Menus.CheatMenu].transform, "Buttons/" + name, name).transform;
 			tButton.gameObject.AddComponent<CheatMenuButtonHandler>().unitType = type;
 			label(tButton, "Label");
-			sprite(tButton, "Icon", "Icon");
+			if (type == CheatMenuButtonTypes.MaximumSpeedStart || type == CheatMenuButtonTypes.StandardCurrency || type == CheatMenuButtonTypes.PremiumCurrency)
+			{
+				sprite(tButton, "Icon", "Icon");
+			}
 		}
 
 		// An always-shown backdrop on each screen, so that NGUI's activation of a screen shows only
