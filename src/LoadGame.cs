@@ -212,6 +212,7 @@ public class LoadGame : MonoBehaviour
 		// Saved right away so the cleared flag persists.
 		PlayerPrefs2.save();
 		
+		isLoadTriggered = true;
 		StartCoroutine("launchGame");
 	}
 

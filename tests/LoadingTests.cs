@@ -79,6 +79,15 @@ public class LoadingTests
 	}
 
 	[Fact]
+	public void BackAfterPlayStartsNoSecondLoad()
+	{
+		Session game = new Session();
+		game.Run("wait 4.1", "key Escape", "key Escape", "key Escape", "key Escape", "key Escape");
+		string started = game.Run("click LoadGameController/Comic/Buttons/Button_Play", "wait 1", "key Escape", "wait 7");
+		Assert.Single(started.Split('\n'), l => l.Contains("Flurry: session started"));
+	}
+
+	[Fact]
 	public void LoadingSequenceHoldsGameBackUntilLoadGameScene()
 	{
 		Session game = new Session();
