@@ -45,6 +45,25 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheGameOverShopKeepsItsTabsAndBackReturnsToTheGameOverScreen()
+	{
+		Session game = Session.AtMainMenu();
+		game.Run("click MainMenu/Buttons/Button_Play", "wait 14", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_Shop");
+		Assert.Contains("\"UTILITIES\"", game.Run("click ShopHome/Buttons/Tab_Utilities", "show Shop/ShopHome/Text_Title"));
+		game.Run("click ShopHome/Buttons/Button_Back");
+		Assert.Equal(Menus.GameOverMenu_1, Session.Menu().getCurrentMenu());
+	}
+
+	[Fact]
+	public void MoreCoinsAndMoreMarblesOpenTheCoinPacks()
+	{
+		Session game = InShop(0, 0, "Tab_Powerups");
+		Assert.Contains("\"MORE STUFF\"", game.Run("click ShopHome/CurrencyGroup/StandardCurrency/Button_MoreCoins", "show Shop/ShopHome/Text_Title"));
+		game.Run("click ShopHome/Buttons/Tab_Powerups");
+		Assert.Contains("\"MORE STUFF\"", game.Run("click ShopHome/CurrencyGroup/PremiumCurrency/Button_MoreMarbles", "show Shop/ShopHome/Text_Title"));
+	}
+
+	[Fact]
 	public void BuyingAHeadstartSpendsItsCostAndAddsOne()
 	{
 		Session game = InShop(2500, 0, "Tab_Utilities");

@@ -146,7 +146,7 @@ public static class GameScene
 		// start before those screens' scripts hide their panels.
 		foreach (string path in new[] { "GameOverMenu_1/Button_Shop", "Challenges/ChallengesHome/Button_Shop", "Tasks/TasksHome/Button_Shop" })
 		{
-			sprite(goMenuGroup.transform, path, "Button_Shop").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.Home;
+			sprite(goMenuGroup.transform, path, "Button_Shop").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.Powerups;
 		}
 		loadShop(goMenus[(int)Menus.Shop].transform);
 		loadTasks(goMenus[(int)Menus.Tasks].transform);
@@ -242,6 +242,8 @@ public static class GameScene
 			sprite(tShop, "ShopHome/Buttons/Tab_" + name, "Tab_" + name).gameObject.AddComponent<ShopHomeButtonHandler>().menuType = tab;
 		}
 		sprite(tShop, "ShopHome/Buttons/Button_Back", "Button_Back").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.Home;
+		sprite(tShop, "ShopHome/CurrencyGroup/StandardCurrency/Button_MoreCoins", "Button_MoreCoins").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.IAPs;
+		sprite(tShop, "ShopHome/CurrencyGroup/PremiumCurrency/Button_MoreMarbles", "Button_MoreMarbles").gameObject.AddComponent<ShopHomeButtonHandler>().menuType = ShopMenus.IAPs;
 		label(tShop, "ShopHome/Text_Title");
 		label(tShop, "ShopHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency");
 		label(tShop, "ShopHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency");
