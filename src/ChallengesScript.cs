@@ -185,22 +185,27 @@ public class ChallengesScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// After a skip: the row brought up to date, and every row's skip cost.
+	/// After a skip: every row brought up to date, as the skip may have brought a new set, and
+	/// every row's skip cost.
 	/// </summary>
 	public void updateMissionDescription(int missionIndex)
 	{
-		foreach (MissionsButtonHandler hMissionsButtonHandler in hMissionsButtonHandlers)
+		for (int i = 0; i < hMissionsButtonHandlers.Length; i++)
 		{
-			hMissionsButtonHandler.updateMissionSkipCost(hMissionsController.getMissionSkipCost());
+			hMissionsButtonHandlers[i].updateMissionSkipCost(hMissionsController.getMissionSkipCost());
+			updateMissionRow(i);
 		}
-		updateMissionRow(missionIndex);
 	}
 
-	// The mission row's description with its progress, and its icon.
+	// The mission row's description with its progress, and its icon; a done mission's row takes
+	// no skip.
 	private void updateMissionRow(int missionIndex)
 	{
 		MissionDetail mission = hMissionsController.getCurrentMissionDetail(missionIndex);
-		if (mission.progressCount >= mission.totalCount)
+		bool isDone = mission.progressCount >= mission.totalCount;
+		hMissionsButtonHandlers[missionIndex].GetComponent<Collider>().enabled = !isDone;
+		NGUITools.SetActive(hMissionsButtonHandlers[missionIndex].transform.Find("Button_Skip").gameObject, !isDone);
+		if (isDone)
 		{
 			uilMissionDescriptions[missionIndex].text = mission.description + " (Done)";
 		}

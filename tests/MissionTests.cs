@@ -52,9 +52,23 @@ public class MissionTests
 		string missions = game.Run("show Challenges/Missions");
 		Assert.Contains("\"Jump 10 times (Done)\"", missions);
 		Assert.Contains("Item_1/Button_Skip/SkipCost: \"1000\"", missions);
+		Assert.DoesNotContain("Item_0/Button_Skip", missions);
+		Assert.Contains("takes no taps", game.Run("click Missions/MissionItems/Item_0"));
 		game.Run("click Missions/MissionItems/Item_1");
 		Assert.Equal(Menus.IAP_Popup, Session.Find<MenuScript>("GUIGroup/MenuGroup").getCurrentMenu());
 		Assert.Equal(200, Game().getUserStandardCurrency());
+	}
+
+	[Fact]
+	public void TheSkipThatEndsASetShowsTheNewSetOnEveryRow()
+	{
+		Session game = Session.AtMainMenu();
+		Game().updateUserStandardCurrency(500);
+		Missions().incrementMissionCount(MissionTypes.Jump, 10);
+		Missions().incrementMissionCount(MissionTypes.StandardCurrency, 100);
+		string missions = game.Run("click MainMenu/Buttons/Button_Challenges", "wait 0.1", "click Missions/MissionItems/Item_2", "wait 1", "show Challenges/Missions");
+		Assert.Contains("Item_0/Description: \"Turn left 5 times (0/5)\"", missions);
+		Assert.Equal(3, missions.Split("(0/").Length - 1);
 	}
 
 	[Fact]

@@ -349,6 +349,7 @@ public static class GameScene
 			label(tItem, "Description");
 			sprite(tItem, "Icon", "");
 			label(tItem, "Button_Skip/SkipCost");
+			tItem.gameObject.AddComponent<BoxCollider>();
 			tItem.gameObject.AddComponent<MissionsButtonHandler>().missionIndex = i;
 		}
 		leaderboard(tChallenges.Find("Leaderboard").gameObject);

@@ -32,6 +32,11 @@ namespace UnityEngine.StandIn
 				return "click: no active object at " + path;
 			}
 			Collider collider = go.GetComponent<Collider>() ?? go.AddComponent<BoxCollider>();
+			// A disabled collider is not hit, so it takes no tap.
+			if (!collider.enabled)
+			{
+				return "click: " + path + " takes no taps";
+			}
 			UICamera.lastHit = new RaycastHit(collider);
 			foreach (object[] message in new[] { new object[] { "OnPress", true }, new object[] { "OnPress", false }, new object[] { "OnClick" } })
 			{

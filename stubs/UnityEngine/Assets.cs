@@ -258,6 +258,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
+		public bool enabled = true;
 	}
 
 	// An axis-aligned box about the object, turned with it, which the engine tests for contacts each fixed step.
