@@ -130,6 +130,7 @@ public class ChallengesScript : MonoBehaviour
 			return;
 		}
 		CurrentMenu = index;
+		NGUITools.SetActive(goChallengesMenus[(int)ChallengesMenus.Home], true);
 		NGUITools.SetActive(goChallengesMenus[index], true);
 		if (index == (int)ChallengesMenus.Home)
 		{

@@ -183,11 +183,13 @@ public class InGameController : MonoBehaviour
 			case GameOverMenuEvents.Next:
 				hMenuScript.CloseMenu((int)Menus.GameOverMenu_0);
 				hMenuScript.ShowMenu((int)Menus.GameOverMenu_1);
-				// The new high score goes to Facebook once its leaderboard is up to take the answer.
+				// The new high score goes to Facebook once its leaderboard is up to take the answer;
+				// the popup the answer registers comes after the screen's own pull, so it is pulled then.
 				if (isHighScoreToPost)
 				{
 					isHighScoreToPost = false;
 					Facebook.instance.postScore(hGameController.getUserHighScore(), raiseFBHighScoreSubmissionResult);
+					NotificationController.pullNotification(Menus.GameOverMenu_1);
 				}
 				break;
 			case GameOverMenuEvents.Play:

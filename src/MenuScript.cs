@@ -46,7 +46,6 @@ public class MenuScript : MonoBehaviour
 	private bool isGameOverScene = false;
 	private System.Action onIAPPopupClosed;
 	private Menus menuBeneathMiniMap;
-	private bool isGameOverLeaderboardInitialized = false;
 
 	private string[] uiTexts;
 	private float resolutionFactor;
@@ -97,6 +96,8 @@ public class MenuScript : MonoBehaviour
 		hMiniMapController = GameObject.Find("Player").GetComponent<MiniMapController>();
 		hPlayerController = GameObject.Find("Player").GetComponent<PlayerController>();
 		hNotificationSystemActionHandler = GameObject.Find("Controllers").GetComponent<NotificationSystemActionHandler>();
+		// Set up at start, as notifications act through it before any game over.
+		hGameOverLeaderboard.Init();
 		StartCoroutine(showMainMenu());
 	}
 
@@ -207,9 +208,11 @@ public class MenuScript : MonoBehaviour
 			}
 			// The opening set animates only behind the main menu.
 			hOpeningSetController.toggleAnimationSet(index == (int)Menus.MainMenu);
+			// The main menu starts afresh: the game over it may replace is no longer beneath anything.
 			if (index == (int)Menus.MainMenu)
 			{
 				isGameOverScene = false;
+				previousMenu = -1;
 			}
 			else if (index == (int)Menus.Revive || index == (int)Menus.GameOverMenu_0 || index == (int)Menus.GameOverMenu_1)
 			{
@@ -260,11 +263,6 @@ public class MenuScript : MonoBehaviour
 		}
 		else if (index == (int)Menus.GameOverMenu_1)
 		{
-			if (!isGameOverLeaderboardInitialized)
-			{
-				hGameOverLeaderboard.Init();
-				isGameOverLeaderboardInitialized = true;
-			}
 			hGameOverLeaderboard.ShowLeaderboard();
 		}
 
@@ -302,7 +300,7 @@ public class MenuScript : MonoBehaviour
 		{
 			hTasksScript.setTasksScriptEnabled(false);
 		}
-		else if (index == (int)Menus.GameOverMenu_1 && isGameOverLeaderboardInitialized)
+		else if (index == (int)Menus.GameOverMenu_1)
 		{
 			hGameOverLeaderboard.ClearLeaderboard();
 		}

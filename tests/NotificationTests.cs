@@ -25,6 +25,30 @@ public class NotificationTests
 	}
 
 	[Fact]
+	public void TheLeaderboardActionAfterAGameOverOpensTheWholeChallengesScreen()
+	{
+		Session game = Session.AtMainMenu(0);
+		game.Run("click MainMenu/Buttons/Button_Play", "wait 14", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next");
+		NotificationController.registerNotification(Menus.MainMenu, "Friends", "", NotificationCharacters.Friend, 1, "friends", CallBackFunction.NoCallback, CallBackFunction.ShowLeaderboard);
+		string challenges = game.Run("click GameOverMenu_1/Button_MainMenu", "click PopupGeneric/Buttons/button2", "show Challenges/ChallengesHome/Text_Title");
+		Assert.Contains("\"Leaderboard\"", challenges);
+		game.Run("click ChallengesHome/Buttons/Button_Back");
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
+	}
+
+	[Fact]
+	public void TheFacebookLoginAndShareActionsWorkBeforeAnyGameOver()
+	{
+		Session game = Session.AtMainMenu();
+		NotificationController.registerNotification(Menus.MainMenu, "Connect", "", NotificationCharacters.Sheeda, 1, "connect", CallBackFunction.NoCallback, CallBackFunction.LoginToFacebook);
+		game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "click PopupGeneric/Buttons/button2");
+		Assert.True(Prime31.FacebookCombo.isSessionValid());
+		Assert.Equal(5000, Session.Find<GameController>("Player").getUserStandardCurrency());
+		NotificationController.registerNotification(Menus.MainMenu, "Share", "", NotificationCharacters.Sheeda, 1, "share", CallBackFunction.NoCallback, CallBackFunction.PostScoreToFacebook);
+		Assert.Contains("Facebook: shared", game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "click PopupGeneric/Buttons/button2"));
+	}
+
+	[Fact]
 	public void TheFirstStartRegistersForPushOnceWithThePushServer()
 	{
 		int before = Servers.Server.registrations.Count;

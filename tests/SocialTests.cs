@@ -28,18 +28,19 @@ public class SocialTests
 	public void TheLeaderboardOffersLoginThenListsTheScoresAndBeatingAFriendIsAnnounced()
 	{
 		Session game = Session.AtMainMenu(0);
-		Facebook.instance.scores["Asad"] = 100;
 		string leaderboard = game.Run("click MainMenu/Buttons/Button_Challenges", "click ChallengesHome/Buttons/Tab_Leaderboard", "wait 0.1", "show Challenges/Leaderboard");
 		Assert.Contains("[Button_FacebookConnect]", leaderboard);
 		string rows = game.Run("click Leaderboard/Buttons/Button_FacebookConnect", "click Message_Popup/Button_OK", "show Challenges/Leaderboard/LeaderboardItems");
-		Assert.Contains("Label_Name: \"Asad\"", rows);
-		Assert.Contains("Label_Score: \"100\"", rows);
+		// The friends of the stand-in's friends.txt, highest first.
+		Assert.Matches("\"Bilal\"[^$]*\"9000\"[^$]*\"Nida\"[^$]*\"Asad\"[^$]*\"100\"", rows);
 
 		game.Run("key Escape", "click MainMenu/Buttons/Button_Play", "wait 14", "click Revive/Button_Skip");
 		Assert.True(Game().getUserHighScore() > 100);
-		Assert.Contains("Facebook: score " + Game().getUserHighScore() + " posted", game.Run("click GameOverMenu_0/Button_Next"));
+		string gameOver = game.Run("click GameOverMenu_0/Button_Next", "show PopupGeneric/Text");
+		Assert.Contains("Facebook: score " + Game().getUserHighScore() + " posted", gameOver);
+		Assert.Contains("title: \"High Score!\"", gameOver);
 		Assert.Equal(Game().getUserHighScore(), Facebook.instance.scores["Player"]);
-		game.Run("click GameOverMenu_1/Button_MainMenu");
+		game.Run("click PopupGeneric/Buttons/button1", "click GameOverMenu_1/Button_MainMenu");
 		Assert.Contains("title: \"Shaba Runner!\"", game.Run("show PopupGeneric/Text"));
 	}
 

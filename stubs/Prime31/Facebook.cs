@@ -1,8 +1,10 @@
 // Stand-in for Prime31's Facebook plug-in. There is no Facebook here: sign-in succeeds, the session
-// is kept until logout, shares succeed, and the friends' scores are those the stand-in keeps. The
+// is kept until logout, shares succeed, and the friends' scores are read from friends.txt beside it
+// (name;score), with the player's own posted score beside them. The
 // events the code subscribes to are raised by these calls, as the plug-in would after the answer.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
 using UnityEngine.StandIn;
@@ -81,15 +83,26 @@ namespace Prime31
 		internal readonly Dictionary<string, int> scores = new Dictionary<string, int>();
 		internal string username = "Player";
 
+		// A new start knows the friends in friends.txt and no score of the player's.
+		internal void readFriends()
+		{
+			scores.Clear();
+			foreach (string line in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Prime31", "friends.txt")))
+			{
+				string[] fields = line.Split(';');
+				scores[fields[0]] = int.Parse(fields[1]);
+			}
+		}
+
 		public void checkSessionValidityOnServer(Action<bool> completionHandler)
 		{
 			completionHandler(FacebookCombo.sessionValid);
 		}
 
-		// The Graph API's answer: {"data":[{"user":{"id","name"},"score":N}]}.
+		// The Graph API's answer, highest score first: {"data":[{"user":{"id","name"},"score":N}]}.
 		public void getScores(string userId, Action<string, object> onComplete)
 		{
-			var rows = scores.Select((s, i) => new Dictionary<string, object> { { "user", new Dictionary<string, string> { { "id", i.ToString() }, { "name", s.Key } } }, { "score", s.Value } });
+			var rows = scores.OrderByDescending(s => s.Value).Select((s, i) => new Dictionary<string, object> { { "user", new Dictionary<string, string> { { "id", i.ToString() }, { "name", s.Key } } }, { "score", s.Value } });
 			onComplete(null, JsonSerializer.Serialize(new Dictionary<string, object> { { "data", rows.ToList() } }));
 		}
 

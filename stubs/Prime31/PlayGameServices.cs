@@ -67,7 +67,7 @@ namespace UnityEngine.StandIn
 			Prime31.PlayGameServices.achievementSteps.Clear();
 			Prime31.PlayGameServices.unlockedAchievements.Clear();
 			Prime31.FacebookCombo.sessionValid = false;
-			Prime31.Facebook.instance.scores.Clear();
+			Prime31.Facebook.instance.readFriends();
 		}
 	}
 }
