@@ -20,6 +20,7 @@ public class CurrencyElement : MonoBehaviour
 	private HUDController hHUDController;
 	private MissionsController hMissionsController;
 	private PowerupController hPowerupController;
+	private InGameController hInGameController;
 
 	void Start()
 	{
@@ -28,14 +29,15 @@ public class CurrencyElement : MonoBehaviour
 		hHUDController = GameObject.Find("GUIGroup/HUDGroup").GetComponent<HUDController>();
 		hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
 		hPowerupController = GameObject.Find("Player").GetComponent<PowerupController>();
+		hInGameController = GameObject.Find("Player").GetComponent<InGameController>();
 	}
 
 	// Magnetism draws the coin to the player's character; a coin laid for ChickenAway goes to the
-	// hen, which collects it.
+	// hen, which collects it. Nothing is drawn in the pause.
 	void FixedUpdate()
 	{
 		GameObject goTarget = goChicken != null ? goChicken : (hPowerupController.isPowerupActive(Powerups.Magnetism) ? goPlayerCharacter : null);
-		if (goTarget == null || Vector3.Distance(transform.position, goTarget.transform.position) > attractionDistance)
+		if (goTarget == null || hInGameController.isGamePaused() || Vector3.Distance(transform.position, goTarget.transform.position) > attractionDistance)
 		{
 			return;
 		}

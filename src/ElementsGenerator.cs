@@ -546,7 +546,7 @@ public class ElementsGenerator : MonoBehaviour
 					
 					currencyCount = patchElements[x, y].currencyPatterns[patternIndex].Count;
 					obstacleCount = patchElements[x, y].obstaclePatterns[patternIndex].Count;
-					placeCollectableOnPatch(patchElements[x ,y].collectableMarkers[patternIndex]);
+					placeCollectableOnPatch(patchElements[x ,y].collectableMarkers[patternIndex], patchIndex);
 					
 					ProdDebug.setPatchParameters(patternIndex, patchElements[x, y].levelDesignDifficulty[patternIndex]);
 					ProdDebug.Log("Elements Pattern Generated: " + patternIndex, LogMode.Prod);
@@ -873,7 +873,7 @@ public class ElementsGenerator : MonoBehaviour
 		}
 	}
 	
-	public void placeCollectableOnPatch( CollectableElement element )
+	public void placeCollectableOnPatch( CollectableElement element, ArrayIndex2D patchIndex )
 	{
 		// Check if there's no collectable object and that no power-up has previously been activated and that there's no Head Start active
 		if(!hPowerupController.isPowerupActive() && !isCollectablePlaced() && !hPlayerController.isHeadstartActive())
@@ -886,9 +886,9 @@ public class ElementsGenerator : MonoBehaviour
 			}
 			
 			// Avoid this powerup type spawning in sideways patches
-			if(hPatchController.getNextPatch().orientationType == PatchTypes.Left ||
-				hPatchController.getNextPatch().orientationType == PatchTypes.Right ||
-				hPatchController.getNextPatch().orientationType == PatchTypes.T)
+			if(hPatchController.getPatchTileData(patchIndex).orientationType == PatchTypes.Left ||
+				hPatchController.getPatchTileData(patchIndex).orientationType == PatchTypes.Right ||
+				hPatchController.getPatchTileData(patchIndex).orientationType == PatchTypes.T)
 			{
 				// Index 3 is the powerup type that must not appear on Left, Right or T patches.
 				tmpPowerupFrequency[3] = 0;

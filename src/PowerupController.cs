@@ -22,6 +22,7 @@ public class PowerupController : MonoBehaviour
 
 	private GameController hGameController;
 	private MissionsController hMissionsController;
+	private InGameController hInGameController;
 	private ElementsGenerator hElementsGenerator;
 	private VermicelliParticalEffect hVermicelliParticalEffect;
 
@@ -55,6 +56,7 @@ public class PowerupController : MonoBehaviour
 	{
 		hGameController = GetComponent<GameController>();
 		hMissionsController = GetComponent<MissionsController>();
+		hInGameController = GetComponent<InGameController>();
 		hElementsGenerator = GameObject.Find("Controllers").GetComponent<ElementsGenerator>();
 		hVermicelliParticalEffect = transform.Find("CharacterGroup/Vermicelli").GetComponent<VermicelliParticalEffect>();
 	}
@@ -63,7 +65,12 @@ public class PowerupController : MonoBehaviour
 	{
 		for (int i = 0; i < powerups.Length; i++)
 		{
-			if (powerups[i].isActive && getPowerupProgressPercentage((Powerups)i) >= 100)
+			// The pause holds a powerup's time: its start moves on with the clock.
+			if (hInGameController.isGamePaused())
+			{
+				powerups[i].powerupStartTime += Time.deltaTime;
+			}
+			else if (powerups[i].isActive && getPowerupProgressPercentage((Powerups)i) >= 100)
 			{
 				endPowerup((Powerups)i);
 			}

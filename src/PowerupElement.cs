@@ -44,9 +44,11 @@ public class PowerupElement : MonoBehaviour
 		}
 	}
 
+	// Hidden at once, as the player's other collider may touch it in the same step.
 	private void remove()
 	{
 		hElementsGenerator.setCollectablePlaced(false);
+		gameObject.SetActive(false);
 		Destroy(gameObject);
 	}
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,12 @@ public class PowerupTests
 		return Session.Find<HUDController>("GUIGroup/HUDGroup");
 	}
 
+	// Runs on in the right lane, which takes every turn of the route.
+	static string KeepRight(Session game, int halfSeconds)
+	{
+		return string.Concat(Enumerable.Range(0, halfSeconds).Select(i => game.Run("swipe right", "wait 0.36")));
+	}
+
 	[Fact]
 	public void MagnetismDrawsCoinsInAndItsTimeOnTheHUDRunsOut()
 	{
@@ -24,7 +31,8 @@ public class PowerupTests
 		Assert.Contains("Powerup: \"Magnetism 100%\"", game.Run("wait 0.02", "show HUDGroup/Panel/Powerup"));
 		game.Run("wait 5");
 		Assert.True(HUD().getCurrentRunCurrency() > 2);
-		Assert.Contains("Powerup: \"\"", game.Run("wait 5.5", "show HUDGroup/Panel/Powerup"));
+		KeepRight(game, 11);
+		Assert.Contains("Powerup: \"\"", game.Run("show HUDGroup/Panel/Powerup"));
 		Assert.False(Powerups().isPowerupActive(global::Powerups.Magnetism));
 	}
 
@@ -115,11 +123,62 @@ public class PowerupTests
 		Session game = Session.AtMainMenu(0);
 		Powerups().upgradePowerup(global::Powerups.Magnetism);
 		Powerups().upgradePowerup(global::Powerups.Magnetism);
-		Powerups().activatePowerup(global::Powerups.Magnetism);
-		game.Run("wait 13.5");
-		Assert.True(Powerups().isPowerupActive(global::Powerups.Magnetism));
-		game.Run("wait 1");
-		Assert.False(Powerups().isPowerupActive(global::Powerups.Magnetism));
 		Assert.Single(GameObject.Find("/ElementsGroup").transform.Cast<Transform>(), c => c.GetComponent<PowerupElement>() != null);
+		game.Run("click MainMenu/Buttons/Button_Play", "wait 0.5");
+		Powerups().activatePowerup(global::Powerups.Magnetism);
+		KeepRight(game, 26);
+		Assert.True(Powerups().isPowerupActive(global::Powerups.Magnetism));
+		KeepRight(game, 4);
+		Assert.False(Powerups().isPowerupActive(global::Powerups.Magnetism));
+	}
+
+	[Fact]
+	public void ThePauseHoldsThePowerupsTimeAndItsPull()
+	{
+		Session game = Session.AtMainMenu(0);
+		game.Run("click MainMenu/Buttons/Button_Play", "swipe right", "wait 3");
+		Powerups().activatePowerup(global::Powerups.Magnetism);
+		game.Run("wait 1", "click HUDGroup/Panel/Button_Pause");
+		string before = game.Run("show HUDGroup/Panel/Powerup");
+		Transform tCoin = GameObject.Find("/ElementsGroup").transform.Cast<Transform>().First(c => c.name == "Coin(Clone)" && c.gameObject.activeSelf);
+		tCoin.position = GameObject.Find("Player/CharacterGroup").transform.position + new Vector3(0, 0, 10);
+		Vector3 coin = tCoin.position;
+		Assert.Equal(before, game.Run("wait 20", "show HUDGroup/Panel/Powerup"));
+		Assert.Equal(coin, tCoin.position);
+		game.Run("click Pause/Home/Buttons/Button_Resume", "wait 1");
+		Assert.True(Powerups().isPowerupActive(global::Powerups.Magnetism));
+	}
+
+	[Fact]
+	public void ACollectableTouchedByBothOfThePlayersCollidersCountsOnce()
+	{
+		Session game = Session.AtMainMenu(0);
+		game.Run("click MainMenu/Buttons/Button_Play", "wait 0.5");
+		GameObject goPremium = Object.Instantiate(Session.Find<ElementsGenerator>("Controllers").premiumCurrencyPrefab);
+		goPremium.transform.position = GameObject.Find("Player/CharacterGroup").transform.position + new Vector3(0, 0, 3);
+		int marbles = Session.Find<GameController>("Player").getUserPremiumCurrency();
+		game.Run("wait 0.5");
+		Assert.Equal(marbles + 1, Session.Find<GameController>("Player").getUserPremiumCurrency());
+	}
+
+	[Fact]
+	public void ChickenAwayIsKeptOffTheTurnTileBeingFilled()
+	{
+		Session.AtMainMenu(0);
+		PlayerPrefs2.setInt("DailyChallengeCollected_" + System.DateTime.Today.ToString("yyyyMMdd"), 4);
+		ElementsGenerator hElementsGenerator = Session.Find<ElementsGenerator>("Controllers");
+		int[] frequency = (int[])typeof(ElementsGenerator).GetField("powerupFrequency", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(hElementsGenerator);
+		for (int i = 0; i < frequency.Length; i++)
+		{
+			frequency[i] = i == (int)global::Powerups.ChickenAway ? 10 : 0;
+		}
+		foreach (int row in new[] { 3, 2 })
+		{
+			hElementsGenerator.setCollectablePlaced(false);
+			hElementsGenerator.placeCollectableOnPatch(new CollectableElement { position = new Vector3(0, 50, row) }, new ArrayIndex2D(row, 4));
+		}
+		PowerupElement[] placed = GameObject.Find("/ElementsGroup").transform.Cast<Transform>().Where(c => c.position.y == 50).OrderByDescending(c => c.position.z).Select(c => c.GetComponent<PowerupElement>()).ToArray();
+		Assert.Equal(global::Powerups.ChickenAway, placed[0].type);
+		Assert.NotEqual(global::Powerups.ChickenAway, placed[1].type);
 	}
 }

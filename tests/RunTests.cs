@@ -179,6 +179,20 @@ public class RunTests
 		Assert.Contains("Sound: ShahiFort", crossing);
 		Assert.Equal(180, RenderSettings.fogStartDistance, 1);
 		Assert.True(Camera.main.farClipPlane > 250);
+
+		game.Run("wait 8");
+		Assert.Equal(Landmarks.NoLandmark, Session.Find<LandmarksController>("Player").getCurrentLandmarkState());
+		Assert.Equal(new Vector2(30, 90), new Vector2(RenderSettings.fogStartDistance, RenderSettings.fogEndDistance));
+	}
+
+	[Fact]
+	public void AFlightCrossesALandmarkEdgeAsARunDoes()
+	{
+		Session game = RunWithoutObstacles(24);
+		Session.Find<PowerupController>("Player").activatePowerup(Powerups.ChickenAway);
+		game.Run("wait 5");
+		Assert.True(GameObject.Find("Player/CharacterGroup").transform.localPosition.y > 10);
+		Assert.Equal(Landmarks.ShahiFort, Session.Find<LandmarksController>("Player").getCurrentLandmarkState());
 	}
 
 	[Fact]

@@ -26,6 +26,10 @@ public static class GameScene
 		}
 		goDebugInfo.AddComponent<ProdDebug>();
 
+		// The scene's lighting settings: the fog a run starts with, which leaving a landmark restores.
+		RenderSettings.fogStartDistance = 30;
+		RenderSettings.fogEndDistance = 90;
+
 		// The player's scripts go on in the order their Start methods need: PatchController last.
 		GameObject goPlayer = Engine.Create("Player");
 		goPlayer.transform.position = new Vector3(0, 0, -45);
@@ -448,7 +452,8 @@ public static class GameScene
 			hPatchProperties.landmarkAssociation = Landmarks.ShahiFort;
 			GameObject goBoundary = goTile.transform.Find("LandmarkBoundary").gameObject;
 			goBoundary.transform.localPosition = goTile.transform.Find(row == 4 ? "Nodes/Start" : "Nodes/End").localPosition;
-			box(goBoundary, new Vector3(20, 10, 1), false);
+			// High enough to meet the player carried up by ChickenAway.
+			box(goBoundary, new Vector3(20, 40, 1), false);
 			LandmarksCollisionHandler hLandmarksCollisionHandler = goBoundary.AddComponent<LandmarksCollisionHandler>();
 			hLandmarksCollisionHandler.landmarkOneSide = Landmarks.NoLandmark;
 			hLandmarksCollisionHandler.landmarkOtherSide = Landmarks.ShahiFort;

@@ -152,10 +152,15 @@ namespace UnityEngine
 		}
 	}
 
-	// Nothing moves: a clip is recorded as played and ends at once.
+	// Nothing moves: a clip is recorded as played, and plays for its length. The clips are blank
+	// placeholders, each half a second of game time long.
 	public class Animation : Behaviour
 	{
+		const double clipLength = 0.5;
+
 		internal readonly List<string> played = new List<string>();
+		string playing;
+		double playingUntil;
 
 		public bool Play()
 		{
@@ -165,19 +170,27 @@ namespace UnityEngine
 		public bool Play(string animation)
 		{
 			played.Add(animation);
+			playing = animation;
+			playingUntil = Engine.time + clipLength;
 			return true;
 		}
 
+		// Plays after the clip that is playing, or at once.
 		public void PlayQueued(string animation)
 		{
 			played.Add(animation);
+			playingUntil = (isPlaying ? playingUntil : Engine.time) + clipLength;
+			playing = animation;
 		}
 
-		public bool isPlaying { get { return false; } }
+		public bool isPlaying { get { return playing != null && Engine.time < playingUntil; } }
 
-		public bool IsPlaying(string name) { return false; }
+		public bool IsPlaying(string name) { return isPlaying && playing == name; }
 
-		public void Stop() { }
+		public void Stop()
+		{
+			playing = null;
+		}
 	}
 
 	// A blank clip: it has no length, and its name is the file it would come from.

@@ -92,6 +92,8 @@ namespace UnityEngine.StandIn
 			Application.openedURLs.Clear();
 			animationEvents.Clear();
 			contacts.Clear();
+			// A new start has no fog until a scene sets it.
+			RenderSettings.fogStartDistance = RenderSettings.fogEndDistance = 0;
 			ResetServices();
 			quitting = false;
 		}
