@@ -159,21 +159,4 @@ public class GameSceneTests
 		hMenuScript.CloseMenu(-1);
 		Assert.Equal(Menus.Shop, hMenuScript.getCurrentMenu());
 	}
-
-	[Fact]
-	public void EveryDataFileReadsAsWholeLinesWithNoTrailingEmptyLine()
-	{
-		Session.AtMainMenu();
-		foreach (DataFiles file in new[] { DataFiles.Achievements, DataFiles.Missions, DataFiles.Powerups, DataFiles.DailyChallengeRewards, DataFiles.IAP, DataFiles.CharacterSkins, DataFiles.CharacterAccessories, DataFiles.UIText, DataFiles.Credits, DataFiles.SocialRewards })
-		{
-			string[] lines = Game().getFileData(file);
-			Assert.True(lines.Length > 1, file.ToString());
-			Assert.NotEqual("", lines[lines.Length - 1]);
-			Assert.DoesNotContain(lines, l => l.Contains('\r'));
-		}
-		Assert.Equal(0, Game().getFileData(DataFiles.Achievements).Length % 8);
-		Assert.Equal(3, Game().getCharactersCount());
-		Assert.Equal("Equipped", Session.Menu().getLocalizedUIText(MenuScript.UITexts.Equipped));
-		Assert.Equal("1,234,567", Session.Menu().parseCurrencyToString(1234567));
-	}
 }

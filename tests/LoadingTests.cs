@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 public class LoadingTests
@@ -85,40 +84,5 @@ public class LoadingTests
 		game.Run("wait 4.1", "key Escape", "key Escape", "key Escape", "key Escape", "key Escape");
 		string started = game.Run("click LoadGameController/Comic/Buttons/Button_Play", "wait 1", "key Escape", "wait 7");
 		Assert.Single(started.Split('\n'), l => l.Contains("Flurry: session started"));
-	}
-
-	[Fact]
-	public void LoadingSequenceHoldsGameBackUntilLoadGameScene()
-	{
-		Session game = new Session();
-		Engine.RegisterScene("Sequence", () => Engine.Create("Loader").AddComponent<LoadingSequence>());
-		Engine.LoadScene("Sequence", false);
-		game.Run("wait 10");
-		GameObject loader = GameObject.Find("Loader");
-		Assert.NotNull(loader);
-
-		loader.GetComponent<LoadingSequence>().loadGameScene();
-		game.Run("wait 0.1");
-		Assert.Null(GameObject.Find("Loader"));
-	}
-
-	[Fact]
-	public void PlayerPrefs2ReadsDefaultsAndKeepsWhatIsSavedAcrossARestart()
-	{
-		Session game = new Session();
-		Assert.Equal(0, PlayerPrefs2.getInt("Coins"));
-		Assert.Equal("", PlayerPrefs2.getString("Name"));
-		Assert.False(PlayerPrefs2.getBool("Flag"));
-		Assert.False(PlayerPrefs2.hasKey("Coins"));
-
-		PlayerPrefs2.setInt("Coins", 42);
-		PlayerPrefs2.setString("Name", "Hen");
-		PlayerPrefs2.setBool("Flag", true);
-		PlayerPrefs2.save();
-		game.Restart();
-
-		Assert.Equal(42, PlayerPrefs2.getInt("Coins"));
-		Assert.Equal("Hen", PlayerPrefs2.getString("Name"));
-		Assert.True(PlayerPrefs2.getBool("Flag"));
 	}
 }

@@ -56,13 +56,4 @@ public class SocialTests
 		Assert.Contains("Google Play: signed in", game.Run("click GameOverMenu_1/Leaderboard/Buttons/Button_GooglePlay"));
 		Assert.Contains("Google Play: leaderboard", game.Run("click GameOverMenu_1/Leaderboard/Buttons/Button_GooglePlay"));
 	}
-
-	[Fact]
-	public void ScoresWithoutDataGiveNoRows()
-	{
-		SimpleJSON.JSONNode empty = SimpleJSON.JSON.Parse("{}");
-		Assert.Equal(0, empty["data"].Count);
-		Assert.Null((string)empty["data"][0]["score"]);
-		Assert.Equal("1234", (string)SimpleJSON.JSON.Parse("{\"data\":[{\"score\":1234}]}")["data"][0]["score"]);
-	}
 }

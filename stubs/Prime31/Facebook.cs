@@ -13,17 +13,6 @@ namespace Prime31
 {
 	public class P31Error
 	{
-		readonly string message;
-
-		internal P31Error(string message)
-		{
-			this.message = message;
-		}
-
-		public override string ToString()
-		{
-			return message;
-		}
 	}
 
 	public class FacebookMeResult
@@ -39,9 +28,7 @@ namespace Prime31
 		public static event Action<P31Error> shareDialogFailedEvent;
 
 		internal static void raiseSessionOpened() { if (sessionOpenedEvent != null) sessionOpenedEvent(); }
-		internal static void raiseLoginFailed(P31Error error) { if (loginFailedEvent != null) loginFailedEvent(error); }
 		internal static void raiseShareDialogSucceeded(string postId) { if (shareDialogSucceededEvent != null) shareDialogSucceededEvent(postId); }
-		internal static void raiseShareDialogFailed(P31Error error) { if (shareDialogFailedEvent != null) shareDialogFailedEvent(error); }
 	}
 
 	public static class FacebookCombo

@@ -43,7 +43,7 @@ namespace Store
 		}
 
 		// For tests alone: the next purchase of this product is paid.
-		public static void payNextPurchaseInTest(string productID)
+		internal static void payNextPurchaseInTest(string productID)
 		{
 			paidByTest.Add(productID);
 		}

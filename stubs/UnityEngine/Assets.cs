@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Values[key] = "i:" + value; }
 
-		public static string GetString(string key) { return GetString(key, ""); }
 
 		public static string GetString(string key, string defaultValue)
 		{
@@ -193,10 +192,9 @@ namespace UnityEngine
 		}
 	}
 
-	// A blank clip: it has no length, and its name is the file it would come from.
+	// A blank clip: its name is the file it would come from.
 	public class AudioClip : Object
 	{
-		public float length { get { return 0; } }
 	}
 
 	// Records and prints what it plays; a looping source plays until it is paused or stopped.

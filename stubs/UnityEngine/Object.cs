@@ -287,11 +287,6 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, methodName);
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			Engine.AddInvoke(this, methodName, time, -1);
-		}
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.AddInvoke(this, methodName, time, repeatRate);
