@@ -1,7 +1,7 @@
 // Stand-in for Prime31's Facebook plug-in. There is no Facebook here: sign-in succeeds, the session
 // is kept until logout, shares succeed, and the friends' scores are read from friends.txt beside it
-// (name;score), with the player's own posted score beside them. The
-// events the code subscribes to are raised by these calls, as the plug-in would after the answer.
+// (name;score), with the player's own posted score among them. The events the code subscribes to
+// are raised by these calls, as the plug-in would after the answer.
 using System;
 using System.Collections.Generic;
 using System.IO;

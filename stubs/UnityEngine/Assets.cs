@@ -44,7 +44,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Values[key] = "i:" + value; }
 
-
 		public static string GetString(string key, string defaultValue)
 		{
 			string v;

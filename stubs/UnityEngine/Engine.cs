@@ -907,14 +907,7 @@ namespace UnityEngine.StandIn
 				{
 					continue;
 				}
-				if (i.rate < 0)
-				{
-					invokes.Remove(i);
-				}
-				else
-				{
-					i.next += Math.Max(i.rate, FrameTime);
-				}
+				i.next += Math.Max(i.rate, FrameTime);
 				if (i.owner.live)
 				{
 					Call(i.owner, i.method);
