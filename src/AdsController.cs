@@ -252,9 +252,9 @@ public class AdsController : MonoBehaviour
 						
 						paramNonIntInter = paramNonIntInter + nonIntInterAdRecords [i].ID + "," + nonIntInterAdRecords [i].recordedImpressions + "|";
 				}
-				paramBillboard.TrimEnd ('|');
-				paramIntInter.TrimEnd ('|');
-				paramNonIntInter.TrimEnd ('|');
+				paramBillboard = paramBillboard.TrimEnd ('|');
+				paramIntInter = paramIntInter.TrimEnd ('|');
+				paramNonIntInter = paramNonIntInter.TrimEnd ('|');
 		}
 		
 		private IEnumerator sendDataToServerRoutine (WWW form)
@@ -455,7 +455,7 @@ public class AdsController : MonoBehaviour
 				
 				bool activeAdAvailable = false;
 				for (int i = 0; i < billboardAdRecords.Length; i++) {
-						if (billboardAdRecords [i].recordedImpressions < billboardAdRecords [i].maxImpressions) {
+						if (billboardAdRecords [i].adType == AdType.Billboard && billboardAdRecords [i].recordedImpressions < billboardAdRecords [i].maxImpressions) {
 								activeAdAvailable = true;
 								break;
 						}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class ChallengesScript : MonoBehaviour
 {
 	int CurrentMenu = -1;
-	// 0 is idle and 2 a back press waiting for the next FixedUpdate.
+	// 0 is idle and 2 a back press waiting for the next Update.
 	int iAndroidBackTapState;
 	GameObject[] goChallengesMenus;
 	Transform[] tTabButtons;
@@ -71,7 +71,7 @@ public class ChallengesScript : MonoBehaviour
 		setScriptEnabled(false);
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		if (Input.GetKeyUp(KeyCode.Escape) && iAndroidBackTapState == 0)
 		{

@@ -199,7 +199,8 @@ public class CharactersTabScript : MonoBehaviour {
 				hMenuScript.displayGUICharacter (characterInfo[i].costumes[0].ID,  (Transform)charList[i], Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
 		}
 		// The costume list is rebuilt for the current selection on every call after the first.
-		StartCoroutine(initLists());
+		StopCoroutine("initLists");
+		StartCoroutine("initLists");
 	}
 
 	void Update()
@@ -240,7 +241,8 @@ public class CharactersTabScript : MonoBehaviour {
 			// so check for the state of the active char and traffic or dont allow the menu to swtih to costumes
 			if (hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Owned ||
 			    hGameController.getCharacterCharacter (selectedIndex).ownershipState == OwnershipState.Equipped) {
-				StartCoroutine (initLists ());
+				StopCoroutine ("initLists");
+				StartCoroutine ("initLists");
 				changeView (CharactersMenuViews.Costumes);
 			}
 		} 
@@ -262,6 +264,9 @@ public class CharactersTabScript : MonoBehaviour {
 		// it would be 51 degrees, not 51.43, so the angles would drift from the slot positions.
 		int angleDiff = 360/count;
 		priviousYRot = currentYRot;
+		// A turn still running is stopped, and the character it was shrinking takes its end scale.
+		StopCoroutine ("rotationUpdate");
+		if (previousSelectedIndex != selectedIndex) {charList[previousSelectedIndex].localScale = selectedScale;}
 		previousSelectedIndex = selectedIndex;
 		
 		if (direction > 0) {

@@ -152,6 +152,7 @@ public class ElementsGenerator : MonoBehaviour
 	public void Restart( )
 	{
 		CancelInvoke("resetUnusedElements");
+		StopCoroutine("populatePatchRoutine");
 		
 		// All clones must be parked before Init clears collectableElementSpool. Otherwise the
 		// Destroy inside would lose its reference.
@@ -540,8 +541,8 @@ public class ElementsGenerator : MonoBehaviour
 						// Example with 5 patterns and patternIndex 4: Range(3,5) gives 3 or 4.
 						int indexMax = (patternIndex == (levelPatterns.Length - 1)) ? patternIndex + 1 : patternIndex + 2;
 						
-						// Pattern index is randomized for flexibility
-						patternIndex = UnityEngine.Random.Range(indexMin, indexMax);
+						// Pattern index is randomized for flexibility, then mapped back to the stored order
+						patternIndex = levelPatterns[UnityEngine.Random.Range(indexMin, indexMax)].index;
 					}
 					
 					currencyCount = patchElements[x, y].currencyPatterns[patternIndex].Count;

@@ -39,7 +39,8 @@ public class HenController : MonoBehaviour {
 	
     void endFlightBonus(bool shouldEndImmediately)
     {
-        //Disable the bonus
+        //Disable the bonus, stopping a rise still under way
+		StopCoroutine("enableFlight");
 		if(shouldEndImmediately)				disableFlightImmediately();
 		else									StartCoroutine("disableFlight");
         //Destroy the cloud of chickens

@@ -16,6 +16,7 @@ public class LandmarksController : MonoBehaviour
 	
 	PlayerLandmarkCollider hPlayerLandmarkCollider;
 	Transform tSkyPlane;
+	Coroutine skyPlaneRoutine;
 
 	PatchController hPatchController;
 	MiniMapController hMiniMapController;
@@ -117,7 +118,12 @@ public class LandmarksController : MonoBehaviour
 
 		if(skyPositionChanged)
 		{
-			StartCoroutine(moveSkyPlane(givenSkyPosition, givenSkyScale));
+			// A sky still moving toward the landmark left behind is stopped first.
+			if(skyPlaneRoutine != null)
+			{
+				StopCoroutine(skyPlaneRoutine);
+			}
+			skyPlaneRoutine = StartCoroutine(moveSkyPlane(givenSkyPosition, givenSkyScale));
 		}
 	}
 

@@ -137,7 +137,7 @@ public class LoadGame : MonoBehaviour
 			StartCoroutine("launchGame");
 		}
 	}
-	void FixedUpdate() 
+	void Update() 
 	{
 
 		// Back acts as Play once the strip reaches -760 and otherwise scrolls it onward.
@@ -237,7 +237,11 @@ public class LoadGame : MonoBehaviour
 		//temporary fix to remove existing graphical issues
 		for (int loadedTileCount=0; loadedTileCount < comicTileCount; loadedTileCount++) 
 		{
-			Resources.UnloadAsset(comicTileTextures[loadedTileCount]);
+			// Only a comic that was shown has textures to unload.
+			if(comicTileTextures[loadedTileCount] != null)
+			{
+				Resources.UnloadAsset(comicTileTextures[loadedTileCount]);
+			}
 		}
 
 		loadingScreen.SetActive(false);

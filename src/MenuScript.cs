@@ -108,6 +108,7 @@ public class MenuScript : MonoBehaviour
 			iResumeGameState = (int)GameStates.GameStateNone;
 			hInGameController.resumeGame();
 		}
+		handlerAndroidBackButton();
 	}
 
 	// The screens are hidden only once every script has found them in its Start.
@@ -121,7 +122,8 @@ public class MenuScript : MonoBehaviour
 		ShowMenu((int)Menus.MainMenu);
 	}
 
-	void FixedUpdate()
+	// The back key is latched on the frame it is released and acted on the next.
+	void handlerAndroidBackButton()
 	{
 		if (Input.GetKeyUp(KeyCode.Escape) && iAndroidBackTapState == 0)
 		{

@@ -59,7 +59,7 @@ public class MiniMapController : MonoBehaviour
 	public void markPatchAsExplored(int row, int column)
 	{
 		if( row >= iTotalRows || column >= iTotalColumns ) { return ; }
-		int index = row * iTotalRows + column;
+		int index = row * iTotalColumns + column;
 
 		// Each call adds a visit, so counts measure repeat visits, which landmark coin limits
 		// compare against.
@@ -77,7 +77,7 @@ public class MiniMapController : MonoBehaviour
 				// Zero-padded key, e.g. row 3, column 12 gives isPatchExplored^0003^0012. It must
 				// match setPatchExploredStatusForAllTime.
 				string keyForPatchExplorationStatus = "isPatchExplored" + deliminator + row.ToString("0000") + deliminator + column.ToString("0000");
-				allTimePatchExplorationStatusArray[row*iTotalRows + column] = PlayerPrefs2.getInt(keyForPatchExplorationStatus);
+				allTimePatchExplorationStatusArray[row*iTotalColumns + column] = PlayerPrefs2.getInt(keyForPatchExplorationStatus);
 			}
 		}
 	}
@@ -169,7 +169,7 @@ public class MiniMapController : MonoBehaviour
 
 	public int getOneTimeExplorationStatusForTile(int givenRow, int givenColumn)
 	{
-		int index = (givenRow*iTotalRows + givenColumn); 
+		int index = (givenRow*iTotalColumns + givenColumn); 
 		if ( index < 0 || index >= oneTimePatchExplorationStatusArray.Length)
 		{
 			// Out-of-range lookups report zero visits, which never blocks coins.

@@ -138,7 +138,7 @@ public class MiniMapGUIScript : MonoBehaviour
             {
                 patchGridPosition = patchRow.column[c].GetComponent<PatchProperties>();
 
-                int arrayPos = (r * row) + c;
+                int arrayPos = (r * totalNumberOfColums) + c;
                 mapTilesSpritesArray[arrayPos] = null;
 
                 if (null != patchGridPosition)
@@ -236,7 +236,7 @@ public class MiniMapGUIScript : MonoBehaviour
 
     public void updateCurrentLocation(int row, int column, bool alsoShow)
     {
-        int arrayPos = (row * totalNumberOfRows) + column;
+        int arrayPos = (row * totalNumberOfColums) + column;
 
         if (null != mapTilesSpritesArray[arrayPos])
         {

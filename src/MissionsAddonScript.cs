@@ -74,6 +74,11 @@ public class MissionsAddonScript : MonoBehaviour
 
     void updateMissionsDescription(int index)
     {
+        // A slot whose Item row is missing has nothing to fill.
+        if (uilPauseMenuMission[index] == null)
+        {
+            return;
+        }
         MissionDetail currentMissionDetail = hMissionsController.getCurrentMissionDetail(index);
         // Progress at or above the total shows "(Done)". Otherwise it shows progress as
         // "count/total", for example "(3/5)".

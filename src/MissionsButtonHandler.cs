@@ -50,7 +50,8 @@ public class MissionsButtonHandler : MonoBehaviour {
 
 	void OnClick()
 	{
-		if(this.hMenuScript.getCurrentMenu() != Menus.ChallengesMenu) return;
+		// A tap while this row's skip is still animating is not a second skip.
+		if(this.hMenuScript.getCurrentMenu() != Menus.ChallengesMenu || this.MissionSkipState != 0) return;
 
 		if(this.hGameController.getUserStandardCurrency() >= this.hMissionsController.getMissionSkipCost())
 		{

@@ -42,6 +42,11 @@ public class Popup
             functionsList = new CallBackFunction[actionlist.Length];
             functionsList = actionlist;
         }
+        else
+        {
+            // With no action given, the one button only closes, as with the default constructor.
+            functionsList = new CallBackFunction[1];
+        }
 
     }
 

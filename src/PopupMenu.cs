@@ -106,8 +106,8 @@ public class PopupMenu : MonoBehaviour {
 
     public void ShowPopUp(Popup popupToShow)
     {
-        // A function list of length zero or one gives the one-button layout. Lists longer than
-        // three leave the buttons as they were.
+        // A function list of length one gives the one-button layout (a Popup always holds at least
+        // one). Lists longer than three leave the buttons as they were.
         int popupLength = popupToShow.functionsList.Length;
 
         //set the buttons

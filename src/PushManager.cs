@@ -86,9 +86,9 @@ public class PushManager : MonoBehaviour {
     Manager.Instance.SetNotificationsEnabled(true);
 
 	// Offsets count from the start date, and the end date is start + 23 days. With 10 days left,
-	// offsets 12 to 23 get scheduled. After the end, the start value is above 23 and nothing is
+	// offsets 13 to 23 get scheduled. After the end, the start value is above 23 and nothing is
 	// scheduled. Each offset is also used as its notification id.
-	for (int day = 22-remainingDays; day <= 23; day++) {
+	for (int day = 23-remainingDays; day <= 23; day++) {
 		// Random.Range with int arguments excludes the upper bound, so Count + 1 yields 1 to 7,
 		// which matches the dictionary keys.
 		int randomIndex = UnityEngine.Random.Range(1,stringDictionary.Count + 1);

@@ -224,13 +224,13 @@ public class SettingsTabController : MonoBehaviour {
 		facebookLoginButton.SetActive(false);
 	}
 	
-	void FixedUpdate() {
+	void Update() {
 		handlerAndroidBackButton();
 	}
 	
 	private void handlerAndroidBackButton() {
-		// The back key is handled over two physics steps. The key press sets state 2, and the next
-		// step acts on it and resets to 0. In menus other than Tasks and Message_Popup, the press
+		// The back key is handled over two frames. The key press sets state 2, and the next
+		// frame acts on it and resets to 0. In menus other than Tasks and Message_Popup, the press
 		// only resets the state.
 		if ( Input.GetKeyDown( KeyCode.Escape ) && iAndroidBackTapState == 0) {
 			iAndroidBackTapState = 2;

@@ -288,9 +288,11 @@ public class ShopAccessoryScript : MonoBehaviour
 		}
 		else if(state == false)
 		{
-                // Minimising always hides the mesh, including for an equipped item; callers
-                // restore it where needed.
-                deactivateAccessory();
+                // Minimising hides the mesh, except for an equipped item, which stays worn.
+                if (hGameController.getCharacterAccessory(this.accessoryIndex).ownershipState != OwnershipState.Equipped)
+                {
+                    deactivateAccessory();
+                }
                 // Display only minimized button
                 updateAccessoryItemInfo();
             

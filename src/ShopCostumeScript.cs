@@ -69,11 +69,10 @@ public class ShopCostumeScript : MonoBehaviour
 		costumesTab = GameObject.Find("GUIGroup/MenuGroup/Shop/CharactersTab");
 		hCharactersTabScript = costumesTab.GetComponent<CharactersTabScript>();
 
-		// A parent passed to Init wins. Otherwise the char group is found by skinInfo.characterID,
-		// so skinInfo must already be set, which Init does before calling here.
+		// A parent passed to Init wins. Otherwise the char group is found by this item's costume.
 		if(tCharacterParent == null)
 		{
-			tCharacterParent = costumesTab.transform.Find("scaleGroup/CharGroup/char" + skinInfo.characterID);
+			tCharacterParent = costumesTab.transform.Find("scaleGroup/CharGroup/char" + hGameController.getCharacterSkin(costumeIndex).characterID);
 		}
 
 		uisIcon = group1.transform.Find("Icon_Costume").GetComponent<UISprite>();
@@ -140,6 +139,7 @@ public class ShopCostumeScript : MonoBehaviour
 			// and rebuilt.
 			if(hShopScript.getCostumesMenuActiveSkin() != costumeIndex)
 				setActiveSkinItem(costumeIndex);
+			itemMaximized = state;
 		}
 		else if(state == false)
 		{

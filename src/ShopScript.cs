@@ -210,7 +210,7 @@ public class ShopScript : MonoBehaviour
             CloseMenu(i);
         }
 
-        // The script is disabled while the shop is closed, so FixedUpdate does not poll the back
+        // The script is disabled while the shop is closed, so Update does not poll the back
         // key outside the shop.
         setShopScriptEnabled(false);
     }
@@ -456,16 +456,14 @@ public class ShopScript : MonoBehaviour
         }
         return false;
     }
-    void FixedUpdate()
+    void Update()
     {
-        // FixedUpdate runs at the physics rate, not once per frame, so a GetKeyUp seen in a frame
-        // with no physics step is never read here.
         handlerAndroidBackButton();
     }
 
     private void handlerAndroidBackButton()
     {
-        // The back key is only latched here, as state 2, and acted on in the next FixedUpdate
+        // The back key is only latched here, as state 2, and acted on in the next Update
         // call, so one key release is handled once; state 0 means idle.
         if (Input.GetKeyUp(KeyCode.Escape) && iAndroidBackTapState == 0)
         {

@@ -43,7 +43,7 @@ public class SwitchGPGSGameCenter : MonoBehaviour {
 	//used for android list only
 	public static void unlockAchievement( string achievementID, bool announceOnUI)
 	{
-		PlayGameServices.unlockAchievement(achievementID, true);
+		PlayGameServices.unlockAchievement(achievementID, announceOnUI);
 	}
 	
 	

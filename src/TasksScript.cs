@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Menu screen with Home, Achievements and Settings panels. Start builds one entry per achievement,
-/// and the script disables itself until the screen is opened, so FixedUpdate runs only while it is
+/// and the script disables itself until the screen is opened, so Update runs only while it is
 /// shown.
 /// </summary>
 public class TasksScript : MonoBehaviour
@@ -35,7 +35,7 @@ public class TasksScript : MonoBehaviour
 	
 	int CurrentMenu;
 	/// <summary>
-	/// 0 means idle and 2 means a back press is waiting. It is set on one FixedUpdate and handled
+	/// 0 means idle and 2 means a back press is waiting. It is set on one Update and handled
 	/// on the next.
 	/// </summary>
 	int iAndroidBackTapState;
@@ -147,8 +147,8 @@ public class TasksScript : MonoBehaviour
 	}
 	#endregion
 	
-	#region void FixedUpdate() :: To check events (touch) on every frame
-	void FixedUpdate()
+	#region void Update() :: To check events (touch) on every frame
+	void Update()
 	{
 		handlerAndroidBackButton();
 	}
@@ -159,7 +159,7 @@ public class TasksScript : MonoBehaviour
 	void handlerAndroidBackButton()
 	{
 		// Escape is the back key on Android. The press is only recorded here and acted on in the
-		// next FixedUpdate. A new press is ignored while one is pending.
+		// next Update. A new press is ignored while one is pending.
 		if(Input.GetKeyDown(KeyCode.Escape) && iAndroidBackTapState == 0)
 		{
 			iAndroidBackTapState = 2;

@@ -2,10 +2,7 @@ using UnityEngine;
 
 public class VermicelliParticalEffect : MonoBehaviour {
 	
-	/// <summary>
-	/// The array is static, so every instance shares the list filled by the last Start.
-	/// </summary>
-	private static Animation[] animList;
+	private Animation[] animList;
 	
 	// Use this for initialization
 	void Start () 

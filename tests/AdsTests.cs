@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -44,6 +46,23 @@ public class AdsTests
 		hAdsController.incrementInGameAdImpressions(2);
 		Assert.False(hAdsController.isInGameAdsAvailable());
 		Assert.DoesNotContain("[Ad_", RunPastBillboards(game));
+	}
+
+	[Fact]
+	public void RecordsOfAnotherTypeLeaveTheBillboardsBlank()
+	{
+		string file = Path.Combine(AppContext.BaseDirectory, "Servers", "ads.txt");
+		string ads = File.ReadAllText(file);
+		File.WriteAllText(file, "1,1,3,1,http://ads.example/click/1,0");
+		try
+		{
+			Session game = Session.AtMainMenu(0);
+			Assert.DoesNotContain("[Ad_", RunPastBillboards(game));
+		}
+		finally
+		{
+			File.WriteAllText(file, ads);
+		}
 	}
 
 	static string Runs(Session game, int count)

@@ -60,6 +60,16 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void ATapDuringASkipsAnimationIsNoSecondSkip()
+	{
+		Session game = Session.AtMainMenu();
+		Game().updateUserStandardCurrency(1500);
+		game.Run("click MainMenu/Buttons/Button_Challenges", "wait 0.1", "click Missions/MissionItems/Item_0", "click Missions/MissionItems/Item_0", "wait 1");
+		Assert.Equal(1000, Game().getUserStandardCurrency());
+		Assert.Equal(1000, Missions().getMissionSkipCost());
+	}
+
+	[Fact]
 	public void TheSkipThatEndsASetShowsTheNewSetOnEveryRow()
 	{
 		Session game = Session.AtMainMenu();

@@ -25,6 +25,16 @@ public class NotificationTests
 	}
 
 	[Fact]
+	public void ANotificationWithNoActionHasOneButtonThatCloses()
+	{
+		Session game = Session.AtMainMenu();
+		NotificationController.registerNotification(Menus.MainMenu, "Hello", "", NotificationCharacters.Sheeda, 1, "hello");
+		Assert.Contains("Text/title: \"Hello\"", game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "show PopupGeneric"));
+		game.Run("click PopupGeneric/Buttons/button1");
+		Assert.Equal(Menus.MainMenu, Session.Menu().getCurrentMenu());
+	}
+
+	[Fact]
 	public void TheLeaderboardActionAfterAGameOverOpensTheWholeChallengesScreen()
 	{
 		Session game = Session.AtMainMenu(0);

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -183,6 +185,49 @@ public class RunTests
 		game.Run("wait 8");
 		Assert.Equal(Landmarks.NoLandmark, Session.Find<LandmarksController>("Player").getCurrentLandmarkState());
 		Assert.Equal(new Vector2(30, 90), new Vector2(RenderSettings.fogStartDistance, RenderSettings.fogEndDistance));
+	}
+
+	[Fact]
+	public void ALandmarkLeftBeforeItsSkyHasMovedTakesTheSkyBack()
+	{
+		Session game = RunWithoutObstacles(28);
+		Assert.Equal(Landmarks.ShahiFort, Session.Find<LandmarksController>("Player").getCurrentLandmarkState());
+		Session.Find<LandmarksController>("Player").landmarkStateChange(new LandmarkChange(Landmarks.NoLandmark, Landmarks.ShahiFort));
+		game.Run("wait 4");
+		Assert.Equal(new Vector3(0, 39.21f, 90), GameObject.Find("MainCameraGroup/Main Camera/Sky").transform.localPosition);
+	}
+
+	[Fact]
+	public void ATilesPatternIsPickedByItsDifficultyWhateverOrderItIsStoredIn()
+	{
+		ProdDebug.CurrentLogMode = LogMode.Prod;
+		try
+		{
+			Session game = Session.AtMainMenu();
+			// Every tile's patterns stored from the hardest to the easiest.
+			foreach (PatchElements tile in (PatchElements[,])typeof(ElementsGenerator).GetField("patchElements", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Session.Find<ElementsGenerator>("Controllers")))
+			{
+				if (tile != null)
+				{
+					Array.Reverse(tile.obstaclePatterns);
+					Array.Reverse(tile.currencyPatterns);
+					Array.Reverse(tile.levelDesignDifficulty);
+					Array.Reverse(tile.collectableMarkers);
+				}
+			}
+			// Each run's end lays the world out again from these patterns.
+			string run = "";
+			for (int i = 0; i < 4; i++)
+			{
+				run += game.Run("click MainMenu/Buttons/Button_Play", "wait 14", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_MainMenu", "wait 1");
+			}
+			Assert.Contains("Elements Pattern Generated: 2", run);
+			Assert.DoesNotContain("Elements Pattern Generated: 0", run);
+		}
+		finally
+		{
+			ProdDebug.CurrentLogMode = LogMode.Distro;
+		}
 	}
 
 	[Fact]

@@ -105,10 +105,20 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void TheCarouselTurnedTwiceInARowEndsWithOnlyTheChosenCharacterLarge()
+	{
+		Session game = InShop(0, 0, "Tab_Characters");
+		game.Run("click CharactersTab/Buttons/Icon_RightArrow", "click CharactersTab/Buttons/Icon_RightArrow", "wait 1");
+		Assert.Equal(new[] { 0.5f, 1.3f, 0.5f }, Session.Find<CharactersTabScript>("Shop/CharactersTab").charGroup.Cast<Transform>().Select(c => c.localScale.x));
+	}
+
+	[Fact]
 	public void ACostumeAndItsAccessoriesAreBoughtEquippedAndKept()
 	{
 		Session game = InShop(50000, 100, "Tab_Characters");
-		game.Run("click CharactersTab/Buttons/costume", "wait 1", "click AccessoryItem(Clone)/Group_1/Button_Buy#1", "wait 1", "click AccessoryItem(Clone)/Group_1/Button_Buy#2");
+		game.Run("click CharactersTab/Buttons/costume", "click CharactersTab/Buttons/costume", "wait 1");
+		Assert.Equal(Game().getCharacterSkinFor(0).Count, GameObject.Find("Costumes/ScrollArea/grid").transform.childCount);
+		game.Run("click AccessoryItem(Clone)/Group_1/Button_Buy#1", "wait 1", "click AccessoryItem(Clone)/Group_1/Button_Buy#2");
 		Assert.Equal(47000, Game().getUserStandardCurrency());
 		Assert.Equal(OwnershipState.Owned, Game().getCharacterAccessory(0).ownershipState);
 		Assert.Equal(OwnershipState.Equipped, Game().getCharacterAccessory(1).ownershipState);

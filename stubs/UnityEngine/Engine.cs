@@ -772,6 +772,15 @@ namespace UnityEngine.StandIn
 			}
 		}
 
+		internal static void StopCoroutine(Coroutine handle)
+		{
+			Routine r = routines.Find(routine => routine.handle == handle);
+			if (r != null)
+			{
+				Stop(r);
+			}
+		}
+
 		static void Stop(Routine r)
 		{
 			routines.Remove(r);

@@ -287,6 +287,11 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, methodName);
 		}
 
+		public void StopCoroutine(Coroutine routine)
+		{
+			Engine.StopCoroutine(routine);
+		}
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.AddInvoke(this, methodName, time, repeatRate);
