@@ -22,6 +22,8 @@ public class TasksTests
 
 		game.Run("click GameOverMenu_0/Button_Next", "click GameOverMenu_1/Button_MainMenu", "click MainMenu/Buttons/Button_Tasks", "wait 0.1");
 		Assert.Contains("Text_Reward: \"500\"", game.Run("show AchievementItem(Clone)#1"));
+		// A row still in progress shows its meter and no reward button.
+		Assert.DoesNotContain("Button_Reward", game.Run("show AchievementItem(Clone)#2"));
 		int coins = Session.Find<GameController>("Player").getUserStandardCurrency();
 		game.Run("click AchievementItem(Clone)/Group_01/Button_Reward#1");
 		Assert.Equal(coins + 500, Session.Find<GameController>("Player").getUserStandardCurrency());
