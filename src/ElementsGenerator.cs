@@ -195,7 +195,7 @@ public class ElementsGenerator : MonoBehaviour
 				{
 					prefabToInstantiate = obstaclePrefabs[i].GetComponent<ObstacleProperties>().specialOccasionSubstituteGameObject;
 				}
-				obstacleSpool[i].obstacleClones[j] = Instantiate(prefabToInstantiate) as GameObject;
+				obstacleSpool[i].obstacleClones[j] = Instantiate(prefabToInstantiate);
 				obstacleSpool[i].obstacleClones[j].transform.parent = obstaclesGroup.transform;
 				// New clones start at the parking height y = 1000 with location (-1,-1), meaning
 				// unused.
@@ -218,7 +218,7 @@ public class ElementsGenerator : MonoBehaviour
 		standardCurrencySpool.location = new ArrayIndex2D[currencyElementTmp.spoolSize];
 		for(int i = 0; i < currencyElementTmp.spoolSize; i++)
 		{
-			standardCurrencySpool.currencyClones[i] = Instantiate(standardCurrencyPrefab) as GameObject;
+			standardCurrencySpool.currencyClones[i] = Instantiate(standardCurrencyPrefab);
 			standardCurrencySpool.currencyClones[i].transform.parent = elementsGroup.transform;
 			standardCurrencySpool.currencyClones[i].transform.position = new Vector3(0f, 1000f, 0f);
 			standardCurrencySpool.currencyClones[i].transform.rotation = Quaternion.identity;
@@ -258,7 +258,7 @@ public class ElementsGenerator : MonoBehaviour
 					{
 						prefabToInstantiate = propPrefabs[i].GetComponent<PropProperties>().specialOccasionSubstituteGameObject;
 					}
-					propSpool[i].propClones[j] = Instantiate(prefabToInstantiate) as GameObject;
+					propSpool[i].propClones[j] = Instantiate(prefabToInstantiate);
 					propSpool[i].propClones[j].transform.parent = propsGroup.transform;
 					propSpool[i].propClones[j].transform.position = new Vector3(0f, 1000f, 0f);
 					propSpool[i].propClones[j].transform.rotation = Quaternion.identity;
@@ -1000,7 +1000,7 @@ public class ElementsGenerator : MonoBehaviour
 						}
 					}
 				}
-				collectableElementSpool = Instantiate(tmpPrefabToSpawn) as GameObject;
+				collectableElementSpool = Instantiate(tmpPrefabToSpawn);
 			}
 			
 			// Only one collectable exists at a time. The flag set below blocks more placements

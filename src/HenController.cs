@@ -31,7 +31,7 @@ public class HenController : MonoBehaviour {
 		// it.
 		StartCoroutine("enableFlight", height);
         //Create an emitter as a child of this game object
-        effect = Instantiate(chickenAwayEffect) as GameObject;
+        effect = Instantiate(chickenAwayEffect);
         effect.transform.parent = transform;
         effect.transform.localPosition = new Vector3(0, 0, 25);
         effect.transform.localRotation = Quaternion.identity;

@@ -143,11 +143,11 @@ public class MiniMapGUIScript : MonoBehaviour
 
                 if (null != patchGridPosition)
                 {
-                    GameObject goMapTile = (GameObject) Instantiate(this.goMapTile) as GameObject;
+                    GameObject goMapTile = Instantiate(this.goMapTile);
                     goMapTile.name = "Tile_" + r + "_" + c;
                     goMapTile.transform.parent = tMapTilesParent;
 
-                    GameObject goMapTileBG = (GameObject) Instantiate(this.goMapTileBG) as GameObject;
+                    GameObject goMapTileBG = Instantiate(this.goMapTileBG);
                     goMapTileBG.name = "BuildingVisual";
                     goMapTileBG.transform.parent = goMapTile.transform;
 

@@ -64,7 +64,7 @@ public class MovingObstacleController : MonoBehaviour
 			if (vehicleSmokeEffect != null)
 			{
 				//add a little smoke at the end of the jet ski
-				GameObject smoke = (GameObject) GameObject.Instantiate(vehicleSmokeEffect);
+				GameObject smoke = GameObject.Instantiate(vehicleSmokeEffect);
 				smoke.transform.parent = this.tMovingGroup;
 				smoke.transform.localPosition = new Vector3(-2.08f,0.06f,-0.44f); // position for the jetski
 				smoke.transform.localEulerAngles = new Vector3(0,90,0);

@@ -138,11 +138,11 @@ public class OpeningSetController : MonoBehaviour {
     void playKnifeSharpenEffect()
     {
         // Knife effects and sounds are produced only while the opening-set menu is current.
-        if ((int)hMenuScript.getCurrentMenu() == (int)Menus.OpeningSet)
+        if (hMenuScript.getCurrentMenu() == Menus.OpeningSet)
         {
 
 
-            GameObject hKnifeSharpenEffect = (GameObject)Instantiate(sharpenKnifeEffect);
+            GameObject hKnifeSharpenEffect = Instantiate(sharpenKnifeEffect);
             hKnifeSharpenEffect.transform.parent = transform;
             hKnifeSharpenEffect.transform.localPosition = new Vector3(0.14f, 1.58f, 0.65f);
             hSoundController.playEnemySound(EnemySounds.KnifeSharpen);

@@ -621,7 +621,7 @@ public class PatchController : MonoBehaviour {
 	{
 		// Any tile already in this slot is replaced without being destroyed, so callers check that
 		// the slot is empty first.
-		patchTiles[x, y].tile = GameObject.Instantiate(patchTileRow[x].column[y]) as GameObject;
+		patchTiles[x, y].tile = GameObject.Instantiate(patchTileRow[x].column[y]);
 		patchTiles[x, y].tile.transform.parent = tPatchesParentObject;
 		patchTiles[x, y].tElementsGroup = patchTiles[x,y].tile.transform.Find("Elements");	// we need this field because of powerups and elements
 		patchTiles[x, y].tObstacleGroup = patchTiles[x, y].tile.transform.Find("Obstacles");	// we need this field because of powerups and elements
