@@ -97,7 +97,6 @@ public class ElementsGenerator : MonoBehaviour
 				xmlAsset = Resources.Load<TextAsset>("LevelEditor/TilePatterns" + x + "-" + y);
 				if(xmlAsset != null)
 				{
-					patchElements[x, y] = new PatchElements();
 					memoryStream = new MemoryStream(xmlAsset.bytes);
 		    		xmlReader = XmlReader.Create(memoryStream);
 					patchElements[x, y] = xmlSerializer.Deserialize(xmlReader) as PatchElements;
@@ -448,8 +447,7 @@ public class ElementsGenerator : MonoBehaviour
 	
 	public void enqueuePatchToPolulate( int x, int y )
 	{
-		ArrayIndex2D tmpClass = new ArrayIndex2D(x, y);
-		patchToPopulateList.Enqueue(tmpClass);
+		patchToPopulateList.Enqueue(new ArrayIndex2D(x, y));
 		if(PopulatePatchRoutineState == (int) PopulatePatchRoutineStates.NotPopulating)
 		{
 			PopulatePatchRoutineState = (int) PopulatePatchRoutineStates.DequeueQueuedPatch;

@@ -122,9 +122,8 @@ public class HenController : MonoBehaviour {
 
 	void disableFlightImmediately()
 	{
-		float height = 0.0f;
 		Vector3 transformPos = transform.localPosition;
-		transformPos.y = height;
+		transformPos.y = 0.0f;
 		transform.localPosition = transformPos;
 	}
 

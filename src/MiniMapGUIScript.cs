@@ -248,9 +248,7 @@ public class MiniMapGUIScript : MonoBehaviour
 
                 // Only East and West change the marker's facing. If the current direction is
                 // neither, the previous one is tried, and otherwise the marker falls back to West.
-                Directions initialDirection = Directions.West;
-
-                initialDirection = hPlayerController.getCurrentDirection();
+                Directions initialDirection = hPlayerController.getCurrentDirection();
 
                 if (initialDirection != Directions.East && initialDirection != Directions.West)
                 {
@@ -292,8 +290,7 @@ public class MiniMapGUIScript : MonoBehaviour
     {
         givenPercentage = (Mathf.Round(givenPercentage * 10f)) / 10f;
 
-        string explorationPercentageText = "This Run: " + givenPercentage + "%";
-        explorationPercentageOneTimeText.text = explorationPercentageText;
+        explorationPercentageOneTimeText.text = "This Run: " + givenPercentage + "%";
 
 
         progressBarOneTimePanel.clipOffset = new Vector2(progressBarOneTimeInitPos.x + (progressBarOneTimeEndpoint * (givenPercentage / 100f)), progressBarOneTimeInitPos.y);
@@ -306,8 +303,7 @@ public class MiniMapGUIScript : MonoBehaviour
     {
         givenPercentage = (Mathf.Round(givenPercentage * 10f)) / 10f;
 
-        string explorationPercentageText = "All Time: " + givenPercentage + "%";
-        explorationPercentageAllTimeText.text = explorationPercentageText;
+        explorationPercentageAllTimeText.text = "All Time: " + givenPercentage + "%";
 
 
         progressBarAllTimePanel.clipOffset = new Vector2(progressBarAllTimeInitPos.x + (progressBarAllTimeEndpoint * (givenPercentage / 100f)), progressBarAllTimeInitPos.y);

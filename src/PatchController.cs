@@ -751,8 +751,7 @@ public class PatchController : MonoBehaviour {
 		{
 			// Each visited tile is written as "row,column", for example "4,4", in the order the
 			// player reached them.
-			string currentPatch = analyticsInstantiatedPatches[i].row + "," + analyticsInstantiatedPatches[i].column;
-			instantiatedPatches[i] = currentPatch;
+			instantiatedPatches[i] = analyticsInstantiatedPatches[i].row + "," + analyticsInstantiatedPatches[i].column;
 		}
 		AnalyticsController.LogEventWithDictionary(AnalyticsEvents.PatchSpawn.ToString(), new string[]{"PatchesSpawned"}, instantiatedPatches);
 	}
