@@ -128,9 +128,9 @@ public class ElementsGenerator : MonoBehaviour
 	void Init( )
 	{
 		ChickenAwaySpawnState = 0;
-		PopulatePatchRoutineState = 0;
+		PopulatePatchRoutineState = (int) PopulatePatchRoutineStates.NotPopulating;
 		difficultyStartTime = 0;
-		DifficultyState = 0;
+		DifficultyState = (int) DifficultyStates.Standby;
 		currentDifficultyPrecentage = 0;
 		
 		collectableElementSpool = null;
@@ -162,7 +162,7 @@ public class ElementsGenerator : MonoBehaviour
 	
 	public void launchGame( )
 	{
-		DifficultyState = 1;
+		DifficultyState = (int) DifficultyStates.IncreaseDifficulty;
 	}
 	
 	private void initializeSpools( )
@@ -889,8 +889,7 @@ public class ElementsGenerator : MonoBehaviour
 				hPatchController.getPatchTileData(patchIndex).orientationType == PatchTypes.Right ||
 				hPatchController.getPatchTileData(patchIndex).orientationType == PatchTypes.T)
 			{
-				// Index 3 is the powerup type that must not appear on Left, Right or T patches.
-				tmpPowerupFrequency[3] = 0;
+				tmpPowerupFrequency[(int) Powerups.ChickenAway] = 0;
 			}
 			
 			// Avoid daily challenges to be randomly chosen from the generator
@@ -898,7 +897,7 @@ public class ElementsGenerator : MonoBehaviour
 			{
 				// Entry 7 is the daily challenge slot. Its weight counts only while a daily
 				// challenge is active.
-				tmpPowerupFrequency[7] = 0;
+				tmpPowerupFrequency[(int) Powerups.DailyChallenge] = 0;
 			}
 			
 			int totalSum = 0;
@@ -954,7 +953,7 @@ public class ElementsGenerator : MonoBehaviour
 			// Overwrite index if daily challenge is active
 			if(hPowerupController.isDailyChallengeActive())
 			{
-				index = 7;
+				index = (int) Powerups.DailyChallenge;
 			}
 			
 			GameObject tmpPrefabToSpawn = null;
@@ -968,11 +967,11 @@ public class ElementsGenerator : MonoBehaviour
 			{
 				tmpPrefabToSpawn = powerupPrefabs[index];
 			}
-			else if(index == 7)
+			else if(index == (int) Powerups.DailyChallenge)
 			{
 				tmpPrefabToSpawn = dailyChallengePrefab;
 			}
-			else if(index == 6)
+			else if(index == (int) Powerups.PremiumCurrency)
 			{
 				tmpPrefabToSpawn = premiumCurrencyPrefab;
 			}
@@ -1045,7 +1044,7 @@ public class ElementsGenerator : MonoBehaviour
 				// Coins are laid every 4.5 units, and spawning starts 3 steps (13.5 units) ahead
 				// of the player.
 				spawnPosition += currentUnitVector * 4.5f;
-				spawnPosition = new Vector3(spawnPosition.x, 14.75f, spawnPosition.z);
+				spawnPosition = new Vector3(spawnPosition.x, PowerupController.flightHeight, spawnPosition.z);
 				laneChangeIndex++;
 				
 				Currency unit;

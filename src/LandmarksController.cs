@@ -47,8 +47,8 @@ public class LandmarksController : MonoBehaviour
 		tSkyPlane = GameObject.Find("MainCameraGroup/Main Camera/Sky").transform;
 		
 		currentLandmarkState = Landmarks.NoLandmark;
-		tSkyPlane.localPosition = new Vector3(0, 39.21f, 90);
-		tSkyPlane.localScale = new Vector3(10, 10.2f, 1);
+		tSkyPlane.localPosition = defaultSkyPosition;
+		tSkyPlane.localScale = defaultSkyScale;
 		RenderSettings.fogStartDistance = 30;
 		RenderSettings.fogEndDistance = 90;
 		Camera.main.farClipPlane = 200;
@@ -237,7 +237,7 @@ public class LandmarksController : MonoBehaviour
 			//  1 - Shahi Qila
 			//  2 - Minar-e-Pakistan
 			
-			if(i == 1)
+			if(i == (int)Landmarks.ShahiFort)
 			{
 				// Fog end and far clip go out to 260, and the sky plane is enlarged and moved back
 				// to sit beyond that range.
@@ -248,7 +248,7 @@ public class LandmarksController : MonoBehaviour
 				hTempLandmarkAttributes.fogStartAndEnd = new Vector2(180, 260);
 				hTempLandmarkAttributes.standardCurrencyVisitsLimit = 2;
 			}
-			else if (i == 2)
+			else if (i == (int)Landmarks.MinarePakistan)
 			{
 				hTempLandmarkAttributes.backgroundMusic = Music.MinarePakistan;
 				hTempLandmarkAttributes.cameraFarClipDistance = 260;

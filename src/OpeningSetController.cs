@@ -87,8 +87,8 @@ public class OpeningSetController : MonoBehaviour {
                 propHenClones[i].transform.parent = henPropsParent;
                 // Random.Range(max, min) with the arguments reversed still returns a value between
                 // them, so hens land within ±0.8 on X and ±0.4 on Z.
-                propHenClones[i].transform.localPosition = new Vector3(Random.Range(fHenPropSpawnXAxis, -0.8f), 0.0f, 
-                                                                        Random.Range(fHenPropSpawnZAxis, -0.4f));
+                propHenClones[i].transform.localPosition = new Vector3(Random.Range(fHenPropSpawnXAxis, -fHenPropSpawnXAxis), 0.0f, 
+                                                                        Random.Range(fHenPropSpawnZAxis, -fHenPropSpawnZAxis));
                 // Int overload, so the yaw is a whole number of degrees from 0 to 179.
                 propHenClones[i].transform.localEulerAngles = new Vector3(0.0f, (float)Random.Range(0, 180), 0.0f);
                 aPropHenClones[i] = propHenClones[i].GetComponent<Animator>();
