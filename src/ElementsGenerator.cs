@@ -733,10 +733,10 @@ public class ElementsGenerator : MonoBehaviour
 			resetPropIndex = 0;
 		}
 		
-		ArrayIndex2D currency = standardCurrencySpool.location[resetStandardCurrencyIndex];
-		if(currency.row != -1 && currency.column != -1)
+		ArrayIndex2D currencyLocation = standardCurrencySpool.location[resetStandardCurrencyIndex];
+		if(currencyLocation.row != -1 && currencyLocation.column != -1)
 		{
-			if(!hPatchController.isPatchInstantiated(currency))
+			if(!hPatchController.isPatchInstantiated(currencyLocation))
 			{
 				if(standardCurrencySpool.currencyClones[resetStandardCurrencyIndex].transform.position.y != 1000f)
 				{

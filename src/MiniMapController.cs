@@ -92,22 +92,22 @@ public class MiniMapController : MonoBehaviour
 		PlayerPrefs2.save();
 	}
 
-	void setPatchExploredStatusForAllTime(int arrayIndex, int givenInteger)
+	void setPatchExploredStatusForAllTime(int arrayIndex, int explorationStatus)
 	{
 		// With 10 columns, index 23 gives row 2, column 3.
 		int row = Mathf.FloorToInt(arrayIndex / iTotalColumns);
 		int column = arrayIndex % iTotalColumns;
 
-		setPatchExploredStatusForAllTime(row, column, givenInteger);
+		setPatchExploredStatusForAllTime(row, column, explorationStatus);
 	}
 	
-	void setPatchExploredStatusForAllTime(int row, int column, int givenInteger)
+	void setPatchExploredStatusForAllTime(int row, int column, int explorationStatus)
 	{
 		string strRow = row.ToString("0000");
 		string strColumn = column.ToString("0000");
 		string deliminator = "^";
 		string keyForPatchExplorationStatus = "isPatchExplored" + deliminator + strRow + deliminator + strColumn;
-		PlayerPrefs2.setInt(keyForPatchExplorationStatus, givenInteger);
+		PlayerPrefs2.setInt(keyForPatchExplorationStatus, explorationStatus);
 	}
 
 	public float getOneTimeExplorationPercentage()

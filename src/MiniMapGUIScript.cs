@@ -124,24 +124,24 @@ public class MiniMapGUIScript : MonoBehaviour
     void populateMapTiles()
     {
         PatchGridRow patchRow;
-        PatchProperties patchGridPosition;
+        PatchProperties patchProperties;
         UISprite mapTileSprite, mapTileBGSprite;
         float posX = tileStartPosition.x, posY = tileStartPosition.y;
 
 
 
-        for (int row = hPatchController.patchTileRow.Length, r = 0; r < row; r++)
+        for (int rowCount = hPatchController.patchTileRow.Length, r = 0; r < rowCount; r++)
         {
             patchRow = hPatchController.patchTileRow[r];
 
-            for (int column = patchRow.column.Length, c = 0; c < column; c++)
+            for (int columnCount = patchRow.column.Length, c = 0; c < columnCount; c++)
             {
-                patchGridPosition = patchRow.column[c].GetComponent<PatchProperties>();
+                patchProperties = patchRow.column[c].GetComponent<PatchProperties>();
 
                 int arrayPos = (r * totalNumberOfColums) + c;
                 mapTilesSpritesArray[arrayPos] = null;
 
-                if (null != patchGridPosition)
+                if (null != patchProperties)
                 {
                     GameObject goMapTile = Instantiate(this.goMapTile);
                     goMapTile.name = "Tile_" + r + "_" + c;
@@ -173,19 +173,19 @@ public class MiniMapGUIScript : MonoBehaviour
                     mapTileBGSprite = goMapTileBG.GetComponent<UISprite>();
 
                     // Patch types other than Straight, Right and T keep the prefab's sprite names.
-                    if (PatchTypes.Straight == patchGridPosition.patchType)
+                    if (PatchTypes.Straight == patchProperties.patchType)
                     {
                         mapTileSprite.spriteName = "path_straight";
 						mapTileBGSprite.spriteName = "path_straight_B";
                     }
 
-                    else if (PatchTypes.Right == patchGridPosition.patchType)
+                    else if (PatchTypes.Right == patchProperties.patchType)
                     {
                         mapTileSprite.spriteName = "path_right";
 						mapTileBGSprite.spriteName = "path_right_B";
                     }
 
-                    else if (PatchTypes.T == patchGridPosition.patchType)
+                    else if (PatchTypes.T == patchProperties.patchType)
                     {
                         mapTileSprite.spriteName = "path_t";
 						mapTileBGSprite.spriteName = "path_t_B";

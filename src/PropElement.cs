@@ -178,12 +178,12 @@ public class PropElement : MonoBehaviour {
 			// bugfix for prop flip
 			float tempX = transform.eulerAngles.x;
 
-			float cameraFollowXFactor = 2f;
+			float cameraFollowZOffset = 2f;
 
 			// Aim 2 units behind the character group on Z rather than at it.
 			Vector3 targetPosition = new Vector3(tCharacterGroup.transform.position.x,
 			                                     tCharacterGroup.transform.position.y,
-			                                     tCharacterGroup.transform.position.z - cameraFollowXFactor);
+			                                     tCharacterGroup.transform.position.z - cameraFollowZOffset);
 
 			transform.LookAt(targetPosition, new Vector3(0,1,0));
 
