@@ -4,6 +4,5 @@
 public enum ChickenAwayStates
 {
     SpawnCoins,
-    SpawnCurrency = SpawnCoins,
     StopChickenAway
 }

@@ -4,7 +4,6 @@
 public static class DeviceQualityLevel
 {
 	public const Quality Default = Quality.VeryLow;
-	public const Quality Medium = Quality.Medium;
+	public const Quality Medium = Quality.Moderate;
 	public const Quality High = Quality.Good;
-	public const Quality HIGH = High;
 }

@@ -245,7 +245,7 @@ public class ElementsGenerator : MonoBehaviour
 				propSpool[i].type = propertyOfPropTmp.type;
 				propSpool[i].isActive = true;
 				
-				if(propSpool[i].type != PropTypes.Standby)
+				if(propSpool[i].type != PropType.Static)
 				{
 					propSpool[i].propController = new PropElement[propertyOfPropTmp.spoolSize];
 				}
@@ -262,13 +262,13 @@ public class ElementsGenerator : MonoBehaviour
 					propSpool[i].propClones[j].transform.position = new Vector3(0f, 1000f, 0f);
 					propSpool[i].propClones[j].transform.rotation = Quaternion.identity;
 					propSpool[i].propClones[j].transform.localScale = new Vector3(1f, 1f, 1f);
-					if(propSpool[i].type != PropTypes.Standby)
+					if(propSpool[i].type != PropType.Static)
 					{
 						propSpool[i].propController[j] = propSpool[i].propClones[j].GetComponent<PropElement>();
 						propSpool[i].propController[j].Init();
 						propSpool[i].location[j].row = -1;
 						propSpool[i].location[j].column = -1;
-						// Animated props start inactive. Standby props stay active and are only
+						// Animated props start inactive. Static props stay active and are only
 						// parked.
 						propSpool[i].propClones[j].SetActive(false);
 					}
@@ -327,7 +327,7 @@ public class ElementsGenerator : MonoBehaviour
 					propSpool[i].propClones[j].transform.position = new Vector3(0f, 1000f, 0f);
 				}
 				propSpool[i].location[j] = new ArrayIndex2D(-1, -1);
-				if(propSpool[i].type != PropTypes.Standby && propSpool[i].propClones[j].activeInHierarchy)
+				if(propSpool[i].type != PropType.Static && propSpool[i].propClones[j].activeInHierarchy)
 				{
 					propSpool[i].propController[j].stopAnimation();
 					propSpool[i].propClones[j].SetActive(false);
@@ -581,11 +581,11 @@ public class ElementsGenerator : MonoBehaviour
 					if(obstacleIndex < obstacleCount)
 					{
 						// Lower quality devices only place units while ChickenAway and headstart are inactive or expiring
-						if(hGameController.getDeviceQualityLevel() <= Quality.Medium && isPowerupExpiring(Powerups.ChickenAway) && isHeadstartExpiring( ))
+						if(hGameController.getDeviceQualityLevel() <= Quality.Moderate && isPowerupExpiring(Powerups.ChickenAway) && isHeadstartExpiring( ))
 						{
 							placeObstacleOnPatch(patchElements[x, y].obstaclePatterns[patternIndex][obstacleIndex++], patchIndex);
 						}
-						else if(hGameController.getDeviceQualityLevel() > Quality.Medium)
+						else if(hGameController.getDeviceQualityLevel() > Quality.Moderate)
 						{
 							placeObstacleOnPatch(patchElements[x, y].obstaclePatterns[patternIndex][obstacleIndex++], patchIndex);
 						}
@@ -593,11 +593,11 @@ public class ElementsGenerator : MonoBehaviour
 					if(currencyIndex < currencyCount)
 					{
 						// Lower quality devices only place units while ChickenAway and headstart are inactive or expiring
-						if(hGameController.getDeviceQualityLevel() <= Quality.Medium && isPowerupExpiring(Powerups.ChickenAway) && isHeadstartExpiring( ))
+						if(hGameController.getDeviceQualityLevel() <= Quality.Moderate && isPowerupExpiring(Powerups.ChickenAway) && isHeadstartExpiring( ))
 						{
 							placeCurrencyOnPatch(patchElements[x, y].currencyPatterns[patternIndex][currencyIndex++], patchIndex);
 						}
-						else if(hGameController.getDeviceQualityLevel() > Quality.Medium)
+						else if(hGameController.getDeviceQualityLevel() > Quality.Moderate)
 						{
 							placeCurrencyOnPatch(patchElements[x, y].currencyPatterns[patternIndex][currencyIndex++], patchIndex);
 						}
@@ -717,7 +717,7 @@ public class ElementsGenerator : MonoBehaviour
 						propSpool[resetPropIndex].propClones[i].transform.position = new Vector3(0f, 1000f, 0f);
 					}
 					propSpool[resetPropIndex].location[i] = new ArrayIndex2D(-1, -1);
-					if(propSpool[resetPropIndex].propClones[i].activeInHierarchy && propSpool[resetPropIndex].type != PropTypes.Standby)
+					if(propSpool[resetPropIndex].propClones[i].activeInHierarchy && propSpool[resetPropIndex].type != PropType.Static)
 					{
 						propSpool[resetPropIndex].propController[i].stopAnimation();
 						propSpool[resetPropIndex].propClones[i].SetActive(false);
@@ -856,7 +856,7 @@ public class ElementsGenerator : MonoBehaviour
 					propSpool[i].propClones[propSpool[i].spoolIndex].transform.position = Math2.pruneSmallValues(prop.position);
 					propSpool[i].propClones[propSpool[i].spoolIndex].transform.eulerAngles = Math2.pruneSmallValues(prop.rotation);
 					propSpool[i].propClones[propSpool[i].spoolIndex].transform.localScale = Math2.pruneSmallValues(prop.scale);
-					if(propSpool[i].type != PropTypes.Standby)
+					if(propSpool[i].type != PropType.Static)
 					{
 						if(!propSpool[i].propClones[propSpool[i].spoolIndex].activeInHierarchy)
 						{
@@ -1091,7 +1091,7 @@ public class ElementsGenerator : MonoBehaviour
 	
 	public void setChickenAwayState( ChickenAwayStates state )
 	{
-		if(state == ChickenAwayStates.SpawnCurrency)
+		if(state == ChickenAwayStates.SpawnCoins)
 		{
 			ChickenAwaySpawnState = 3;
 		}

@@ -53,7 +53,7 @@ public class MovingObstacleController : MonoBehaviour
 		this.goCharacter = null;
 		
 		//instantiate audio only for the good device types
-		if (playAudio == true && hGameController.getDeviceQualityLevel() >= DeviceQualityLevel.HIGH)
+		if (playAudio == true && hGameController.getDeviceQualityLevel() >= DeviceQualityLevel.High)
 		{
 			audioFiles  = this.transform.Find("Audio").GetComponents<AudioSource>();
 		}

@@ -5,6 +5,5 @@ public enum Quality
 	/// <summary>
 	/// Ordered lowest to highest, so VeryLow is zero and VeryGood four.
 	/// </summary>
-	VeryLow, Low, Moderate, Good, VeryGood,
-	Medium = Moderate
+	VeryLow, Low, Moderate, Good, VeryGood
 }
