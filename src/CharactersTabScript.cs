@@ -129,9 +129,9 @@ public class CharactersTabScript : MonoBehaviour {
 			// An equipped skin ID of -1 means no skin has been chosen for this character. In that
 			// case its first costume is shown, so every character needs at least one costume.
 			if (hGameController.getCurrentEquippedSkinFor(i).ID != -1)
-				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(i).ID,  (Transform)charList[i], Vector3.zero, new Vector3(0, 180, 0), Vector3.one);
+				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(i).ID,  charList[i], Vector3.zero, new Vector3(0, 180, 0), Vector3.one);
 			else
-				hMenuScript.displayGUICharacter (characterInfo[i].costumes[0].ID,  (Transform)charList[i], Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
+				hMenuScript.displayGUICharacter (characterInfo[i].costumes[0].ID,  charList[i], Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
 		}
 
 		ButtonList = new Transform[5];
@@ -183,7 +183,7 @@ public class CharactersTabScript : MonoBehaviour {
 			LerpYRot = currentYRot ;
 			center.localEulerAngles = new Vector3(center.localEulerAngles.x, LerpYRot, center.localEulerAngles.z);
 			for (int i = 0; i < charList.Length; i++) {
-				charList[i].position = (Vector3)center.GetChild(i).position;
+				charList[i].position = center.GetChild(i).position;
 			}
 		}
 
@@ -194,9 +194,9 @@ public class CharactersTabScript : MonoBehaviour {
 		for (int i = 0; i < charGroup.childCount; i++) {
 			charList[i] = charGroup.GetChild(i);
 			if (hGameController.getCurrentEquippedSkinFor(i).ID != -1)
-				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(i).ID,  (Transform)charList[i], Vector3.zero, new Vector3(0, 180, 0), Vector3.one);
+				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(i).ID,  charList[i], Vector3.zero, new Vector3(0, 180, 0), Vector3.one);
 			else
-				hMenuScript.displayGUICharacter (characterInfo[i].costumes[0].ID,  (Transform)charList[i], Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
+				hMenuScript.displayGUICharacter (characterInfo[i].costumes[0].ID,  charList[i], Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
 		}
 		// The costume list is rebuilt for the current selection on every call after the first.
 		StopCoroutine("initLists");
@@ -234,7 +234,7 @@ public class CharactersTabScript : MonoBehaviour {
 			// player / characters
 			changeView (CharactersMenuViews.CharacterSelect);
 			if (hGameController.getCurrentEquippedSkinFor(selectedIndex).ID != -1)
-				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(selectedIndex).ID,  (Transform)charList[selectedIndex],  Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
+				hMenuScript.displayGUICharacter (hGameController.getCurrentEquippedSkinFor(selectedIndex).ID,  charList[selectedIndex],  Vector3.zero, new Vector3(0, 180, 0),  Vector3.one);
 		} 
 		else if (go.transform == ButtonList[1]) {
 			// costumes item selct === the shop script instantiate the costumes bevore the swipe can acctualy be usesd
@@ -323,7 +323,7 @@ public class CharactersTabScript : MonoBehaviour {
 			center.localEulerAngles = centerRot;
 
 			for (int i = 0; i < charList.Length; i++) {
-				charList[i].position = (Vector3)center.GetChild(i).position;
+				charList[i].position = center.GetChild(i).position;
 			}
 
 			// Lerp the scale of the chars
@@ -541,7 +541,7 @@ public class CharactersTabScript : MonoBehaviour {
 		for (int i = 0; i < charList.Length; i++) {
 			// The carousel characters are separate from the slot transforms and are moved to the
 			// slots' world positions after every rotation.
-			charList[i].position = (Vector3)center.GetChild(i).position;
+			charList[i].position = center.GetChild(i).position;
 			charList[i].localScale = selectedScale;
 		}
 		charList[selectedIndex].localScale = normalScale;
@@ -645,7 +645,7 @@ public class CharactersTabScript : MonoBehaviour {
 		listGrid.enabled = true;
 		foreach (CharacterSkin currSkin in selectedCherecterSkins)
 		{
-			tempGOHolder = Instantiate (CostumeitemPrefab.gameObject) as GameObject;
+			tempGOHolder = Instantiate (CostumeitemPrefab.gameObject);
 			tempGOHolder.GetComponent<UIDragScrollView>().scrollView = costumeListParent.parent.GetComponent<UIScrollView>();
 			
 			listGrid.AddChild(tempGOHolder.transform);
@@ -714,7 +714,7 @@ public class CharactersTabScript : MonoBehaviour {
 			{
 				foreach (CharacterAccessory currSkinAccessory in selectedCherecterSkinAccessories)
 				{
-					tempGOHolder = Instantiate (AccessoryItemPrefab.gameObject) as GameObject;
+					tempGOHolder = Instantiate (AccessoryItemPrefab.gameObject);
 					tempGOHolder.GetComponent<UIDragScrollView>().scrollView = AccessoriesListParent.parent.GetComponent<UIScrollView>();
 					listGrid.AddChild(tempGOHolder.transform);
 					tempGOHolder.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -887,7 +887,7 @@ public class CharactersTabScript : MonoBehaviour {
 				
 				// Position of the displayed char
 				for (int i = 0; i < charList.Length; i++) {
-					charList[i].position = (Vector3)center.GetChild(i).position;
+					charList[i].position = center.GetChild(i).position;
 				}
 			
 				if (lerpTime >= 1) {

@@ -342,7 +342,7 @@ public class LeaderboardScript : MonoBehaviour
 		// lists them in.
 		for (int item = 0 ; item < leaderboardScoreItemsList.Count ; item++)
 		{
-			GameObject leaderboardItemInstance = (GameObject)Instantiate (this.leaderboardItemPrefab);
+			GameObject leaderboardItemInstance = Instantiate (this.leaderboardItemPrefab);
 			leaderboardItemInstance.transform.parent = this.tLeaderboardItemsParent;
 			leaderboardItemInstance.transform.localPosition = new Vector3(0, yPos, 0);
 			leaderboardItemInstance.transform.localRotation = Quaternion.identity;

@@ -49,7 +49,7 @@ public class LoadGame : MonoBehaviour
 	void Start() 
 	{
 		// Keeps the screen on for the whole load.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		loadGameController = GameObject.Find("LoadGameController");
 
@@ -188,7 +188,7 @@ public class LoadGame : MonoBehaviour
 		float panelOffset = 40;
 		for (int i = 0; i < comicTileCount; i ++)
 		{
-			GameObject goComicPanel = (GameObject)Instantiate(comicPanelPrefab);
+			GameObject goComicPanel = Instantiate(comicPanelPrefab);
 			goComicPanel.transform.parent = tComicTilesGroup;
 			goComicPanel.transform.localPosition = new Vector3(panelOffset, 0, 0);
 			goComicPanel.transform.localScale = new Vector3(1, 1, 1);

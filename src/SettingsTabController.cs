@@ -263,7 +263,7 @@ public class SettingsTabController : MonoBehaviour {
 				// "|Art|" becomes "Art".
 				if( fileData[i].Contains("|") ) {
 					fLastHeadingYPosition = fLastHeadingYPosition + fCreditsHeadingOffset;
-					GameObject newHeading = (GameObject)Instantiate(creditsHeading);
+					GameObject newHeading = Instantiate(creditsHeading);
 					newHeading.transform.parent = creditsDraggablePanel.transform;
 					newHeading.transform.localPosition = new Vector3(0, fLastHeadingYPosition, 0);
 					// After reparenting, the local scale is set back to 1, because assigning a
@@ -273,7 +273,7 @@ public class SettingsTabController : MonoBehaviour {
 					newHeading.GetComponent<UILabel>().text = fileData[i].TrimStart(new char[] { '|' }).TrimEnd(new char[] { '|' });
 				} else {
 					fLastHeadingYPosition = fLastHeadingYPosition + fCreditsNameOffset;
-					GameObject newName = (GameObject)Instantiate(creditsName);
+					GameObject newName = Instantiate(creditsName);
 					newName.transform.parent = creditsDraggablePanel.transform;
 					newName.transform.localPosition = new Vector3(0, fLastHeadingYPosition, 0);
 					newName.transform.localScale = new Vector3(1, 1, 1);

@@ -83,7 +83,7 @@ public class ShopScript : MonoBehaviour
 
     void Start()
     {
-        hMenuScript = GameObject.Find("GUIGroup/MenuGroup").GetComponent<MenuScript>() as MenuScript;
+        hMenuScript = GameObject.Find("GUIGroup/MenuGroup").GetComponent<MenuScript>();
         hSoundController = (SoundController)GameObject.Find("SoundManager").GetComponent(typeof(SoundController));
         hGameController = GameObject.Find("Player").GetComponent<GameController>();
         hPopupMenu = GameObject.Find("GUIGroup/MenuGroup/PopupGeneric").GetComponent<PopupMenu>();
@@ -132,9 +132,9 @@ public class ShopScript : MonoBehaviour
         uisShopTabInactiveIcon[2] = tShopButtons[2].Find("Background_Inactive").GetComponent<UISprite>();
         uisShopTabInactiveIcon[4] = tShopButtons[4].Find("Background_Inactive").GetComponent<UISprite>();
 
-        uilStandardCurrency = goShop.transform.Find("ShopHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency").GetComponent<UILabel>() as UILabel;
-        uilPremiumCurrency = goShop.transform.Find("ShopHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency").GetComponent<UILabel>() as UILabel;
-        uilShopTitle = goShop.transform.Find("ShopHome/Text_Title").GetComponent<UILabel>() as UILabel;
+        uilStandardCurrency = goShop.transform.Find("ShopHome/CurrencyGroup/StandardCurrency/Text_StandardCurrency").GetComponent<UILabel>();
+        uilPremiumCurrency = goShop.transform.Find("ShopHome/CurrencyGroup/PremiumCurrency/Text_PremiumCurrency").GetComponent<UILabel>();
+        uilShopTitle = goShop.transform.Find("ShopHome/Text_Title").GetComponent<UILabel>();
 
         // Slot 0 holds the standard currency colours and slot 1 the premium ones, as
         // setCurrencyTextColour assigns them.
@@ -169,12 +169,12 @@ public class ShopScript : MonoBehaviour
         //instantiate IAP Items
         initIAPTab();
 
-        tCharacterItemsParent = (goShopTabs[4].transform.Find("CharacterItemGroup")) as Transform;
-        tCostumeItemsParent = (goShopTabs[3].transform.Find("CostumeItemGroup")) as Transform;
-        tAccessoryItemsParent = (goShopTabs[3].transform.Find("AccessoryItemGroup")) as Transform;
-        hUICenterOnChild = (tCostumeItemsParent.GetComponent<UICenterOnChild>()) as UICenterOnChild;
+        tCharacterItemsParent = goShopTabs[4].transform.Find("CharacterItemGroup");
+        tCostumeItemsParent = goShopTabs[3].transform.Find("CostumeItemGroup");
+        tAccessoryItemsParent = goShopTabs[3].transform.Find("AccessoryItemGroup");
+        hUICenterOnChild = tCostumeItemsParent.GetComponent<UICenterOnChild>();
 
-        tPreviewCharacterParent = (goShopTabs[3].transform.Find("Character")) as Transform;
+        tPreviewCharacterParent = goShopTabs[3].transform.Find("Character");
         // Accessory arrays are indexed by accessory ID and start empty; items are created lazily
         // per skin in instantiateSkinAccessories, so IDs must stay below getAccessoriesCount().
         accessoryItems = new GameObject[hGameController.getAccessoriesCount()];
@@ -229,7 +229,7 @@ public class ShopScript : MonoBehaviour
         // highest.
         for (int i = iapList.Count - 1; i >= 0; i--)
         {
-            GameObject newIAPItem = Instantiate(iapGUIItem) as GameObject;
+            GameObject newIAPItem = Instantiate(iapGUIItem);
             newIAPItem.transform.parent = tIAPItemsParent;
             newIAPItem.transform.localPosition = localPos;
             newIAPItem.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -282,11 +282,11 @@ public class ShopScript : MonoBehaviour
 
         for (int j = 0; j < characterScripts.Length; j++)
         {
-            GameObject newCharacterItem = Instantiate(characterItem) as GameObject;
+            GameObject newCharacterItem = Instantiate(characterItem);
             newCharacterItem.transform.parent = tCharacterItemsParent;
             newCharacterItem.transform.localPosition = localPos;
             newCharacterItem.transform.localScale = new Vector3(1f, 1f, 1f);
-            characterScripts[j] = newCharacterItem.GetComponent<ShopCharacterScript>() as ShopCharacterScript;
+            characterScripts[j] = newCharacterItem.GetComponent<ShopCharacterScript>();
             CharacterCharacter characterCharInfo = hGameController.getCharacterCharacter(j);
 
             // If several characters were Equipped, the last one in loop order would win here.
@@ -360,7 +360,7 @@ public class ShopScript : MonoBehaviour
             // position they were given when first made.
             if (accessoryItems[skinAccessories[j].ID] == null)
             {
-                accessoryItems[skinAccessories[j].ID] = Instantiate(accessoryItem) as GameObject;
+                accessoryItems[skinAccessories[j].ID] = Instantiate(accessoryItem);
                 accessoryItems[skinAccessories[j].ID].transform.parent = tAccessoryItemsParent;
                 accessoryItems[skinAccessories[j].ID].transform.localPosition = localPosAccessory;
                 accessoryItems[skinAccessories[j].ID].transform.localEulerAngles = Vector3.zero;
