@@ -26,11 +26,8 @@ public struct CharacterSkin
 	/// </summary>
 	public override string ToString()
 	{
-		string result = "";
-		result = "ID = " + ID +
+		return "ID = " + ID +
 				 " \nname = " + name + 
 				 " \nownershipState = " + ownershipState + " \n";
-				  
-		return result;
 	}
 }

@@ -173,9 +173,7 @@ public class LeaderboardScript : MonoBehaviour
 
 	private void PostToFacebookScoreAtGameOver()
 	{
-		string storeLink = string.Empty;
-
-		storeLink = "https://play.google.com/store/apps/details?id=com.ixsavik.runsheedarun&hl=en";
+		string storeLink = "https://play.google.com/store/apps/details?id=com.ixsavik.runsheedarun&hl=en";
 		
 		// The score posted is the current run's accumulated score, rounded to the nearest integer.
 		int userbestScore = Mathf.RoundToInt (hHUDController.getCurrentRunAccumulatedScore ());
@@ -193,8 +191,7 @@ public class LeaderboardScript : MonoBehaviour
 
 	public void PostToFacebookDailyChallengeCompleted()
 	{
-		string storeLink = string.Empty;
-		storeLink = "https://play.google.com/store/apps/details?id=com.ixsavik.runsheedarun&hl=en";
+		string storeLink = "https://play.google.com/store/apps/details?id=com.ixsavik.runsheedarun&hl=en";
 
 		var shareDict = new Dictionary<string,object>
 		{

@@ -257,7 +257,7 @@ public class LoadGame : MonoBehaviour
 			// A new random tip every 3 seconds, and the same tip may repeat.
 			yield return new WaitForSeconds(3f);
 			
-			//remaining progress bar changes are made in the Fixed Update Function
+			//remaining progress bar changes are made in the Update Function
 			uilLoadingTip.text = loadingScreenTips[UnityEngine.Random.Range(0, loadingScreenTips.Length)];
 		}
 	}
@@ -285,8 +285,7 @@ public class LoadGame : MonoBehaviour
 	{
 		if( async != null )//No invalid object. and progress
 		{
-			float progress = async.progress;
-			progressBarPanel.clipOffset = new Vector2(progressBarInitPos.x + (progressBarEndpoint * progress), progressBarInitPos.y);
+			progressBarPanel.clipOffset = new Vector2(progressBarInitPos.x + (progressBarEndpoint * async.progress), progressBarInitPos.y);
 		}
 	}
 }

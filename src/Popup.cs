@@ -39,7 +39,6 @@ public class Popup
 
         if (actionlist.Length != 0)
         {
-            functionsList = new CallBackFunction[actionlist.Length];
             functionsList = actionlist;
         }
         else

@@ -164,7 +164,6 @@ public class ShopScript : MonoBehaviour
         }
 
         tIAPItemsParent = goShopTabs[2].transform.Find("ItemGroup").transform;
-        iapList = new List<IAP>();
 
         //instantiate IAP Items
         initIAPTab();
