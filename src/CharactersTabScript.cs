@@ -469,10 +469,10 @@ public class CharactersTabScript : MonoBehaviour {
 		// highlight color
 		Color iconColor = ButtonList[1].GetComponent <UISprite>().color;
 		// The check uses selectedIndex rather than id. All callers pass selectedIndex, so the two
-		// are the same. For an owned character the price text is replaced by localized text 3.
+		// are the same. For an owned character the price text is replaced by the Owned text.
 		if (hGameController.getCharacterCharacter (selectedIndex).ownershipState != OwnershipState.NotOwned) {
 			iconColor.a = 1f;
-			uilCost.text = hMenuScript.getLocalizedUIText (3);
+			uilCost.text = hMenuScript.getLocalizedUIText (MenuScript.UITexts.Owned);
 		}
 		else { 
 			// The costume button is hidden by setting its alpha to 0, not by deactivating it, so

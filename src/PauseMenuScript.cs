@@ -68,10 +68,10 @@ public class PauseMenuScript : MonoBehaviour
 
         // Four puzzle pieces. The parallel arrays hold each prefab's authored local transform, so
         // the instances can be placed the same way.
-        puzzlePieces.pieces = new GameObject[4];
-        puzzlePieces.position = new Vector3[4];
-        puzzlePieces.rotation = new Quaternion[4];
-        puzzlePieces.scale = new Vector3[4];
+        puzzlePieces.pieces = new GameObject[PowerupController.dailyChallengePieceCount];
+        puzzlePieces.position = new Vector3[PowerupController.dailyChallengePieceCount];
+        puzzlePieces.rotation = new Quaternion[PowerupController.dailyChallengePieceCount];
+        puzzlePieces.scale = new Vector3[PowerupController.dailyChallengePieceCount];
 
         for (int i = 0; i < puzzlePieces.pieces.Length; i++)
         {

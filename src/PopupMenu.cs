@@ -137,8 +137,8 @@ public class PopupMenu : MonoBehaviour {
 	public void buttonHandler(int ButtonIndex)
 	{
         hMenuScript.closeGenericPopup();
-        // Index 3 only closes the popup and runs no action.
-        if (ButtonIndex != 3)
+        // The blank button only closes the popup and runs no action.
+        if (ButtonIndex != (int)PopupButtonHandler.ButtonEvent.Blank)
             hNotificationSystemActionHandler.ActionFunction(CurrentPopup.functionsList[ButtonIndex]);
 	}
     /// <summary>

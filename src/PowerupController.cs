@@ -12,7 +12,7 @@ public class PowerupController : MonoBehaviour
 
 	// How high the hen carries the player: the height of ChickenAway's coins.
 	public const float flightHeight = 14.75f;
-	private const int dailyChallengePieceCount = 4;
+	public const int dailyChallengePieceCount = 4;
 	private const int premiumCurrencyPickup = 1;
 	private const int standardCurrencyPickup = 100;
 

@@ -99,13 +99,13 @@ public class SettingsTabController : MonoBehaviour {
 		
 		//Set up the Settings buttons for Credits, Privacy Policy, and Terms of Service
 		settingButtons = new GameObject[5];
-		settingButtons[0] = transform.Find("Buttons/Button_Credits").gameObject;
-		settingButtons[1] = transform.Find("Buttons/Button_PrivacyPolicy").gameObject;
-		settingButtons[2] = transform.Find("Buttons/Button_TermsService").gameObject;
-		settingButtons[3] = transform.Find("Buttons/Button_FacebookLogout").gameObject;
-		settingButtons[4] = transform.Find("Buttons/Button_FacebookConnect").gameObject;
-		facebookLogoutButton = settingButtons[3];
-		facebookLoginButton = settingButtons[4];
+		settingButtons[(int)SettingTabButtons.Credits] = transform.Find("Buttons/Button_Credits").gameObject;
+		settingButtons[(int)SettingTabButtons.PrivacyPolicy] = transform.Find("Buttons/Button_PrivacyPolicy").gameObject;
+		settingButtons[(int)SettingTabButtons.TermsOfService] = transform.Find("Buttons/Button_TermsService").gameObject;
+		settingButtons[(int)SettingTabButtons.FacebookLogout] = transform.Find("Buttons/Button_FacebookLogout").gameObject;
+		settingButtons[(int)SettingTabButtons.FacebookLogin] = transform.Find("Buttons/Button_FacebookConnect").gameObject;
+		facebookLogoutButton = settingButtons[(int)SettingTabButtons.FacebookLogout];
+		facebookLoginButton = settingButtons[(int)SettingTabButtons.FacebookLogin];
 		facebookRewardLabel = facebookLoginButton.transform.Find("Button_GetCoins").gameObject;
 		
 		UIEventListener.Get(settingButtons[(int)SettingTabButtons.Credits]).onClick += handlerCreditsButton;

@@ -151,7 +151,7 @@ public class ShopAccessoryRevScript : MonoBehaviour {
 				activateAccessory();
 				unequipAllOtherEquippedAccesoriesOfThisSkin();
 				hGameController.updateAccessoryOwnershipState(accessoryIndex, true);
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
 				maximizeAccessoryItem(true);
                 playEquipAnimation();
             }
@@ -159,7 +159,7 @@ public class ShopAccessoryRevScript : MonoBehaviour {
 			{
 				hGameController.updateAccessoryOwnershipState(accessoryIndex, false);
 				deactivateAccessory();
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(1);			
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.EquipButton);			
 			}
 			else if(accessoryData.ownershipState==OwnershipState.NotOwned)
 			{
@@ -209,8 +209,8 @@ public class ShopAccessoryRevScript : MonoBehaviour {
 		// unequip all others
 		unequipAllOtherEquippedAccesoriesOfThisSkin();
 		hGameController.updateAccessoryOwnershipState(accessoryIndex, true);
-		this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
-		this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
+		this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
+		this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
 		
 		// Show the equipped accessory on the character
 		activateAccessory();
@@ -454,23 +454,23 @@ public class ShopAccessoryRevScript : MonoBehaviour {
 		// dependent on the ownership status of the skin
 		if(skinData.ownershipState == OwnershipState.NotOwned)
 		{
-			this.uilButton.text = this.hMenuScript.getLocalizedUIText(4); // Locked
+			this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Locked);
 		}
 		else if(skinData.ownershipState == OwnershipState.Equipped || skinData.ownershipState == OwnershipState.Owned)
 		{
 			if(accessoryData.ownershipState==OwnershipState.NotOwned)
 			{
-			    this.uilButton.text = this.hMenuScript.getLocalizedUIText(0);
+			    this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.BuyButton);
 			}
 			else if(accessoryData.ownershipState ==OwnershipState.Owned)
 			{
-				this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
-				this.uilButton.text = this.uilButton.text = this.hMenuScript.getLocalizedUIText(1);
+				this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
+				this.uilButton.text = this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.EquipButton);
 			} 
 			else if(accessoryData.ownershipState==OwnershipState.Equipped)
 			{
-				this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
+				this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
 				// Only the equipped case sets the highlight here; other states keep the current
 				// background.
 				this.setBackground(true);

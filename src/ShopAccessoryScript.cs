@@ -141,7 +141,7 @@ public class ShopAccessoryScript : MonoBehaviour
 				activateAccessory();
 				unequipAllOtherEquippedAccesoriesOfThisSkin();
 				hGameController.updateAccessoryOwnershipState(accessoryIndex, true);
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
 				maximizeAccessoryItem(true);
                 playEquipAnimation();
             }
@@ -149,7 +149,7 @@ public class ShopAccessoryScript : MonoBehaviour
 			{
 				hGameController.updateAccessoryOwnershipState(accessoryIndex, false);
 				deactivateAccessory();
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(1);			
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.EquipButton);			
 			}
 			else if(accessoryData.ownershipState==OwnershipState.NotOwned)
 			{
@@ -199,8 +199,8 @@ public class ShopAccessoryScript : MonoBehaviour
 		// unequip all others
 		unequipAllOtherEquippedAccesoriesOfThisSkin();
 		hGameController.updateAccessoryOwnershipState(accessoryIndex, true);
-		this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
-		this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
+		this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
+		this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
 		
 		// Show the equipped accessory on the character
 		activateAccessory();
@@ -450,23 +450,23 @@ public class ShopAccessoryScript : MonoBehaviour
 		// dependent on the ownership status of the skin
 		if(skinData.ownershipState == OwnershipState.NotOwned)
 		{
-			this.uilButton.text = this.hMenuScript.getLocalizedUIText(4); // Locked
+			this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Locked);
 		}
 		else if(skinData.ownershipState == OwnershipState.Equipped || skinData.ownershipState == OwnershipState.Owned)
 		{
 			if(accessoryData.ownershipState == OwnershipState.NotOwned)
 			{
-			    this.uilButton.text = this.hMenuScript.getLocalizedUIText(0);
+			    this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.BuyButton);
 			}
 			else if(accessoryData.ownershipState == OwnershipState.Owned)
 			{
-				this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
-				this.uilButton.text = this.uilButton.text = this.hMenuScript.getLocalizedUIText(1);
+				this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
+				this.uilButton.text = this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.EquipButton);
 			} 
 			else if(accessoryData.ownershipState == OwnershipState.Equipped)
 			{
-				this.uilCost.text = this.hMenuScript.getLocalizedUIText(3);
-				this.uilButton.text = this.hMenuScript.getLocalizedUIText(5);
+				this.uilCost.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Owned);
+				this.uilButton.text = this.hMenuScript.getLocalizedUIText(MenuScript.UITexts.Equipped);
 				this.setBackground(true);
 			}
 		}

@@ -506,35 +506,35 @@ public class ShopScript : MonoBehaviour
         if (buttonTransform == tShopButtons[0])
         {
             CloseMenu(CurrentMenu);
-            ShowMenu(0);
+            ShowMenu((int)ShopMenus.Powerups);
         }
         else if (buttonTransform == tShopButtons[1])
         {
             CloseMenu(CurrentMenu);
-            ShowMenu(1);
+            ShowMenu((int)ShopMenus.Utilities);
         }
         else if (buttonTransform == tShopButtons[2] ||
                 buttonTransform.name == tShopButtons[5].name ||
                 buttonTransform == tShopButtons[6])
         {
             CloseMenu(CurrentMenu);
-            ShowMenu(2);
+            ShowMenu((int)ShopMenus.IAPs);
         }
         else if (buttonTransform == tShopButtons[3])       // Show Costume buttons
         {
             // Opening costumes while they are already open is ignored, so the preview character is
             // not reset by CloseMenu.
-            if (CurrentMenu == 3)
+            if (CurrentMenu == (int)ShopMenus.Costumes)
             {
                 return;
             }
             CloseMenu(CurrentMenu);
-            ShowMenu(3);
+            ShowMenu((int)ShopMenus.Costumes);
         }
         else if (buttonTransform == tShopButtons[4])       // Show characters buttons
         {
             CloseMenu(CurrentMenu);
-            ShowMenu(4);
+            ShowMenu((int)ShopMenus.Characters);
         }
         else if (buttonTransform == tShopButtons[7])
         {
@@ -542,35 +542,35 @@ public class ShopScript : MonoBehaviour
         else if (buttonTransform == tShopButtons[8])  // back button
         {
             // The previous menu number selects where Back returns to; the game-over scene always
-            // goes back to the main menu, 3.
-            if (hMenuScript.getPreviousMenu() == 3 || hMenuScript.getIsItGameOverScene()) //come from main menu
+            // goes back to the game-over menu.
+            if (hMenuScript.getPreviousMenu() == (int)Menus.GameOverMenu_1 || hMenuScript.getIsItGameOverScene())
             {
                 CloseMenu(CurrentMenu);
-                hMenuScript.CloseMenu(4);   //Close the  menu icon colour overlay
-                hMenuScript.ShowMenu(3);    //Show the Main menu
+                hMenuScript.CloseMenu((int)Menus.Shop);
+                hMenuScript.ShowMenu((int)Menus.GameOverMenu_1);
                 hMenuScript.toggleMenuScriptStatus(true);
             }
-            else if (hMenuScript.getPreviousMenu() == 5) // Character Selection Screen
+            else if (hMenuScript.getPreviousMenu() == (int)Menus.ChallengesMenu)
             {
                 CloseMenu(CurrentMenu);
-                hMenuScript.CloseMenu(4);   //Close the  menu icon colour overlay
-                hMenuScript.ShowMenu(5);    //Show the Character Select menu
+                hMenuScript.CloseMenu((int)Menus.Shop);
+                hMenuScript.ShowMenu((int)Menus.ChallengesMenu);
             }
-            else if (hMenuScript.getPreviousMenu() == 7)
+            else if (hMenuScript.getPreviousMenu() == (int)Menus.Tasks)
             {
                 CloseMenu(CurrentMenu);
-                hMenuScript.CloseMenu(4);   //Close the  menu icon colour overlay
-                hMenuScript.ShowMenu(7);
+                hMenuScript.CloseMenu((int)Menus.Shop);
+                hMenuScript.ShowMenu((int)Menus.Tasks);
             }
             else
             {
                 CloseMenu(CurrentMenu);
-                // Index 5 is the shop home panel, hidden here only when returning to the pause
+                // The shop home panel is hidden here only, when returning to the main
                 // menu.
-                CloseMenu(5);
+                CloseMenu((int)ShopMenus.Home);
                 hMenuScript.toggleMenuScriptStatus(true);
-                hMenuScript.CloseMenu(4);   //Close the  menu icon colour overlay
-                hMenuScript.ShowMenu(0);    //Show the pause menu* 
+                hMenuScript.CloseMenu((int)Menus.Shop);
+                hMenuScript.ShowMenu((int)Menus.MainMenu);
             }
             // In-game accessories are refreshed on every exit so choices made in the shop show on
             // the player.
@@ -862,18 +862,18 @@ public class ShopScript : MonoBehaviour
 
         hSoundController.playGUISound(GUISounds.ButtonTap);
         updateCurrencyOnHeader();
-        if (index == 5)
+        if (index == (int)ShopMenus.Home)
         {
             NGUITools.SetActive(goShopHome, true);
         }
-        else if (index == 0)
+        else if (index == (int)ShopMenus.Powerups)
         {
             // An open tab button sits at y 53; CloseMenu puts it back at 58.
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 53f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, true);
             uilShopTitle.text = "POWER-UPS";
         }
-        else if (index == 1)
+        else if (index == (int)ShopMenus.Utilities)
         {
             for (int i = 0; i < hShopUtilityScript.Length; i++)
             {
@@ -884,7 +884,7 @@ public class ShopScript : MonoBehaviour
             NGUITools.SetActive(goShopTabs[index].gameObject, true);
             uilShopTitle.text = "UTILITIES";
         }
-        else if (index == 2)
+        else if (index == (int)ShopMenus.IAPs)
         {
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 53f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, true);
@@ -898,14 +898,14 @@ public class ShopScript : MonoBehaviour
                 hGameController.downloadIAPDataFromStore();
             }
         }
-        else if (index == 3)
+        else if (index == (int)ShopMenus.Costumes)
         {
             NGUITools.SetActive(goShopTabs[index].gameObject, true);
             uilShopTitle.text = "COSTUMES";
             // Costumes always open on the costume list, not the accessory list.
             toggleShowingCharacterCostumeAccessoryItems(goShowCostumeItemsButton);
         }
-        else if (index == 4)
+        else if (index == (int)ShopMenus.Characters)
         {
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 53f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, true);
@@ -916,7 +916,7 @@ public class ShopScript : MonoBehaviour
             AnalyticsController.LogEvent(AnalyticsEvents.CharactersMenuOpened.ToString());
         }
         // Index 3 has no icons and 5 is not a tab, so both skip the active and inactive icon swap.
-        if (index != 5 && index != 3)
+        if (index != (int)ShopMenus.Home && index != (int)ShopMenus.Costumes)
         {
             uisShopTabActiveIcon[index].enabled = true;
             uisShopTabInactiveIcon[index].enabled = false;
@@ -931,33 +931,33 @@ public class ShopScript : MonoBehaviour
         {
             return;
         }
-        if (index == 5)
+        if (index == (int)ShopMenus.Home)
         {
             NGUITools.SetActive(goShopHome, false);
         }
-        else if (index == 0)
+        else if (index == (int)ShopMenus.Powerups)
         {
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 58f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, false);
         }
-        else if (index == 1)
+        else if (index == (int)ShopMenus.Utilities)
         {
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 58f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, false);
         }
-        else if (index == 2)
+        else if (index == (int)ShopMenus.IAPs)
         {
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 58f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, false);
         }
-        else if (index == 3)
+        else if (index == (int)ShopMenus.Costumes)
         {
             //disable model animation
             hGameController.setCharacterTexture(hGameController.getCurrentCharacterSkin());
             hMenuScript.disableGUICharacters();
             NGUITools.SetActive(goShopTabs[index].gameObject, false);
         }
-        else if (index == 4)
+        else if (index == (int)ShopMenus.Characters)
         {
             //disable model animation
             hGameController.setCharacterTexture(hGameController.getCurrentCharacterSkin());
@@ -965,7 +965,7 @@ public class ShopScript : MonoBehaviour
             tShopButtons[index].localPosition = new Vector3(tShopButtons[index].localPosition.x, 58f, tShopButtons[index].localPosition.z);
             NGUITools.SetActive(goShopTabs[index].gameObject, false);
         }
-        if (index != 5 && index != 3)
+        if (index != (int)ShopMenus.Home && index != (int)ShopMenus.Costumes)
         {
             uisShopTabActiveIcon[index].enabled = false;
             uisShopTabInactiveIcon[index].enabled = true;

@@ -88,9 +88,9 @@ public class TasksScript : MonoBehaviour
 		goTasksMenus[(int) TasksMenus.Home] = transform.Find("TasksHome").gameObject;
 		
 		tTasksHomeButtons = new Transform[iTasksHomeButtonsCount];
-		tTasksHomeButtons[0] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Tab_Achievements");
-		tTasksHomeButtons[1] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Tab_Settings");
-		tTasksHomeButtons[2] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Button_Back");
+		tTasksHomeButtons[(int)TasksMenuButtons.Achievements] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Tab_Achievements");
+		tTasksHomeButtons[(int)TasksMenuButtons.Settings] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Tab_Settings");
+		tTasksHomeButtons[(int)TasksMenuButtons.Back] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Button_Back");
 		
 		uilTitle = goTasksMenus[(int) TasksMenus.Home].transform.Find("TitleGroup/Text_Title").GetComponent<UILabel>();
 		Transform tTemp = uilTitle.transform.parent;
@@ -172,7 +172,7 @@ public class TasksScript : MonoBehaviour
 				case Menus.Tasks:
 					// Passing the Back button reuses the same path as a tap on the on-screen Back
 					// button.
-					handlerTasksMenu(tTasksHomeButtons[2],(TasksMenus)CurrentMenu);
+					handlerTasksMenu(tTasksHomeButtons[(int)TasksMenuButtons.Back],(TasksMenus)CurrentMenu);
 					break;
 				case Menus.Message_Popup:
 					hMenuScript.handlerMessagePopup();
