@@ -131,7 +131,7 @@ public class AchievementButtonHandler : MonoBehaviour {
 		
 		itemMaximized = state;
 		NGUITools.SetActive(group2, state);
-		hTasksScript.shiftPowerupItemsVertically(state, itemIndex);
+		hTasksScript.shiftAchievementItemsVertically(state, itemIndex);
 	}
 	
 	/// <summary>

@@ -25,8 +25,8 @@ public class CharactersTabScript : MonoBehaviour {
 	// Char related vars
 	private int previousSelectedIndex;
 	private int selectedIndex;
-	Vector3 selectedScale = new Vector3 (0.5f, 0.5f, 0.5f);
-	Vector3 normalScale = new Vector3 (1.3f, 1.3f, 1.3f);
+	Vector3 unselectedScale = new Vector3 (0.5f, 0.5f, 0.5f);
+	Vector3 selectedScale = new Vector3 (1.3f, 1.3f, 1.3f);
 	private Transform[] charList;
 
 	// UI
@@ -266,7 +266,7 @@ public class CharactersTabScript : MonoBehaviour {
 		priviousYRot = currentYRot;
 		// A turn still running is stopped, and the character it was shrinking takes its end scale.
 		StopCoroutine ("rotationUpdate");
-		if (previousSelectedIndex != selectedIndex) {charList[previousSelectedIndex].localScale = selectedScale;}
+		if (previousSelectedIndex != selectedIndex) {charList[previousSelectedIndex].localScale = unselectedScale;}
 		previousSelectedIndex = selectedIndex;
 		
 		if (direction > 0) {
@@ -327,8 +327,8 @@ public class CharactersTabScript : MonoBehaviour {
 			}
 
 			// Lerp the scale of the chars
-			charList[selectedIndex].localScale = Vector3.Lerp (selectedStartingScale, normalScale * sliceRotPercentage, lerpTime);
-			charList[previousSelectedIndex].localScale = Vector3.Lerp (previousStartingScale, selectedScale, lerpTime);
+			charList[selectedIndex].localScale = Vector3.Lerp (selectedStartingScale, selectedScale * sliceRotPercentage, lerpTime);
+			charList[previousSelectedIndex].localScale = Vector3.Lerp (previousStartingScale, unselectedScale, lerpTime);
 		}
 		// Setting the exact target at the end removes the overshoot left when lerpTime passes 1.
 		// Mathf.Lerp clamps t, so the last frame is already at the end.
@@ -376,9 +376,9 @@ public class CharactersTabScript : MonoBehaviour {
 		displayCharacterInfo (selectedIndex);
 	}
 
-	public void ShowIAPMenu (int cost, bool Ctype)
+	public void ShowIAPMenu (int cost, bool isPremium)
 	{
-		hMenuScript.ShowIAPMenu (cost, Ctype, iapPopUpClosed);
+		hMenuScript.ShowIAPMenu (cost, isPremium, iapPopUpClosed);
 		// Scrolling is turned off while the popup is open and turned back on by the close callback
 		// that is passed above.
 		ListScrollingSwitch (false);
@@ -542,9 +542,9 @@ public class CharactersTabScript : MonoBehaviour {
 			// The carousel characters are separate from the slot transforms and are moved to the
 			// slots' world positions after every rotation.
 			charList[i].position = center.GetChild(i).position;
-			charList[i].localScale = selectedScale;
+			charList[i].localScale = unselectedScale;
 		}
-		charList[selectedIndex].localScale = normalScale;
+		charList[selectedIndex].localScale = selectedScale;
 	}
 	
 	/// <summary>
@@ -622,7 +622,7 @@ public class CharactersTabScript : MonoBehaviour {
 	/// <returns>The lists.</returns>
 	IEnumerator initLists () {
 		List<CharacterSkin> selectedCherecterSkins = hGameController.getCharacterSkinFor (selectedIndex);
-		GameObject tempGOHolder = null;
+		GameObject costumeItem = null;
 		
 		Transform costumeListParent = transform.Find ("Lists/Costumes/ScrollArea/grid");
 		UIGrid listGrid = costumeListParent.GetComponent<UIGrid>();
@@ -645,14 +645,14 @@ public class CharactersTabScript : MonoBehaviour {
 		listGrid.enabled = true;
 		foreach (CharacterSkin currSkin in selectedCherecterSkins)
 		{
-			tempGOHolder = Instantiate (CostumeitemPrefab.gameObject);
-			tempGOHolder.GetComponent<UIDragScrollView>().scrollView = costumeListParent.parent.GetComponent<UIScrollView>();
+			costumeItem = Instantiate (CostumeitemPrefab.gameObject);
+			costumeItem.GetComponent<UIDragScrollView>().scrollView = costumeListParent.parent.GetComponent<UIScrollView>();
 			
-			listGrid.AddChild(tempGOHolder.transform);
-			tempGOHolder.transform.localScale = new Vector3(1f, 1f, 1f);
-			tempGOHolder.transform.localPosition = Vector3.zero;
+			listGrid.AddChild(costumeItem.transform);
+			costumeItem.transform.localScale = new Vector3(1f, 1f, 1f);
+			costumeItem.transform.localPosition = Vector3.zero;
 			// Init the costume
-			tempGOHolder.GetComponent<ShopCostumeScript>().Init(currSkin, charList[selectedIndex]);
+			costumeItem.GetComponent<ShopCostumeScript>().Init(currSkin, charList[selectedIndex]);
 			// One item is created per frame so that building a long list does not stall a single
 			// frame.
 			yield return new WaitForEndOfFrame();
@@ -682,7 +682,7 @@ public class CharactersTabScript : MonoBehaviour {
 	
 	IEnumerator initAccessoriesLists () {
 		List<CharacterAccessory> selectedCherecterSkinAccessories = hGameController.getCharacterAccessoriesViaSkinID (hShopScript.getCostumesMenuActiveSkin());
-		GameObject tempGOHolder = null;
+		GameObject accessoryItem = null;
 		
 		Transform AccessoriesListParent = transform.Find ("Lists/Accessories/ScrollArea/grid");
 		UIGrid listGrid = AccessoriesListParent.GetComponent<UIGrid>();
@@ -714,12 +714,12 @@ public class CharactersTabScript : MonoBehaviour {
 			{
 				foreach (CharacterAccessory currSkinAccessory in selectedCherecterSkinAccessories)
 				{
-					tempGOHolder = Instantiate (AccessoryItemPrefab.gameObject);
-					tempGOHolder.GetComponent<UIDragScrollView>().scrollView = AccessoriesListParent.parent.GetComponent<UIScrollView>();
-					listGrid.AddChild(tempGOHolder.transform);
-					tempGOHolder.transform.localScale = new Vector3(1f, 1f, 1f);
-					tempGOHolder.transform.localPosition = Vector3.zero;
-					tempGOHolder.GetComponent<ShopAccessoryRevScript>().Init(currSkinAccessory);
+					accessoryItem = Instantiate (AccessoryItemPrefab.gameObject);
+					accessoryItem.GetComponent<UIDragScrollView>().scrollView = AccessoriesListParent.parent.GetComponent<UIScrollView>();
+					listGrid.AddChild(accessoryItem.transform);
+					accessoryItem.transform.localScale = new Vector3(1f, 1f, 1f);
+					accessoryItem.transform.localPosition = Vector3.zero;
+					accessoryItem.GetComponent<ShopAccessoryRevScript>().Init(currSkinAccessory);
 					yield return new WaitForEndOfFrame();
 				}
 			}

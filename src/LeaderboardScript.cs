@@ -176,14 +176,14 @@ public class LeaderboardScript : MonoBehaviour
 		string storeLink = "https://play.google.com/store/apps/details?id=com.ixsavik.runsheedarun&hl=en";
 		
 		// The score posted is the current run's accumulated score, rounded to the nearest integer.
-		int userbestScore = Mathf.RoundToInt (hHUDController.getCurrentRunAccumulatedScore ());
+		int currentRunScore = Mathf.RoundToInt (hHUDController.getCurrentRunAccumulatedScore ());
 		
 		var shareDict = new Dictionary<string,object>
 			{
 				{ "contentURL", storeLink },
 				{ "title", "Run Sheeda Run" },
 				{ "imageURL","http://runsheedarun.ixsavik.com/Images/corporate/logo.png" },
-				{ "description","Just scored "+userbestScore+" on Run Sheeda Run.\nThe World's Most Pakistani Game!" },
+				{ "description","Just scored "+currentRunScore+" on Run Sheeda Run.\nThe World's Most Pakistani Game!" },
 			};
 
 		FacebookCombo.showFacebookShareDialog(shareDict);

@@ -188,14 +188,14 @@ public class LoadGame : MonoBehaviour
 		float panelOffset = 40;
 		for (int i = 0; i < comicTileCount; i ++)
 		{
-			GameObject goComicPanel = Instantiate(comicPanelPrefab);
-			goComicPanel.transform.parent = tComicTilesGroup;
-			goComicPanel.transform.localPosition = new Vector3(panelOffset, 0, 0);
-			goComicPanel.transform.localScale = new Vector3(1, 1, 1);
+			GameObject goComicTile = Instantiate(comicPanelPrefab);
+			goComicTile.transform.parent = tComicTilesGroup;
+			goComicTile.transform.localPosition = new Vector3(panelOffset, 0, 0);
+			goComicTile.transform.localScale = new Vector3(1, 1, 1);
 			
 			panelOffset += 175;
 			
-			UITexture uiTextureComicTile = goComicPanel.transform.Find("ComicTile").GetComponent<UITexture>();
+			UITexture uiTextureComicTile = goComicTile.transform.Find("ComicTile").GetComponent<UITexture>();
 			// Loads textures named 0 to comicTileCount-1 and keeps them so launchGame can unload
 			// them.
 			comicTileTextures[i] = (Texture2D)Resources.Load("OpeningComic/"+i);

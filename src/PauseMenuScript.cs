@@ -50,17 +50,17 @@ public class PauseMenuScript : MonoBehaviour
         goLeaderboardTab = transform.Find("LeaderboardTab").gameObject;
 
         //++Find game objects
-        string[] tempPauseButtons = { "Home/Buttons/Button_Back", "Home/Buttons/Button_Resume", "Home/Buttons/Button_MiniMap",
+        string[] pauseButtonPaths = { "Home/Buttons/Button_Back", "Home/Buttons/Button_Resume", "Home/Buttons/Button_MiniMap",
                                         "Home/Buttons/Tab_Achievements", "Home/Buttons/Tab_Leaderboard"
                                         };
-        iButtonsCount = tempPauseButtons.Length;
+        iButtonsCount = pauseButtonPaths.Length;
 
         tPauseButtons = new Transform[iButtonsCount];
 
 
         for (int i = 0; i < iButtonsCount; i++)
         {
-            tPauseButtons[i] = transform.Find(tempPauseButtons[i]);
+            tPauseButtons[i] = transform.Find(pauseButtonPaths[i]);
         }
         
         //++Daily Reward Tab UI

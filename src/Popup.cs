@@ -51,9 +51,9 @@ public class Popup
 
     public bool Equals(Menus obj)
     {
-        foreach (Menus dummyM in menu)
+        foreach (Menus popupMenu in menu)
         {
-            if (obj == dummyM)
+            if (obj == popupMenu)
             {
                 return true;
             }

@@ -51,7 +51,7 @@ public class PopupMenu : MonoBehaviour {
     /// Indexed by NotificationCharacters. Its six entries match the six character sprites found in
     /// Start.
     /// </summary>
-    private Color[] colorA = { new Color(217f / 255f, 109f / 255f, 58f / 255f),//Sam
+    private Color[] characterColors = { new Color(217f / 255f, 109f / 255f, 58f / 255f),//Sam
                                       new Color(236f / 255f, 178f / 255f, 0f / 255f),//Pam
                                       new Color(215f / 255f, 93f / 255f, 127f / 255f),//Teezy
                                       new Color(144f / 255f, 194f / 255f, 238f / 255f),//Tom
@@ -62,7 +62,7 @@ public class PopupMenu : MonoBehaviour {
     /// <summary>
     /// Fixed colour for the second and third buttons, whatever the character.
     /// </summary>
-    private Color colorB = new Color(173f / 255f, 200f / 255f, 0f / 255f); 
+    private Color secondaryButtonColor = new Color(173f / 255f, 200f / 255f, 0f / 255f); 
 
     void Start () {
         hMenuScript = GameObject.Find("GUIGroup/MenuGroup").GetComponent<MenuScript>();
@@ -223,12 +223,12 @@ public class PopupMenu : MonoBehaviour {
             Characters[i].enabled = false;
         }
         //set the theme color
-        titleText.color = colorA[(int)index];
-        transform.Find("Visual/WindowBG").GetComponent<UISprite>().color = colorA[(int)index];
-        transform.Find("Visual/characters/charBG").GetComponent<UISprite>().color = colorA[(int)index];
+        titleText.color = characterColors[(int)index];
+        transform.Find("Visual/WindowBG").GetComponent<UISprite>().color = characterColors[(int)index];
+        transform.Find("Visual/characters/charBG").GetComponent<UISprite>().color = characterColors[(int)index];
         
-        buttons[1].GetComponent<UISprite>().color = colorB;
-        buttons[2].GetComponent<UISprite>().color = colorB;
+        buttons[1].GetComponent<UISprite>().color = secondaryButtonColor;
+        buttons[2].GetComponent<UISprite>().color = secondaryButtonColor;
 
         //show selected visual
         Characters[(int)index].enabled = true;

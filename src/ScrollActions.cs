@@ -351,13 +351,13 @@ public class ScrollActions {
     /// True only when the nearest hit within 100 units is this exact transform, so anything in
     /// front of the click area blocks the drag.
     /// </summary>
-    private bool isClicked(Transform b)
+    private bool isClicked(Transform clickArea)
     {
 
         RaycastHit hit;
         if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, 100))
         {
-            if (hit.transform.GetInstanceID() == b.GetInstanceID())
+            if (hit.transform.GetInstanceID() == clickArea.GetInstanceID())
             {
                 return true;
             }

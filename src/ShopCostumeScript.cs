@@ -21,7 +21,7 @@ public class ShopCostumeScript : MonoBehaviour
 	GameObject buyEquipButton;
 	UILabel uilCost;
 	UILabel uilDescription;
-	GameObject costumesTab;
+	GameObject charactersTab;
 	UILabel  uilSkinName;
 	UILabel uilButton;
 	Transform tCharacterParent;
@@ -66,13 +66,13 @@ public class ShopCostumeScript : MonoBehaviour
 		uisCurrencyIcon[0] = group1.transform.Find("CostGroup/Icon_Coin").GetComponent<UISprite>();
 		uisCurrencyIcon[1] = group1.transform.Find("CostGroup/Icon_Ball").GetComponent<UISprite>();
 
-		costumesTab = GameObject.Find("GUIGroup/MenuGroup/Shop/CharactersTab");
-		hCharactersTabScript = costumesTab.GetComponent<CharactersTabScript>();
+		charactersTab = GameObject.Find("GUIGroup/MenuGroup/Shop/CharactersTab");
+		hCharactersTabScript = charactersTab.GetComponent<CharactersTabScript>();
 
 		// A parent passed to Init wins. Otherwise the char group is found by this item's costume.
 		if(tCharacterParent == null)
 		{
-			tCharacterParent = costumesTab.transform.Find("scaleGroup/CharGroup/char" + hGameController.getCharacterSkin(costumeIndex).characterID);
+			tCharacterParent = charactersTab.transform.Find("scaleGroup/CharGroup/char" + hGameController.getCharacterSkin(costumeIndex).characterID);
 		}
 
 		uisIcon = group1.transform.Find("Icon_Costume").GetComponent<UISprite>();

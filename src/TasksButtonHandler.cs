@@ -4,19 +4,19 @@ public class TasksButtonHandler : MonoBehaviour {
 
 	public TasksMenus menuType;
 
-	private TasksScript hTasksMenus;
+	private TasksScript hTasksScript;
 
 	// Use this for initialization
 	void Start() {
 
-		hTasksMenus = GameObject.Find("GUIGroup/MenuGroup/Tasks").GetComponent<TasksScript>();
+		hTasksScript = GameObject.Find("GUIGroup/MenuGroup/Tasks").GetComponent<TasksScript>();
 	}
 
 	void OnClick() {
 		// Taps on the TasksHome button are ignored. Other tabs pass the hit collider and their
 		// menu.
 		if (menuType != TasksMenus.Home) {
-			hTasksMenus.handlerTasksMenu(UICamera.lastHit.collider.transform, menuType);
+			hTasksScript.handlerTasksMenu(UICamera.lastHit.collider.transform, menuType);
 		}
 	}
 }

@@ -63,7 +63,7 @@ public class TasksScript : MonoBehaviour
 	MenuScript hMenuScript;
 	SoundController hSoundController;
 	AchievementController hAchievementController;
-	SettingsTabController hSettingsButtonHandler;
+	SettingsTabController hSettingsTabController;
 	MissionsController hMissionsController;
 	GameController hGameController;
 	SocialRewardsController hSocialRewardsController;
@@ -75,7 +75,7 @@ public class TasksScript : MonoBehaviour
         hMenuScript = GameObject.Find("GUIGroup/MenuGroup").GetComponent<MenuScript>();
         hSoundController = GameObject.Find("SoundManager").GetComponent<SoundController>();
         hAchievementController = GameObject.Find("Player").GetComponent<AchievementController>();
-        hSettingsButtonHandler = transform.Find("SettingsTab").GetComponent<SettingsTabController>();
+        hSettingsTabController = transform.Find("SettingsTab").GetComponent<SettingsTabController>();
         hMissionsController = GameObject.Find("Player").GetComponent<MissionsController>();
         hGameController = GameObject.Find("Player").GetComponent<GameController>();
         hSocialRewardsController = GameObject.Find("GUIGroup/MenuGroup").GetComponent<SocialRewardsController>();
@@ -93,10 +93,10 @@ public class TasksScript : MonoBehaviour
 		tTasksHomeButtons[(int)TasksMenuButtons.Back] = goTasksMenus[(int)TasksMenus.Home].transform.Find("Buttons/Button_Back");
 		
 		uilTitle = goTasksMenus[(int) TasksMenus.Home].transform.Find("TitleGroup/Text_Title").GetComponent<UILabel>();
-		Transform tTemp = uilTitle.transform.parent;
+		Transform titleGroup = uilTitle.transform.parent;
 		// Title and currency groups move by the same factor in opposite directions, toward the
 		// screen edges.
-		tTemp.localPosition = new Vector3(tTemp.localPosition.x - hMenuScript.getResolutionFactor(),tTemp.localPosition.y,tTemp.localPosition.z);
+		titleGroup.localPosition = new Vector3(titleGroup.localPosition.x - hMenuScript.getResolutionFactor(),titleGroup.localPosition.y,titleGroup.localPosition.z);
 		
 		Transform currencyGroup = goTasksMenus[(int) TasksMenus.Home].transform.Find("CurrencyGroup");
 		currencyGroup.transform.localPosition = new Vector3(currencyGroup.localPosition.x + hMenuScript.getResolutionFactor(), currencyGroup.localPosition.y,currencyGroup.localPosition.z);
@@ -267,10 +267,10 @@ public class TasksScript : MonoBehaviour
 		}
 		else if (index == (int) TasksMenus.Settings)
 		{
-			hSettingsButtonHandler.setScriptEnabled(true);
+			hSettingsTabController.setScriptEnabled(true);
 			NGUITools.SetActive (goTasksMenus[(int) TasksMenus.Settings], true);
 			tTasksHomeButtons[index].localPosition = new Vector3(tTasksHomeButtons[index].localPosition.x, 52.0f, tTasksHomeButtons[index].localPosition.z);
-			hSettingsButtonHandler.updateFacebookButtons();
+			hSettingsTabController.updateFacebookButtons();
 			uilTitle.text = "Settings";
 		}
 		if (index != (int) TasksMenus.Home) 
@@ -298,7 +298,7 @@ public class TasksScript : MonoBehaviour
 		{
 			NGUITools.SetActive(goTasksMenus[(int) TasksMenus.Settings], false);
 			tTasksHomeButtons[index].localPosition = new Vector3(tTasksHomeButtons[index].localPosition.x, 58.0f, tTasksHomeButtons[index].localPosition.z);
-			hSettingsButtonHandler.setScriptEnabled(false);
+			hSettingsTabController.setScriptEnabled(false);
 		}
 		if (index != (int) TasksMenus.Home) 
 		{
@@ -332,12 +332,12 @@ public class TasksScript : MonoBehaviour
 	}
 	#endregion
 
-	#region void shiftPowerupItemsVertically(bool direction, int index)
+	#region void shiftAchievementItemsVertically(bool direction, int index)
 	/// <summary>
 	/// Moves every entry after index by 13 units: down when direction is true, up when false. This
 	/// makes room for, or closes the gap of, a resized entry. It does nothing for the last entry.
 	/// </summary>
-	public void shiftPowerupItemsVertically(bool direction, int index)
+	public void shiftAchievementItemsVertically(bool direction, int index)
 	{
 		if(tAchievementItems.Count == index+1)
 		{
@@ -374,7 +374,7 @@ public class TasksScript : MonoBehaviour
 	#region void toggleTutorialButton( bool state )
 	public void toggleTutorialButton( bool state )
 	{
-		hSettingsButtonHandler.toggleTutorialButton( state );
+		hSettingsTabController.toggleTutorialButton( state );
 	}
 	#endregion
 	
