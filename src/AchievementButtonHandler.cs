@@ -90,7 +90,7 @@ public class AchievementButtonHandler : MonoBehaviour {
 			uisRewardIcons[1].enabled = false;
 		}
 		
-		if(achievement.state == AchievementState.Incomplete) {
+		if(achievement.state == AchievementState.Active) {
 			tProgressMeter.localScale = new Vector3( computeAchievementProgress(achievement.currentProgress, achievement.totalCount), 1, 1 );
 			NGUITools.SetActive(goProgressMeter, true);
 			NGUITools.SetActive(rewardButton, false);

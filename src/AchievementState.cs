@@ -5,6 +5,5 @@ public enum AchievementState
 {
     Active,
     Completed,
-    RewardCollected,
-    Incomplete = Active
+    RewardCollected
 }

@@ -21,6 +21,5 @@ public enum CallBackFunction
     ShowShopAccessories,
 
     ShowMap,
-    TestNotification,
-    NoCallback = close
+    TestNotification
 }

@@ -36,7 +36,7 @@ public class CheatMenuButtonHandler : MonoBehaviour
 		UILabel uilLabel = this.transform.Find("Label").GetComponent<UILabel>();
 		if(uilLabel != null)
 		{
-			if(unitType == CheatMenuButtonTypes.Back)
+			if(unitType == CheatMenuButtonTypes.BackButton)
 			{
 				uilLabel.text = "Back";
 			}

@@ -11,6 +11,5 @@ public enum CheatMenuButtonTypes
     NotificationRegisterOneButton,
     NotificationPull,
     NotificationAction,
-    EmptyButton,
-    Back = BackButton
+    EmptyButton
 }

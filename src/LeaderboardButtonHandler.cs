@@ -5,8 +5,7 @@ public class LeaderboardButtonHandler : MonoBehaviour {
 	public enum LeaderboardButtons {
 		GooglePlay=0,
 		FacebookLogin,
-		FacebookPost,
-		Leaderboard = GooglePlay
+		FacebookPost
 	};
 	
 	private LeaderboardScript hLeaderboardScript;

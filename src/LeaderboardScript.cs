@@ -396,7 +396,7 @@ public class LeaderboardScript : MonoBehaviour
 		{
 			PostToFacebookScoreAtGameOver ();
 		}
-		else if (givenButton == LeaderboardButtonHandler.LeaderboardButtons.Leaderboard)
+		else if (givenButton == LeaderboardButtonHandler.LeaderboardButtons.GooglePlay)
 		{
 			// The first press only signs in; the leaderboard opens on a later press, once the
 			// player is signed in.

@@ -399,7 +399,7 @@ public class MenuScript : MonoBehaviour
 	{
 		switch (type)
 		{
-			case CheatMenuButtonTypes.Back:
+			case CheatMenuButtonTypes.BackButton:
 				CloseMenu((int)Menus.CheatMenu);
 				break;
 			case CheatMenuButtonTypes.StandardCurrency:

@@ -16,12 +16,5 @@ public enum Menus
     ExitGame_Popup,
     MiniMap,
     CheatMenu,
-    GenericPopup,
-
-    // Other names the scripts read for the same menus.
-    OpeningSet = MainMenu,
-    MenuPause = PauseMenu,
-    Pause = GameOverMenu_1,
-    Challenges = ChallengesMenu,
-    MenuMiniMap = MiniMap
+    GenericPopup
 }

@@ -36,12 +36,12 @@ public class NotificationSystemActionHandler : MonoBehaviour {
     }
 
 	/// <summary>
-	/// NoCallback does nothing on purpose, and any value that no branch handles is ignored the same
+	/// close does nothing here on purpose, and any value that no branch handles is ignored the same
 	/// way.
 	/// </summary>
 	public void ActionFunction(CallBackFunction givenAction)
 	{
-		if(givenAction==CallBackFunction.NoCallback)
+		if(givenAction==CallBackFunction.close)
 		{
 	
 		}
@@ -194,7 +194,7 @@ public class NotificationSystemActionHandler : MonoBehaviour {
 		else
 		{
 			closeAllOpenMenus();
-			hMenuScript.ShowMenu((int)Menus.Challenges);
+			hMenuScript.ShowMenu((int)Menus.ChallengesMenu);
 			hChallengesScript.ShowMenu((int)ChallengesSubMenus.LeaderboardMenu);
 		}
 	}
@@ -222,7 +222,7 @@ public void showMissions()
 		}
 		// The Challenges menu has to be shown before its sub-menu, and the sub-menu before the tab
 		// inside it.
-		hMenuScript.ShowMenu((int)Menus.Challenges);
+		hMenuScript.ShowMenu((int)Menus.ChallengesMenu);
 		hChallengesScript.ShowMenu((int)ChallengesSubMenus.MissionsMenu);
 		hChallengesScript.ShowMenu((int)ChallengesSubMenus.MissionsTabs);
 	}
@@ -246,7 +246,7 @@ public void showMissions()
 		{
 			closeAllOpenMenus();
 		}
-		hMenuScript.ShowMenu((int)Menus.Challenges);
+		hMenuScript.ShowMenu((int)Menus.ChallengesMenu);
 		hChallengesScript.ShowMenu((int)ChallengesSubMenus.MissionsMenu);
 		hChallengesScript.ShowMenu((int)ChallengesSubMenus.DailyBonusTab);
 	}

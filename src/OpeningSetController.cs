@@ -138,7 +138,7 @@ public class OpeningSetController : MonoBehaviour {
     void playKnifeSharpenEffect()
     {
         // Knife effects and sounds are produced only while the opening-set menu is current.
-        if (hMenuScript.getCurrentMenu() == Menus.OpeningSet)
+        if (hMenuScript.getCurrentMenu() == Menus.MainMenu)
         {
 
 

@@ -123,12 +123,12 @@ public class PauseMenuScript : MonoBehaviour
         }
         else if (tPauseButtons[(int)PauseMenuButtons.PauseResume] == buttonTransform)
         {//if play button, close the appropriate menu and set the resume game state
-            hMenuScript.CloseMenu((int)Menus.MenuPause);
+            hMenuScript.CloseMenu((int)Menus.PauseMenu);
             hMenuScript.iResumeGameState = (int)GameStates.GameStateResume;
         }
         else if (tPauseButtons[(int)PauseMenuButtons.PauseMaps] == buttonTransform)
         {//if map button, show map
-            hMenuScript.ShowMenu((int)Menus.MenuMiniMap);
+            hMenuScript.ShowMenu((int)Menus.MiniMap);
         }
         else if (tPauseButtons[(int)PauseMenuButtons.Achievements] == buttonTransform)
         {

@@ -192,9 +192,9 @@ public class TasksScript : MonoBehaviour
 	{
         if (buttonTransform == tTasksHomeButtons[(int)TasksMenuButtons.Back])
 		{
-			// Back returns to Pause if the screen was opened from Pause or on the game-over scene,
+			// Back returns to the game-over menu if the screen was opened from it or on the game-over scene,
 			// and to the main menu otherwise.
-			if (hMenuScript.getPreviousMenu() == (int)Menus.Pause || hMenuScript.getIsItGameOverScene()) // as on back button of game menu or 
+			if (hMenuScript.getPreviousMenu() == (int)Menus.GameOverMenu_1 || hMenuScript.getIsItGameOverScene()) // as on back button of game menu or 
 			{
 				CloseMenu(CurrentMenu);
 	            // The active tab is closed first, because CloseMenu sets CurrentMenu to -1 and
@@ -204,7 +204,7 @@ public class TasksScript : MonoBehaviour
 	
 				hMenuScript.toggleMenuScriptStatus(true);
             	hMenuScript.CloseMenu((int)Menus.Tasks);
-				hMenuScript.ShowMenu((int)Menus.Pause);
+				hMenuScript.ShowMenu((int)Menus.GameOverMenu_1);
 			}
 			else // as on back button of mainmenu
 			{

@@ -86,7 +86,7 @@ public class MenuScreenTests
 		Assert.Equal(Menus.GameOverMenu_1, Session.Menu().getCurrentMenu());
 
 		Session.Menu().CloseMenu((int)Menus.GameOverMenu_1);
-		Session.Menu().ShowMenu((int)Menus.Challenges);
+		Session.Menu().ShowMenu((int)Menus.ChallengesMenu);
 		Session.Find<ChallengesScript>("GUIGroup/MenuGroup/Challenges").ShowMenu((int)ChallengesSubMenus.MissionsMenu);
 		game.Run("key Escape");
 		Assert.Equal(Menus.GameOverMenu_1, Session.Menu().getCurrentMenu());

@@ -7,7 +7,7 @@ public class NotificationTests
 	public void ANotificationForTheMainMenuPopsUpOverItAndItsButtonsDoWhatTheyName()
 	{
 		Session game = Session.AtMainMenu(0);
-		NotificationController.registerNotification(Menus.MainMenu, "Shop!", "New costumes", NotificationCharacters.Sheeda, 1, "shop", CallBackFunction.NoCallback, CallBackFunction.ShowShopPowerupsTab);
+		NotificationController.registerNotification(Menus.MainMenu, "Shop!", "New costumes", NotificationCharacters.Sheeda, 1, "shop", CallBackFunction.close, CallBackFunction.ShowShopPowerupsTab);
 		NotificationController.registerNotification(Menus.ChallengesMenu, "Missions", "Try them", NotificationCharacters.Sheeda, 1, "missions", CallBackFunction.StartRun);
 		string popup = game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "show PopupGeneric");
 		Assert.Equal(Menus.GenericPopup, Session.Menu().getCurrentMenu());
@@ -39,7 +39,7 @@ public class NotificationTests
 	{
 		Session game = Session.AtMainMenu(0);
 		game.Run("click MainMenu/Buttons/Button_Play", "wait 14", "click Revive/Button_Skip", "click GameOverMenu_0/Button_Next");
-		NotificationController.registerNotification(Menus.MainMenu, "Friends", "", NotificationCharacters.Friend, 1, "friends", CallBackFunction.NoCallback, CallBackFunction.ShowLeaderboard);
+		NotificationController.registerNotification(Menus.MainMenu, "Friends", "", NotificationCharacters.Friend, 1, "friends", CallBackFunction.close, CallBackFunction.ShowLeaderboard);
 		string challenges = game.Run("click GameOverMenu_1/Button_MainMenu", "click PopupGeneric/Buttons/button2", "show Challenges/ChallengesHome/Text_Title");
 		Assert.Contains("\"Leaderboard\"", challenges);
 		game.Run("click ChallengesHome/Buttons/Button_Back");
@@ -50,11 +50,11 @@ public class NotificationTests
 	public void TheFacebookLoginAndShareActionsWorkBeforeAnyGameOver()
 	{
 		Session game = Session.AtMainMenu();
-		NotificationController.registerNotification(Menus.MainMenu, "Connect", "", NotificationCharacters.Sheeda, 1, "connect", CallBackFunction.NoCallback, CallBackFunction.LoginToFacebook);
+		NotificationController.registerNotification(Menus.MainMenu, "Connect", "", NotificationCharacters.Sheeda, 1, "connect", CallBackFunction.close, CallBackFunction.LoginToFacebook);
 		game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "click PopupGeneric/Buttons/button2");
 		Assert.True(Prime31.FacebookCombo.isSessionValid());
 		Assert.Equal(5000, Session.Find<GameController>("Player").getUserStandardCurrency());
-		NotificationController.registerNotification(Menus.MainMenu, "Share", "", NotificationCharacters.Sheeda, 1, "share", CallBackFunction.NoCallback, CallBackFunction.PostScoreToFacebook);
+		NotificationController.registerNotification(Menus.MainMenu, "Share", "", NotificationCharacters.Sheeda, 1, "share", CallBackFunction.close, CallBackFunction.PostScoreToFacebook);
 		Assert.Contains("Facebook: shared", game.Run("click MainMenu/Buttons/Button_Tasks", "click TasksHome/Buttons/Button_Back", "click PopupGeneric/Buttons/button2"));
 	}
 
@@ -74,10 +74,10 @@ public class NotificationTests
 	public void PullsTakeTheLowestPriorityNumberOfTheMenuAndATagReplacesItsDuplicate()
 	{
 		Session game = Session.AtMainMenu();
-		NotificationController.registerNotification(Menus.MainMenu, "Later", "", NotificationCharacters.Sheeda, 5, "a", CallBackFunction.NoCallback);
-		NotificationController.registerNotification(Menus.MainMenu, "First", "", NotificationCharacters.Sheeda, 2, "b", CallBackFunction.NoCallback);
-		NotificationController.registerNotification(Menus.MainMenu, "Replaced", "", NotificationCharacters.Sheeda, 1, "a", CallBackFunction.NoCallback);
-		NotificationController.registerNotification(Menus.Shop, "Elsewhere", "", NotificationCharacters.Sheeda, 0, "c", CallBackFunction.NoCallback);
+		NotificationController.registerNotification(Menus.MainMenu, "Later", "", NotificationCharacters.Sheeda, 5, "a", CallBackFunction.close);
+		NotificationController.registerNotification(Menus.MainMenu, "First", "", NotificationCharacters.Sheeda, 2, "b", CallBackFunction.close);
+		NotificationController.registerNotification(Menus.MainMenu, "Replaced", "", NotificationCharacters.Sheeda, 1, "a", CallBackFunction.close);
+		NotificationController.registerNotification(Menus.Shop, "Elsewhere", "", NotificationCharacters.Sheeda, 0, "c", CallBackFunction.close);
 		Assert.Equal(3, NotificationController.getRegistereNotificationsCount());
 		Assert.True(NotificationController.pullNotification(Menus.MainMenu));
 		Assert.Contains("title: \"Replaced\"", game.Run("show PopupGeneric/Text"));

@@ -128,9 +128,9 @@ public static class GameScene
 		UISprite uisCheatButton = sprite(tMainMenu, "Buttons/Button_CheatMenu", "Button_CheatMenu");
 		uisCheatButton.gameObject.AddComponent<MainMenuButtonHandler>();
 		uisCheatButton.gameObject.AddComponent<CheatMenuButtonHandler>().unitType = CheatMenuButtonTypes.EmptyButton;
-		foreach (CheatMenuButtonTypes type in new[] { CheatMenuButtonTypes.Back, CheatMenuButtonTypes.StandardCurrency, CheatMenuButtonTypes.PremiumCurrency, CheatMenuButtonTypes.MaximumSpeedStart, CheatMenuButtonTypes.NotificationRegisterOneButton, CheatMenuButtonTypes.NotificationRegisterTwoButton, CheatMenuButtonTypes.NotificationPull, CheatMenuButtonTypes.NotificationAction, CheatMenuButtonTypes.EmptyButton })
+		foreach (CheatMenuButtonTypes type in new[] { CheatMenuButtonTypes.BackButton, CheatMenuButtonTypes.StandardCurrency, CheatMenuButtonTypes.PremiumCurrency, CheatMenuButtonTypes.MaximumSpeedStart, CheatMenuButtonTypes.NotificationRegisterOneButton, CheatMenuButtonTypes.NotificationRegisterTwoButton, CheatMenuButtonTypes.NotificationPull, CheatMenuButtonTypes.NotificationAction, CheatMenuButtonTypes.EmptyButton })
 		{
-			string name = "Button_" + (type == CheatMenuButtonTypes.Back ? "Back" : type.ToString());
+			string name = "Button_" + (type == CheatMenuButtonTypes.BackButton ? "Back" : type.ToString());
 			Transform tButton = sprite(goMenus[(int)Menus.CheatMenu].transform, "Buttons/" + name, name).transform;
 			tButton.gameObject.AddComponent<CheatMenuButtonHandler>().unitType = type;
 			label(tButton, "Label");
