@@ -22,7 +22,7 @@ public class AdElement : MonoBehaviour
 		this.adData = data;
 		
 		//instantiate the ad plane, to make it a child of this object
-		adPlane = (GameObject) GameObject.Instantiate(billboardAds[adData.altasIndex]);
+		adPlane = GameObject.Instantiate(billboardAds[adData.altasIndex]);
 		// Assigning parent keeps the world pose, so the local position, rotation and scale are set
 		// only after parenting.
 		adPlane.transform.parent = this.transform;

@@ -119,7 +119,7 @@ public class NotificationSystemActionHandler : MonoBehaviour {
 	private void closeAllOpenMenus()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		
 		// A negative current menu means nothing is open, and that is where the recursion ends.
 		if((int)hCurrentMenu>=0)
@@ -159,7 +159,7 @@ public class NotificationSystemActionHandler : MonoBehaviour {
 		closeAllOpenMenus();
 		
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		
 		// When the run is started from the game-over screen, it goes through the death-menu Play
 		// handler rather than launchGame.
@@ -177,7 +177,7 @@ public class NotificationSystemActionHandler : MonoBehaviour {
 	public void showLeaderboard()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		// Coming from game over, only Shop or MiniMap is closed and no leaderboard is shown. Only
 		// the other path opens Challenges on the leaderboard sub-menu.
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
@@ -202,7 +202,7 @@ public class NotificationSystemActionHandler : MonoBehaviour {
 public void showMissions()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		// The game-over path keeps the game-over menu open underneath and closes only Shop or
 		// MiniMap. The menus below are then opened on top of it.
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
@@ -230,7 +230,7 @@ public void showMissions()
 	public void showDailyBonus()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -253,7 +253,7 @@ public void showMissions()
 	public void showAchievements()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -279,7 +279,7 @@ public void showMissions()
 	public void showSettings()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -303,7 +303,7 @@ public void showMissions()
 	public void showShopPowerupsTab()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -327,7 +327,7 @@ public void showMissions()
 	public void showShopUtilitiesTab()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -351,7 +351,7 @@ public void showMissions()
 	public void showShopIAPTab()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -375,7 +375,7 @@ public void showMissions()
 	public void showShopCostumes()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -399,7 +399,7 @@ public void showMissions()
 	public void showShopAccessories(int givenSkinID)
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		if(hCurrentMenu==Menus.GameOverMenu_1||hPreviousMenu==Menus.GameOverMenu_1)
 		{
 			if(hCurrentMenu==Menus.Shop)
@@ -423,7 +423,7 @@ public void showMissions()
 	public void showMap()
 	{
 		Menus hCurrentMenu = hMenuScript.getCurrentMenu();
-		Menus hPreviousMenu = (Menus)(int)hMenuScript.getPreviousMenu();
+		Menus hPreviousMenu = (Menus)hMenuScript.getPreviousMenu();
 		// The map is already open, so nothing is closed and nothing is reopened.
 		if(hCurrentMenu==Menus.MiniMap)
 		{
