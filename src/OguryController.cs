@@ -50,8 +50,7 @@ public class OguryController : MonoBehaviour {
 		bool hasStartedARunSinceLaunch = hGameController.getHasStartedARunSinceLaunch();
 		// All four conditions must hold: enough runs, more than 180 seconds since the last ad
 		// closed, not the first launch, and a run started since launch.
-		bool areConditionsMet = (runSessionsLastAdLoadConditionMet)&&(timeLastAdLoadConditionMet)&&isFirstLaunchConditionMet&&hasStartedARunSinceLaunch;
-		return areConditionsMet;
+		return (runSessionsLastAdLoadConditionMet)&&(timeLastAdLoadConditionMet)&&isFirstLaunchConditionMet&&hasStartedARunSinceLaunch;
 	}
 	
 	public static void setLastAdShowTimeStamp(float givenTime)

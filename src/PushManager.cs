@@ -59,8 +59,7 @@ public class PushManager : MonoBehaviour {
   }
 
    private void Initialize() {
-       Manager utNotifications = Manager.Instance;
-       bool initializeResult = utNotifications.Initialize(true, 0, false);
+       Manager.Instance.Initialize(true, 0, false);
    }
 
    public void clearBadgeCount(){

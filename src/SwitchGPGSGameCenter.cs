@@ -17,10 +17,7 @@ public class SwitchGPGSGameCenter : MonoBehaviour {
 
     public static bool isSignedIn()
     {
-		bool result = false;
-		result = PlayGameServices.isSignedIn();
-
-		return result;
+		return PlayGameServices.isSignedIn();
     }
 
 

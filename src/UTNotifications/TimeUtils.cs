@@ -8,9 +8,7 @@ namespace UTNotifications
 		/// </summary>
 		public static int ToSecondsFromNow(System.DateTime dateTime)
 		{
-			var diff = (int) (dateTime - System.DateTime.Now).TotalSeconds;
-
-			return diff;
+			return (int) (dateTime - System.DateTime.Now).TotalSeconds;
 		}
 
 		public static int MinutesToSeconds(int minutes)
