@@ -300,7 +300,7 @@ public class AdsController : MonoBehaviour
 		public bool incrementInGameAdImpressions (int ID)
 		{
 				int i = 0;
-				bool adGrowthFactored = false;
+				bool maxImpressionsReached = false;
 		
 				for (i = 0; i < billboardAdRecords.Length; i++) {
 						if (billboardAdRecords [i].ID == ID) {
@@ -308,14 +308,14 @@ public class AdsController : MonoBehaviour
 				
 								PlayerPrefs2.setInt ("Ad_RecImp_" + (int)billboardAdRecords [i].adType + "_" + i, billboardAdRecords [i].recordedImpressions);
 								if (billboardAdRecords [i].recordedImpressions >= billboardAdRecords [i].maxImpressions)
-										adGrowthFactored = true;
+										maxImpressionsReached = true;
 								else//IMP
-										adGrowthFactored = false;
+										maxImpressionsReached = false;
 				
 								break;
 						}
 				}
-				return adGrowthFactored;
+				return maxImpressionsReached;
 		}
 		
 		private void getAdsDataFromServer ()

@@ -25,9 +25,9 @@ public class AnalyticsController : MonoBehaviour
 				FlurryAnalytics.logEvent (eventId, isTimed);
 		}
 		
-		public static void LogEventWithDictionary (string eventId, string[] map1, string[] map2)
+		public static void LogEventWithDictionary (string eventId, string[] keys, string[] values)
 		{
-				FlurryAnalytics.logEvent (eventId, getDictionaryFromStringArrays (map1, map2), false);
+				FlurryAnalytics.logEvent (eventId, getDictionaryFromStringArrays (keys, values), false);
 		}
 		
 		public static void EndTimedEvent (string eventId)
@@ -38,14 +38,14 @@ public class AnalyticsController : MonoBehaviour
 		/// <summary>
 		/// Ends the timed event; the parameters were given when it started.
 		/// </summary>
-		public static void EndTimedEvent (string eventId, string[] s1, string[] s2)
+		public static void EndTimedEvent (string eventId, string[] keys, string[] values)
 		{
 				FlurryAnalytics.endTimedEvent (eventId);
 		}
 
-		public static void LogEventWithDictionary (string eventId, string[] s1, string[] s2, bool timed)
+		public static void LogEventWithDictionary (string eventId, string[] keys, string[] values, bool timed)
 		{
-				FlurryAnalytics.logEvent (eventId, getDictionaryFromStringArrays (s1, s2), timed);
+				FlurryAnalytics.logEvent (eventId, getDictionaryFromStringArrays (keys, values), timed);
 		}
 		
 		/// <summary>

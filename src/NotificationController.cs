@@ -77,17 +77,17 @@ public class NotificationController : MonoBehaviour
 	private static int getLastIndex(string tag)
 	{
 
-		int lastCount = 0;
+		int lastIndex = 0;
 		for (int selectedIndex = 0; selectedIndex < notificaionList.Count; selectedIndex++)
 		{
 			if((notificaionList[selectedIndex].FindByTag(tag)) 
-			   && (notificaionList[selectedIndex].tagIndex > lastCount)) {
+			   && (notificaionList[selectedIndex].tagIndex > lastIndex)) {
 
-				lastCount =  notificaionList[selectedIndex].tagIndex;
+				lastIndex =  notificaionList[selectedIndex].tagIndex;
 			}
 		}
 
-		return lastCount;
+		return lastIndex;
 
 	}
 
@@ -138,9 +138,9 @@ public class NotificationController : MonoBehaviour
         }
 
         selectedIndexList.Reverse();
-        foreach (int dummyInt in selectedIndexList)
+        foreach (int index in selectedIndexList)
         {
-            notificaionList.RemoveAt(dummyInt);
+            notificaionList.RemoveAt(index);
         }
 
         BinarySerialization.WriteToBinaryFile<List<Popup>>(FilePath, notificaionList, false);

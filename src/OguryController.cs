@@ -12,7 +12,7 @@ public class OguryController : MonoBehaviour {
 	private const int minimumRunSessionsBetweenAds = 3;
 	private const int maximumRunSessionsBetweenAds = 5;
 	private static int runSessionsSinceLastAdShown;
-	private static float timeStampAtLastAdClosed = 0;
+	private static float timeStampAtLastAdShown = 0;
 	private static GameController hGameController;
 	private static AdMobController hAdMobController;
 
@@ -42,20 +42,20 @@ public class OguryController : MonoBehaviour {
 		// is redrawn on every call, and the strict > means at least 4 to 6 runs are needed.
 		int randomRunSessionsToWaitForAdLoad = Random.Range(minimumRunSessionsBetweenAds, maximumRunSessionsBetweenAds+1);
 		// The timestamp starts at 0, so the first ad only needs Time.time to exceed 180 seconds.
-		float timeElapsedSinceLastAdLoad = (Time.time - timeStampAtLastAdClosed);
+		float timeElapsedSinceLastAdLoad = (Time.time - timeStampAtLastAdShown);
 		
 		bool runSessionsLastAdLoadConditionMet = runSessionsSinceLastAdShown>randomRunSessionsToWaitForAdLoad;
 		bool timeLastAdLoadConditionMet = timeElapsedSinceLastAdLoad>minimumTimeIntervalBetweenAds;
 		bool isFirstLaunchConditionMet = !hGameController.isFirstLaunch();
 		bool hasStartedARunSinceLaunch = hGameController.getHasStartedARunSinceLaunch();
 		// All four conditions must hold: enough runs, more than 180 seconds since the last ad
-		// closed, not the first launch, and a run started since launch.
+		// was shown, not the first launch, and a run started since launch.
 		return (runSessionsLastAdLoadConditionMet)&&(timeLastAdLoadConditionMet)&&isFirstLaunchConditionMet&&hasStartedARunSinceLaunch;
 	}
 	
 	public static void setLastAdShowTimeStamp(float givenTime)
 	{
-		timeStampAtLastAdClosed = givenTime;
+		timeStampAtLastAdShown = givenTime;
 	}
 	
 	public static void setRunSessionsCount(int givenCount)

@@ -25,7 +25,7 @@ public class PushManager : MonoBehaviour {
 		{7, "Who needs Eidi when you've got this amazing fruit chaat!"}
 	};
 
-	string Value = string.Empty;
+	string notificationText = string.Empty;
 
   private void Start() {
 	// TimeSpan.Days keeps only whole days and drops the fraction, and it is negative once the end
@@ -91,8 +91,8 @@ public class PushManager : MonoBehaviour {
 		// Random.Range with int arguments excludes the upper bound, so Count + 1 yields 1 to 7,
 		// which matches the dictionary keys.
 		int randomIndex = UnityEngine.Random.Range(1,stringDictionary.Count + 1);
-		stringDictionary.TryGetValue (randomIndex, out Value);
-		Manager.Instance.ScheduleNotification(ramazanDateStart2016.AddDays(day), "Run Sheeda Run", Value, day);
+		stringDictionary.TryGetValue (randomIndex, out notificationText);
+		Manager.Instance.ScheduleNotification(ramazanDateStart2016.AddDays(day), "Run Sheeda Run", notificationText, day);
 	}
   }
 

@@ -69,10 +69,10 @@ public class SocialRewardsController : MonoBehaviour
 				bool isPremiumCurrency = (1 == int.Parse(tempFile[i]));
 				i++;
 				
-				SocialReward tempObj = new SocialReward((SocialRewards)typeIndex, rewardAmount, isPremiumCurrency);
+				SocialReward socialReward = new SocialReward((SocialRewards)typeIndex, rewardAmount, isPremiumCurrency);
 				typeIndex++;
 				
-				socialRewardsList.Add(tempObj);		
+				socialRewardsList.Add(socialReward);		
 			}
 			catch(Exception e){
 				ProdDebug.Log(e.Message, LogMode.Distro);
