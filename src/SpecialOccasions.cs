@@ -9,7 +9,5 @@ public enum SpecialOccasions
 	QuaidDay,
 	EidFitr2014,
 	Ramazan2016,
-	EidFitr2016,
-	// Read for None: no occasion, which is always active.
-	Normal = None
+	EidFitr2016
 	}

@@ -62,7 +62,7 @@ public class SpecialOccasionsController : MonoBehaviour
 	
 	bool calculateOccasionStatus(SpecialOccasions givenOccasion)
 	{
-		if(givenOccasion == SpecialOccasions.Normal)
+		if(givenOccasion == SpecialOccasions.None)
 		{
 			return true;
 		}
