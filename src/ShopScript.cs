@@ -114,11 +114,11 @@ public class ShopScript : MonoBehaviour
 
         // Tab indexes are fixed: 0 power-ups, 1 utilities, 2 IAP, 3 costumes, 4 characters;
         // ShowMenu and CloseMenu branch on these same numbers.
-        goShopTabs[2] = goShop.transform.Find("IAPTab").gameObject;
-        goShopTabs[0] = goShop.transform.Find("PowerupsTab").gameObject;
-        goShopTabs[1] = goShop.transform.Find("UtilitiesTab").gameObject;
-        goShopTabs[3] = goShop.transform.Find("CostumesTab").gameObject;
-        goShopTabs[4] = goShop.transform.Find("CharactersTab").gameObject;
+        goShopTabs[(int)ShopMenus.IAPs] = goShop.transform.Find("IAPTab").gameObject;
+        goShopTabs[(int)ShopMenus.Powerups] = goShop.transform.Find("PowerupsTab").gameObject;
+        goShopTabs[(int)ShopMenus.Utilities] = goShop.transform.Find("UtilitiesTab").gameObject;
+        goShopTabs[(int)ShopMenus.Costumes] = goShop.transform.Find("CostumesTab").gameObject;
+        goShopTabs[(int)ShopMenus.Characters] = goShop.transform.Find("CharactersTab").gameObject;
 
         // Index 3 is left empty in both icon arrays; ShowMenu and CloseMenu skip the icon swap for
         // indexes 3 and 5, so nothing reads it.
@@ -144,11 +144,11 @@ public class ShopScript : MonoBehaviour
         setCurrencyTextColour(true, (Color32)uilPremiumCurrency.gradientTop, (Color32)uilPremiumCurrency.gradientBottom, (Color32)uilPremiumCurrency.effectColor);
         setCurrencyTextColour(false, (Color32)uilStandardCurrency.gradientTop, (Color32)uilStandardCurrency.gradientBottom, (Color32)uilStandardCurrency.effectColor);
 
-        hShopUtilityScript = goShopTabs[1].transform.Find("ItemGroup").GetComponentsInChildren<ShopUtilityScript>(true);
+        hShopUtilityScript = goShopTabs[(int)ShopMenus.Utilities].transform.Find("ItemGroup").GetComponentsInChildren<ShopUtilityScript>(true);
 
         powerupItems = new List<Transform>();
         hPowerupItems = new List<ShopPowerupScript>();
-        Transform _powerupHolder = goShopTabs[0].transform.Find("ItemGroup").transform;
+        Transform _powerupHolder = goShopTabs[(int)ShopMenus.Powerups].transform.Find("ItemGroup").transform;
         int powerupCount = 0;
 
         // Only children whose names contain "PowerupItem" count, and itemIndex follows child
@@ -163,17 +163,17 @@ public class ShopScript : MonoBehaviour
             }
         }
 
-        tIAPItemsParent = goShopTabs[2].transform.Find("ItemGroup").transform;
+        tIAPItemsParent = goShopTabs[(int)ShopMenus.IAPs].transform.Find("ItemGroup").transform;
 
         //instantiate IAP Items
         initIAPTab();
 
-        tCharacterItemsParent = goShopTabs[4].transform.Find("CharacterItemGroup");
-        tCostumeItemsParent = goShopTabs[3].transform.Find("CostumeItemGroup");
-        tAccessoryItemsParent = goShopTabs[3].transform.Find("AccessoryItemGroup");
+        tCharacterItemsParent = goShopTabs[(int)ShopMenus.Characters].transform.Find("CharacterItemGroup");
+        tCostumeItemsParent = goShopTabs[(int)ShopMenus.Costumes].transform.Find("CostumeItemGroup");
+        tAccessoryItemsParent = goShopTabs[(int)ShopMenus.Costumes].transform.Find("AccessoryItemGroup");
         hUICenterOnChild = tCostumeItemsParent.GetComponent<UICenterOnChild>();
 
-        tPreviewCharacterParent = goShopTabs[3].transform.Find("Character");
+        tPreviewCharacterParent = goShopTabs[(int)ShopMenus.Costumes].transform.Find("Character");
         // Accessory arrays are indexed by accessory ID and start empty; items are created lazily
         // per skin in instantiateSkinAccessories, so IDs must stay below getAccessoriesCount().
         accessoryItems = new GameObject[hGameController.getAccessoriesCount()];
@@ -184,10 +184,10 @@ public class ShopScript : MonoBehaviour
             hShopAccessoryScript[i] = null;
         }
 
-        goCostumeItemsParent = (goShopTabs[3].transform.Find("CostumeItemGroup")).gameObject;
-        goAccessoryItemsParent = (goShopTabs[3].transform.Find("AccessoryItemGroup")).gameObject;
-        goShowCostumeItemsButton = (goShopTabs[3].transform.Find("Buttons/Button_Costumes")).gameObject;
-        goShowAccessoryItemsButton = (goShopTabs[3].transform.Find("Buttons/Button_Accessories")).gameObject;
+        goCostumeItemsParent = (goShopTabs[(int)ShopMenus.Costumes].transform.Find("CostumeItemGroup")).gameObject;
+        goAccessoryItemsParent = (goShopTabs[(int)ShopMenus.Costumes].transform.Find("AccessoryItemGroup")).gameObject;
+        goShowCostumeItemsButton = (goShopTabs[(int)ShopMenus.Costumes].transform.Find("Buttons/Button_Costumes")).gameObject;
+        goShowAccessoryItemsButton = (goShopTabs[(int)ShopMenus.Costumes].transform.Find("Buttons/Button_Accessories")).gameObject;
         UIEventListener.Get(goShowCostumeItemsButton).onClick += toggleShowingCharacterCostumeAccessoryItems;
         UIEventListener.Get(goShowAccessoryItemsButton).onClick += toggleShowingCharacterCostumeAccessoryItems;
         // The costumes tab starts on the costume list, with accessories hidden.
